@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class LigaImagemUiEFazFadeInOut : MonoBehaviour {
+
+	public GameObject[] ImagensFades;
+	private Image [] ImagensFadesComponentes;
+	public bool ativado;
+	// Use this for initialization
+	void Start () {
+		// Components are cached once, so every entry in ImagensFades needs an Image.
+		ImagensFadesComponentes = new Image[ImagensFades.Length ];
+		for (int i = 0; i < ImagensFades.Length; i++){
+			ImagensFadesComponentes[i] = ImagensFades[i].GetComponent<Image>();
+		}
+	}
+	
+	public void FadeIn(){
+		foreach(GameObject Imagens in ImagensFades){
+			Imagens.SetActive(true);
+		}
+		foreach (Image ImagensComponentes in ImagensFadesComponentes){
+			// Alpha is set to zero instantly so the fade-in starts from transparent.
+			ImagensComponentes.CrossFadeAlpha(0, 0, false);
+		}
+		StartCoroutine(FadeInCo());
+	}
+
+	IEnumerator FadeInCo(){
+		// Waits for the end of the frame so the 0.5s fade to opaque does not replace the instant
+		// zero set this frame.
+		yield return new WaitForEndOfFrame();
+
+		foreach (Image ImagensComponentes in ImagensFadesComponentes){
+			ImagensComponentes.CrossFadeAlpha(1, 0.5f, false);
+		}
+	}
+
+	public void FadeOut(){
+		// Objects are switched off at 1.1s, after the 0.5s fade has finished.
+		Invoke("DesativarObjetos", 1.1f);
+		foreach (Image ImagensComponentes in ImagensFadesComponentes){
+			ImagensComponentes.CrossFadeAlpha(0, 0.5f,false);
+		}
+	}
+
+	public void DesativarObjetos(){
+		foreach (GameObject Imagens in ImagensFades){
+			Imagens.SetActive(false);
+		}
+	}
+}

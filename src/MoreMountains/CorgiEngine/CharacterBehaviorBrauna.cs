@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MoreMountains.CorgiEngine
+{
+    // aqui está tudo que só será afetado na braúna
+
+    public class CharacterBehaviorBrauna : CharacterBehavior
+    {
+
+    }
+}

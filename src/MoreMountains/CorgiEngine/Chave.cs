@@ -1,0 +1,89 @@
+using UnityEngine;
+using MoreMountains.Tools;
+
+
+namespace MoreMountains.CorgiEngine{
+	/// <summary>
+	/// Key pickup that unlocks a door, ticks a quest action, or both. The key is destroyed once it
+	/// does either.
+	/// </summary>
+	public class Chave : MonoBehaviour 
+	{
+        [Header("Objeto a destrancar a port. OBS: vazio = ignora")]
+        public GameObject PortaAAbrir;
+        [Header("Quest a marcar visto. OBS vazio = ignora")]
+        public string QuestAAcionar;
+        public string AçãoDaQuestAAcionar;
+
+        public AudioClip SfxPegandoChave;
+
+		// Use this for initialization
+		void Start () {
+		
+		}
+		
+		// Update is called once per frame
+		void Update () {
+		
+		}
+
+		void OnTriggerEnter2D(Collider2D colisor)
+		{
+
+                // The pickup sound plays for anything entering the trigger, before the layer
+                // check.
+                AudioSource s = GetComponent<AudioSource>();
+                if (s!=null) {
+                    s.clip = SfxPegandoChave;
+                    s.Play();
+                }
+			// Only objects on layer 9 collect the key.
+			if (colisor.gameObject.layer == 9) {
+                bool ListradinhoColetou = false;
+                bool PortaEncontrada = false;
+                if (PortaAAbrir!= null) {
+                    // An inactive door is switched on first so its PortaPorChave can be unlocked
+                    // and told who took the key.
+                    if (!PortaAAbrir.activeInHierarchy) {
+                        PortaAAbrir.SetActive(true);
+                    }
+                    //Checando se o objeto esta ativado, se nao sim ativa ele
+                    PortaEncontrada = true;
+                    PortaPorChave p = PortaAAbrir.GetComponent<PortaPorChave>();
+                    p.PersonagemQuePegouAChave = colisor.gameObject.GetComponent<CharacterBehavior>();
+                    p.Trancada = false;
+                    ListradinhoColetou = true;
+                }
+
+                GerenciadorDeQuests GerQ = FindObjectOfType<GerenciadorDeQuests>();
+                if (GerQ == null)
+                {
+                    print("não encontrou gerenciador de quests na cena");
+                }
+                else {
+                    // A ticked quest action also counts as collected. An error is printed only
+                    // when no door was given either.
+                    if (GerQ.QuestPorAcaoAddicionarVisto(QuestAAcionar, AçãoDaQuestAAcionar))
+                    {
+                        ListradinhoColetou = true;
+                    }
+                    else {
+                        if (!PortaEncontrada)
+                        {
+                            print("Erro, Esta chave não possui GameObject atribuido e não marcou visto em nenhuma ação/quest");
+                        }
+                    }
+
+                    if (SfxPegandoChave!=null) {
+                        PersistentSingleton<SoundManager>.Instance.PlaySound(SfxPegandoChave, transform.position);
+                    }
+                    // Destruction only happens when a quest manager exists in the scene, even if a
+                    // door was already opened.
+                    if (ListradinhoColetou) { 
+                       Destroy(this.gameObject); 
+                    }
+                }
+			}
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections;
+
+namespace MoreMountains.CorgiEngine
+{
+    public class EmissorBolha : MonoBehaviour
+    {
+
+
+        public GameObject BolhaPrefab;
+
+        Bolha BolhaPrefabScript;
+
+        public Coroutine Coroutina;
+
+        public WaitForSeconds Delay;
+
+        public float BolhasPorSegundo = 1;  
+
+        public float TamanhoMinimo= 0.1f;
+
+        public float TamanhoMaximo= 1.2f;
+
+        public float VelocidadeDasBolhas = 0.3f;
+
+
+        public float ChanceDeApareceremBolhasGrandes = 0.2f;
+
+        public float DuracaoDaBolha = 5;
+
+        [Tooltip("É o nivel de oxigenio para bolhas de escala 1, se você está emitindo bolhas de escala 2, terá o valor da escala 1 ao quadrado(esfera)")]
+        public float OxigenioDaBolha = 20;
+
+        void Start()
+        {
+            // Worked once in Start: 2 per second gives a 0.5 s wait. Later changes to
+            // BolhasPorSegundo are ignored, and 0 divides by zero.
+            Delay = new WaitForSeconds(1 / BolhasPorSegundo);
+
+            BolhaPrefabScript = BolhaPrefab.GetComponent<Bolha>();
+        }
+
+        void OnEnable()
+        {
+
+
+            // Coroutina is never assigned, so every enable starts another emitter loop. The first
+            // OnEnable also runs before Start, when Delay is still null, so that loop yields one
+            // frame at a time until Start sets Delay.
+            if (Coroutina == null)
+            {
+                StartCoroutine(EmiteBolhas());
+            }
+
+        }
+
+
+
+        IEnumerator EmiteBolhas()
+        {
+                    while (true)
+            {
+              GameObject prefab =  Instantiate(BolhaPrefab, transform.position, Quaternion.identity, this.transform);
+
+                Bolha bol = prefab.GetComponent<Bolha>();
+
+                // Mais chance de aparecer bolhinhas pequenas...
+                if (Random.Range(0f, 1) < ChanceDeApareceremBolhasGrandes)
+                {
+                    bol.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo);
+                }
+                else {
+                    // Small bubbles are capped at 30% of TamanhoMaximo, e.g. 0.1 to 0.36 with the
+                    // defaults.
+                    bol.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo*0.3f);
+                }
+                bol.Vai = Random.Range(-1f, 1f);
+
+                // Scales with the square of size: scale 2 gives 20 × 4 = 80 oxygen.
+                bol.Oxigenio = OxigenioDaBolha*(bol.Escala*bol.Escala);
+                bol.DuracaoDaBolha = DuracaoDaBolha;
+                // Spawned nearly invisible; Escala is held as a separate value.
+                bol.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+                yield return Delay;
+            }
+            
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using MoreMountains.CorgiEngine;
+using MoreMountains.Tools;
+
+namespace MoreMountains.CorgiEngine
+{
+	public class LimpaOverrideDosPersonagens : MonoBehaviour {
+
+		/// <summary>
+		/// Clears behavior and controller parameter overrides on every instantiated character.
+		/// </summary>
+		public void Acionar(){
+			foreach (Character Personagem in LevelManager.Instance.PersonagensInstanciados) {
+				Personagem._overrideBehaviorParameters = null;
+				Personagem._controller._overrideParameters = null;
+			}
+		}
+		
+	}
+}

@@ -1,0 +1,7 @@
+namespace Poly2Tri
+{
+    public enum TriangulationMode
+    {
+        Unconstrained, Constrained, Polygon
+    }
+}

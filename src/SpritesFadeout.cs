@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SpritesFadeout : MonoBehaviour
+{
+    public SpriteRenderer[] spriteRenderers;
+    public GameObject[] ObjetosADesativarAtivar;
+    public float tempoFadeOut;
+    public float tempoFadeIn;
+
+    public bool DestruirEstesObjetos = true;
+
+    public bool Out = true;
+
+    /// <summary>
+    /// Each call flips Out. Hiding turns off the renderers and deactivates or destroys the listed
+    /// objects. Showing turns the renderers back on and reactivates the objects.
+    /// </summary>
+    public void Acionar()
+    {
+        if (Out)
+        {
+            foreach (var s in spriteRenderers)
+            {
+                s.enabled = false;
+            }
+
+            foreach (var a in ObjetosADesativarAtivar)
+            {
+                if (!DestruirEstesObjetos)
+                {
+                    a.SetActive(false);
+                }
+                else
+                {
+                    Destroy(a);
+                }
+            }
+            Out = false;
+        }
+        else
+        {
+            foreach (var s in spriteRenderers)
+            {
+                s.enabled = true;
+            }
+
+            foreach (var a in ObjetosADesativarAtivar)
+            {
+                a.SetActive(true);
+            }
+            Out = true;
+        }
+    }
+}

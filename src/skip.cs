@@ -1,0 +1,57 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using MoreMountains.CorgiEngine;
+
+public class skip : MonoBehaviour
+{
+    private GameObject fadeObject;
+    public string NomeDoLevelDeSaida = "Level 1";
+    public float SegundosParaPularParaOProximolevel = 28.5f;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Requires a scene object named Fade; it stays hidden until a skip starts.
+        fadeObject = GameObject.Find("Fade");
+        fadeObject.SetActive(false);
+        // Without input, the exit level loads after SegundosParaPularParaOProximolevel seconds.
+        StartCoroutine(NextLevel());
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetButtonDown("Jump") || Input.GetMouseButtonDown(0))
+        {
+            StartCoroutine(FadeOut());
+        }
+    }
+    IEnumerator FadeOut()
+    {
+        fadeObject.SetActive(true);
+        Image _image = fadeObject.GetComponent<Image>();
+        // Reset alpha instantly and wait a frame so the one-second fade starts from transparent.
+        _image.CrossFadeAlpha(0, 0, true);
+        yield return new WaitForEndOfFrame();
+        _image.CrossFadeAlpha(1, 1, true);
+        AudioSource _som = GetComponent<AudioSource>();
+        float _tempo = Time.time + 2f;
+        // Volume falls by one per second for two seconds, so full volume reaches zero.
+        while (Time.time < _tempo)
+        {
+            _som.volume -= Time.deltaTime;
+            yield return new WaitForEndOfFrame();
+        }
+        _som.volume = _som.volume;
+        Destroy(GetComponent<Animator>());
+        GetComponent<SpriteRenderer>().sprite = null;
+        yield return new WaitForEndOfFrame();
+        Singleton<LevelManager>.Instance.GotoLevel(NomeDoLevelDeSaida);
+    }
+    IEnumerator NextLevel()
+    {
+        yield return new WaitForSeconds(SegundosParaPularParaOProximolevel);
+        Singleton<LevelManager>.Instance.GotoLevel(NomeDoLevelDeSaida);
+    }
+}
