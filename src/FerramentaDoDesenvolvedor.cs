@@ -1,7 +1,6 @@
 using MoreMountains.CorgiEngine;
 using UnityEngine;
 using UnityEngine.UI;
-using MetalMax.Manager;
 using MoreMountains.Tools;
 
 public class FerramentaDoDesenvolvedor:MonoBehaviour{

@@ -4,8 +4,6 @@ using System.Collections;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 using UnityEngine.SceneManagement;
-using ObjectOrientedTranslator.Class;
-using ObjectOrientedTranslator.Attribute;
 /// <summary>
 /// Beam that casts two parallel rays along its local down axis, stretches to the nearer hit,
 /// damages a CharacterBehavior it hits and can cycle itself on and off.

@@ -2,8 +2,6 @@ using UnityEngine;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 using UnityEngine.SceneManagement;
-using ObjectOrientedTranslator.Class;
-using ObjectOrientedTranslator.Attribute;
 public class SFXLibrary : MonoBehaviour
 {
   /// <summary>

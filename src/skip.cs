@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
+using MoreMountains.Tools;
 
 public class skip : MonoBehaviour
 {

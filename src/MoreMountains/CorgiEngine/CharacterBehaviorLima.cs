@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using MoreMountains.Tools;
-using MoreMountains.InventoryEngine;
 using UnityEngine.UI;
 
 namespace MoreMountains.CorgiEngine

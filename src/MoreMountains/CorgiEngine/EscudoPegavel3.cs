@@ -1,6 +1,5 @@
 using UnityEngine;
 using MoreMountains.CorgiEngine;
-using MoreMountains.InventoryEngine;
 
 namespace MoreMountains.CorgiEngine
 {

@@ -10,7 +10,7 @@ namespace MoreMountains.CorgiEngine
 		/// Clears behavior and controller parameter overrides on every instantiated character.
 		/// </summary>
 		public void Acionar(){
-			foreach (Character Personagem in LevelManager.Instance.PersonagensInstanciados) {
+			foreach (CharacterBehavior Personagem in LevelManager.Instance.PersonagensInstanciados) {
 				Personagem._overrideBehaviorParameters = null;
 				Personagem._controller._overrideParameters = null;
 			}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FinalBossArcondicionado : MonoBehaviour
+{
+	public void Morrer() { }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Foliage
+{
+	public class Foliage2D_Animation : MonoBehaviour
+	{
+	}
+}

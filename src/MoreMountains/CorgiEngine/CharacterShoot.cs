@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace MoreMountains.CorgiEngine
+{
+	public class CharacterShoot : MonoBehaviour
+	{
+		public void Flip() { }
+	}
+}

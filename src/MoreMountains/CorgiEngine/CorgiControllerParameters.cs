@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace MoreMountains.CorgiEngine
+{
+	[System.Serializable]
+	public class CorgiControllerParameters
+	{
+		public float Gravity;
+	}
+}

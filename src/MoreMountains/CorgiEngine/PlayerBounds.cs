@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MoreMountains.CorgiEngine
+{
+	public class PlayerBounds : MonoBehaviour
+	{
+	}
+}

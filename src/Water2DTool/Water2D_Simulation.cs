@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Water2DTool
+{
+	public class Water2D_Simulation : MonoBehaviour
+	{
+		public Vector3 waterLineCurrentGlobalPos;
+	}
+}
