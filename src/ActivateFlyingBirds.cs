@@ -39,6 +39,7 @@ public class ActivateFlyingBirds : MonoBehaviour {
 
     void OnTriggerEnter2D (Collider2D other) {
         if (other.CompareTag ("Player") && !playerEntered) {
+            playerEntered = true;
             StartCoroutine (activateObjects ());
         } else if (other.CompareTag ("Player") && playerEntered) {
             gameObject.SetActive (false);

@@ -4,6 +4,7 @@ namespace Water2DTool
 {
 	public class Water2D_Simulation : MonoBehaviour
 	{
-		public Vector3 waterLineCurrentGlobalPos;
+		// The water object's pivot sits on its surface, so the water line moves (rises, falls) with it.
+		public Vector3 waterLineCurrentGlobalPos { get { return transform.position; } }
 	}
 }

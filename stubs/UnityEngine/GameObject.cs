@@ -118,6 +118,8 @@ namespace UnityEngine
             var gos = all.OfType<Transform>().Select(t => t.gameObject).ToArray();
             foreach (var g in gos) g.live = false;
             foreach (var c in all) { Component.Disable(c); if (c is MonoBehaviour m) m.StopAllCoroutines(); }
+            // every OnDestroy runs while the object's other components are still there, as in Unity
+            foreach (var c in all) if (c.awoken && !(c is Transform)) { c.awoken = false; Component.Call(c, "OnDestroy"); }
             foreach (var c in all) if (!(c is Transform)) c.Kill();
             transform.parent?.children.Remove(transform);
             foreach (var g in gos) { objects.Remove(g); components.Remove(g.transform); g.destroyed = g.transform.destroyed = true; }
