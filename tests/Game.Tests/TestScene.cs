@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MoreMountains.CorgiEngine;
 using UnityEngine;
 
 namespace Game.Tests
@@ -35,12 +36,37 @@ namespace Game.Tests
 			return go;
 		}
 
+		public static T Make<T>(string name, Vector3 position = default) where T : Component => Make(name, position, typeof(T)).GetComponent<T>();
+
 		public static BoxCollider2D Box(GameObject go, Vector2 size, bool trigger)
 		{
 			BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 			box.size = size;
 			box.isTrigger = trigger;
 			return box;
+		}
+
+		/// A level's only player (tag Player, layer 9, no gravity), made active by the level's LevelManager.
+		public static CharacterBehavior Player(Vector3 position)
+		{
+			GameObject go = Make("Player", position, typeof(CorgiController), typeof(Animator), typeof(SpriteRenderer));
+			go.tag = "Player";
+			go.layer = 9;
+			Box(go, Vector2.one, false);
+			go.GetComponent<CorgiController>().DefaultParameters.Gravity = 0;
+			CharacterBehavior player = go.AddComponent<CharacterBehavior>();
+			Make("GameManager", Vector3.zero, typeof(GameManager));
+			Make("Level", Vector3.zero, typeof(InputManager), typeof(LevelManager)).GetComponent<LevelManager>().PersonagensInstanciados = new[] { player };
+			return player;
+		}
+
+		/// Presses the button for a frame, then releases it for one.
+		public static void Press(string button)
+		{
+			EngineLoop.PressButton(button);
+			EngineLoop.Step();
+			EngineLoop.ReleaseButton(button);
+			EngineLoop.Step();
 		}
 	}
 }

@@ -1,11 +1,15 @@
 using UnityEngine;
 using System.Collections;
+using MoreMountains.Tools;
 
 namespace MoreMountains.CorgiEngine
 {
 	/// <summary>
-	/// The playable character: its state, parameters, permissions and animator parameters.
+	/// The playable character: walks, turns and jumps from the input the InputManager hands it while it is
+	/// the LevelManager's active one, takes damage, dies and respawns through the LevelManager, and feeds
+	/// its animator.
 	/// </summary>
+	[RequireComponent(typeof(CorgiController))]
 	public class CharacterBehavior : MonoBehaviour
 	{
 		public CharacterBehaviorParameters BehaviorParameters = new CharacterBehaviorParameters();
@@ -26,6 +30,8 @@ namespace MoreMountains.CorgiEngine
 		public GameObject HurtEffect;
 		public GameObject TouchTheGroundEffect;
 		public AudioClip PegandoBolhaDeAr;
+		/// the sound of a hit
+		public AudioClip SomTomandoDano;
 		public SpriteRenderer spriterenderer;
 
 		public Animator _animator;
@@ -63,40 +69,202 @@ namespace MoreMountains.CorgiEngine
 			H_CollidingRight = Animator.StringToHash("CollidingRight"), H_Dangling = Animator.StringToHash("Dangling"),
 			H_Swimming = Animator.StringToHash("Swimming"), H_E_Morreu = Animator.StringToHash("E_Morreu");
 
-		protected virtual void Start() { }
+		// the behaviour parameters a physics volume overrides, else the character's own
+		CharacterBehaviorParameters Parametros { get { return _overrideBehaviorParameters ?? BehaviorParameters; } }
 
-		protected virtual void VerticalMovement() { }
+		/// Cached in Awake, so that subclasses replacing Start (Lima) have them too.
+		protected virtual void Awake()
+		{
+			_controller = GetComponent<CorgiController>();
+			_animator = GetComponent<Animator>();
+			_jetpack = GetComponent<CharacterJetpack>();
+			_shoot = GetComponent<CharacterShoot>();
+			_LevelManager = FindObjectOfType<LevelManager>();
+			_sceneCamera = FindObjectOfType<CameraController>();
+		}
 
-		public virtual void SetHorizontalMove(float value) { }
+		protected virtual void Start()
+		{
+			_initialScale = transform.localScale;
+			_isFacingRight = transform.localScale.x > 0;
+			_originalGravity = _controller.Parameters.Gravity;
+			Health = BehaviorParameters.MaxHealth;
+			BehaviorState.Initialize();
+			BehaviorState.NumberOfJumpsLeft = BehaviorParameters.NumberOfJumps;
+		}
 
-		public virtual void Shot() { }
+		protected virtual void Update()
+		{
+			if (_controller.State.IsGrounded && _controller.Speed.y <= 0)
+			{
+				BehaviorState.Jumping = BehaviorState.DoubleJumping = false;
+				BehaviorState.NumberOfJumpsLeft = BehaviorParameters.NumberOfJumps;
+			}
+			bool ativo = _LevelManager == null || _LevelManager.IndexDoPersonagemAtivo == id;
+			float movimento = ativo && BehaviorState.CanMoveFreely && !BehaviorState.IsDead ? _horizontalMove : 0;
+			_normalizedHorizontalSpeed = movimento;
+			if ((movimento > 0.1f && !_isFacingRight) || (movimento < -0.1f && _isFacingRight)) Flip();
+			if (!BehaviorState.IsDead) _controller.SetHorizontalForce(movimento * Parametros.MovementSpeed);
+			VerticalMovement();
+			UpdateAnimator();
+		}
 
-		public virtual void ShotStop() { }
+		/// Looking up or crouching on the ground, and the landing effect.
+		protected virtual void VerticalMovement()
+		{
+			bool noChao = _controller.State.IsGrounded;
+			BehaviorState.LookingUp = noChao && _verticalMove > BehaviorParameters.VerticalThreshold;
+			BehaviorState.Crouching = noChao && BehaviorState.CanMoveFreely && _verticalMove < -BehaviorParameters.VerticalThreshold;
+			if (_controller.State.JustGotGrounded && TouchTheGroundEffect != null)
+				Instantiate(TouchTheGroundEffect, _controller.BottomPosition, transform.rotation);
+		}
 
-		public virtual void Flip() { }
+		public virtual void SetHorizontalMove(float value) { _horizontalMove = value; }
 
-		public virtual void UpdateAnimator() { }
+		public void SetVerticalMove(float value) { _verticalMove = value; }
 
-		public virtual void TakeDamage(int damage, GameObject instigator) { }
+		/// Jumps JumpHeight high while jumps are left: NumberOfJumps counts the one from the ground.
+		public void JumpStart()
+		{
+			if (!BehaviorState.CanMoveFreely || !BehaviorState.CanJump || BehaviorState.IsDead || BehaviorState.NumberOfJumpsLeft <= 0) return;
+			BehaviorState.NumberOfJumpsLeft--;
+			BehaviorState.DoubleJumping = !_controller.State.IsGrounded;
+			BehaviorState.Jumping = BehaviorState.JustStartedJumping = _jumpButtonPressed = true;
+			_controller.SetVerticalForce(Mathf.Sqrt(2f * Parametros.JumpHeight * Mathf.Abs(_controller.Parameters.Gravity)));
+		}
 
-		public virtual void Kill() { }
+		/// Letting go of the button while rising halves the rise.
+		public void JumpStop()
+		{
+			_jumpButtonPressed = BehaviorState.JustStartedJumping = false;
+			if (BehaviorState.Jumping && _controller.Speed.y > 0) _controller.SetVerticalForce(_controller.Speed.y / 2);
+		}
 
-		public virtual void ForcaPlugIn() { }
+		public virtual void Shot()
+		{
+			if (!Permissions.ShootEnabled || BehaviorState.IsDead) return;
+			BehaviorState.Firing = true;
+			BehaviorState.FiringStop = false;
+		}
 
-		public void ForcaPlugOut() { }
+		public virtual void ShotStop()
+		{
+			BehaviorState.FiringStop = BehaviorState.Firing;
+			BehaviorState.Firing = false;
+		}
 
-		public void GiveHealth(int health, GameObject instigator) { }
+		public virtual void Flip()
+		{
+			transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+			_isFacingRight = transform.localScale.x > 0;
+			if (_shoot != null) _shoot.Flip();
+		}
 
-		public void JumpStop() { }
+		public virtual void UpdateAnimator()
+		{
+			if (_animator == null) return;
+			_animator.SetBool(H_Grounded, _controller.State.IsGrounded);
+			_animator.SetFloat(H_Speed, Mathf.Abs(_normalizedHorizontalSpeed));
+			_animator.SetFloat(H_vSpeed, _controller.Speed.y);
+			_animator.SetBool(H_Jumping, BehaviorState.Jumping);
+			_animator.SetBool(H_DoubleJumping, BehaviorState.DoubleJumping);
+			_animator.SetBool(H_Jetpacking, BehaviorState.Jetpacking);
+			_animator.SetBool(H_Crouching, BehaviorState.Crouching);
+			_animator.SetBool(H_LookingUp, BehaviorState.LookingUp);
+			_animator.SetBool(H_Firing, BehaviorState.Firing);
+			_animator.SetBool(H_E_Morreu, BehaviorState.Morreu);
+		}
 
-		public void FXPlayHitSound() { }
+		/// A hit while not immune: layers 12 and 13 (enemies, hazards) pass through the player's layer 9 for
+		/// half a second, and the health lost kills at 0 or less, else hurts with a red flicker.
+		public virtual void TakeDamage(int damage, GameObject instigator)
+		{
+			if (Imunidade) return;
+			FXPlayHitSound();
+			Physics2D.IgnoreLayerCollision(9, 12, true);
+			Physics2D.IgnoreLayerCollision(9, 13, true);
+			StartCoroutine(ResetLayerCollision(0.5f));
+			Health -= damage;
+			if (Health <= 0)
+			{
+				LevelManager.Instance.KillPlayer(RespawnInfinito, id);
+				return;
+			}
+			StartCoroutine(AnimacaoTomandoDano());
+			Renderer r = GetComponent<Renderer>();
+			if (r != null) StartCoroutine(MMImage.Flicker(r, new Color32(255, 20, 20, 255), 0.05f, 0.5f));
+		}
 
-		public void ResetParameters() { }
+		public virtual void Kill()
+		{
+			BehaviorState.IsDead = BehaviorState.Morreu = true;
+			Health = 0;
+			_horizontalMove = 0;
+			_controller.SetForce(Vector2.zero);
+		}
 
-		public IEnumerator AnimacaoTomandoDano() { yield break; }
+		/// Back to life at the point, with full health and its collisions back.
+		public void RespawnAt(Vector3 ponto)
+		{
+			transform.position = ponto;
+			BehaviorState.Initialize();
+			Health = BehaviorParameters.MaxHealth;
+			Collider2D colisor = GetComponent<Collider2D>();
+			if (colisor != null) colisor.enabled = true;
+			_controller.CollisionsOn();
+			_controller.SetForce(Vector2.zero);
+		}
 
-		public IEnumerator RecalculateRaysCo() { yield break; }
+		/// Pulled by a plug (Desplugar): the "outros" animations take over until ForcaPlugOut.
+		public virtual void ForcaPlugIn()
+		{
+			if (_animator != null) _animator.SetBool("outros", true);
+		}
 
-		public IEnumerator ResetLayerCollision(float delay) { yield break; }
+		public void ForcaPlugOut()
+		{
+			if (_animator != null) _animator.SetBool("outros", false);
+		}
+
+		public void GiveHealth(int health, GameObject instigator)
+		{
+			Health = Mathf.Min(Health + health, BehaviorParameters.MaxHealth);
+		}
+
+		public void FXPlayHitSound()
+		{
+			if (SomTomandoDano != null) SoundManager.Instance.PlaySound(SomTomandoDano, transform.position);
+		}
+
+		/// Drops the override parameters and walks at WalkSpeed again.
+		public void ResetParameters()
+		{
+			_overrideBehaviorParameters = null;
+			BehaviorParameters.MovementSpeed = BehaviorParameters.WalkSpeed;
+		}
+
+		/// The hurt animation: hurt and immune for half a second.
+		public IEnumerator AnimacaoTomandoDano()
+		{
+			levandoDano = Imunidade = true;
+			if (_animator != null) _animator.SetBool("TomandoDano", true);
+			yield return new WaitForSeconds(0.5f);
+			levandoDano = Imunidade = false;
+			if (_animator != null) _animator.SetBool("TomandoDano", false);
+		}
+
+		/// A frame later, once the collider has its new size, the controller's rays follow it.
+		public IEnumerator RecalculateRaysCo()
+		{
+			yield return null;
+			_controller.SetRaysParameters();
+		}
+
+		public IEnumerator ResetLayerCollision(float delay)
+		{
+			yield return new WaitForSeconds(delay);
+			Physics2D.IgnoreLayerCollision(9, 12, false);
+			Physics2D.IgnoreLayerCollision(9, 13, false);
+		}
 	}
 }

@@ -403,9 +403,9 @@ namespace MoreMountains.CorgiEngine
                     return;
                 }
             }
-            // The same rule to the left needs position 3. An instigator at the same x, or the
-            // overhead position 2, never blocks.
-            if (!_isFacingRight && EscudoPosicao == 3) {
+            // Facing left, a side shield (1, or 3 from HoldJumpCo) blocks an instigator further
+            // left. An instigator at the same x, or the overhead position 2, never blocks.
+            if (!_isFacingRight && (EscudoPosicao == 1 || EscudoPosicao == 3)) {
                 if (instigator.transform.position.x < transform.position.x) {
                     return;
                 }

@@ -17,6 +17,11 @@ namespace MoreMountains.CorgiEngine
 		public float JetpackFuelDurationLeft;
 		public ButtonActivated ButtonActivatedZone;
 
-		public void Initialize() { }
+		/// A living character, free to move, jump, hit and fly, doing none of it yet.
+		public void Initialize()
+		{
+			CanMoveFreely = CanJump = CanMelee = CanJetpack = true;
+			IsDead = Morreu = Jumping = DoubleJumping = JustStartedJumping = Crouching = LookingUp = Jetpacking = Firing = false;
+		}
 	}
 }

@@ -5,6 +5,6 @@ namespace MoreMountains.CorgiEngine
 	[System.Serializable]
 	public class CorgiControllerParameters
 	{
-		public float Gravity;
+		public float Gravity = -30f;
 	}
 }

@@ -11,7 +11,8 @@ namespace MoreMountains.CorgiEngine
 		public static bool UpdateCulling;
 		public int Points;
 		public int TargetFrameRate;
-		public bool CanMove;
+		/// whether the InputManager hands the input to the player
+		public bool CanMove = true;
 		public bool LigaPainelDebugAoIniciarAFase;
 		public CharacterBehavior Player;
 
@@ -20,10 +21,23 @@ namespace MoreMountains.CorgiEngine
 			Points += points;
 		}
 
-		public void Pause() { }
+		/// Stops time, or starts it again when it is stopped.
+		public void Pause()
+		{
+			if (Time.timeScale > 0) Time.timeScale = 0;
+			else UnPause();
+		}
 
-		public void UnPause() { }
+		public void UnPause()
+		{
+			Time.timeScale = 1;
+		}
 
-		public void FreezeCharacter() { }
+		/// Takes the controls away, the player standing still, until CanMove is set again.
+		public void FreezeCharacter()
+		{
+			CanMove = false;
+			if (Player != null) Player.SetHorizontalMove(0);
+		}
 	}
 }
