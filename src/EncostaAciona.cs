@@ -39,9 +39,6 @@ public class EncostaAciona : MonoBehaviour {
             {
                 return;
             }
-            // Set before the animator branch below, so that branch always sets "desacionada".
-            JaAcionou = true;
-
             if (animator == null)
             {
                 animator = GetComponent<Animator>();
@@ -59,6 +56,7 @@ public class EncostaAciona : MonoBehaviour {
                 animator.SetBool(AnimacaoDesacionada, true);
 
             }
+            JaAcionou = true;
 
 
             if (ObjetoAAcionar == null)

@@ -8,6 +8,11 @@ using MoreMountains.CorgiEngine;
     public string NomeDoLevelDeSaida="Level1";
     public float SegundosParaPularParaOProximolevel=20f;
     void Start(){
+       tex = new WebGLMovieTexture(UrlDoVideo);
+       cube = new GameObject("Cube", typeof(MeshFilter), typeof(MeshRenderer));
+       cube.GetComponent<MeshRenderer>().material.mainTexture = tex.texture;
+       tex.Play();
+       StartCoroutine(NextLevel());
      }
      void Update()
      {

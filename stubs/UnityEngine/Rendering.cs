@@ -167,6 +167,8 @@ namespace UnityEngine
         public Mesh mesh { get; set; }
     }
 
+    public sealed class MeshRenderer : Renderer { }
+
     public sealed class Canvas : Behaviour { }
 
     public static class Graphics
