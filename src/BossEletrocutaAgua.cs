@@ -44,14 +44,17 @@ public class BossEletrocutaAgua : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Turns the water off for good: the fade coroutine still runs, but this component is removed
-    /// at the end of the frame.
+    /// Turns the water off for good: this component is removed once the sound's fade is over.
     /// </summary>
     public void DeseletrocutaAgua()
     {
         ColisorParticulaEletrocutadora.enabled = false;
         _moduloEmissao.rate = 0;
-        StartCoroutine(SomFadeOut(0.4f));
+        StartCoroutine(DesligaDeVez());
+    }
+    IEnumerator DesligaDeVez()
+    {
+        yield return StartCoroutine(SomFadeOut(0.4f));
         Destroy(this);
     }
     void OnTriggerExit2D(Collider2D collider)

@@ -1,6 +1,13 @@
 using UnityEngine;
 
+/// <summary>
+/// The air-conditioner boss, killed when the player reaches its weak spot (MataArCondicionado).
+/// </summary>
 public class FinalBossArcondicionado : MonoBehaviour
 {
-	public void Morrer() { }
+	/// The boss's death: it leaves the level.
+	public void Morrer()
+	{
+		Destroy(gameObject);
+	}
 }

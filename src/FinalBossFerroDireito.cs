@@ -69,8 +69,8 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
         }
         else
         {
-            // Pattern 1 beams start at offset 3, so the first call fires Raios[3].
-            Raios[RaiosAcionados + 3].Acionar();
+            // Pattern 1 beams start at index 4, so the first call fires Raios[4].
+            Raios[RaiosAcionados + 4].Acionar();
             if (RaiosAcionados < this.LazersDosRaios.Length - 1)
             {
                 if (RaiosAcionados + 4 + 1 < this.LazersDosRaios.Length)
@@ -176,8 +176,8 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
 
         _animator.SetBool(parametroLevandoDano, true);
         _animator.SetBool(parametroAttackB, true);
-        // Death needs Health below zero, so Health landing exactly on 0 keeps the boss alive.
-        if (Health < 0)
+        // The boss dies once Health reaches 0, as the characters do.
+        if (Health <= 0)
         {
             Flick(1);
             Morrer();

@@ -1,16 +1,18 @@
+using System.Collections;
 using UnityEngine;
 using MoreMountains.CorgiEngine;
 
 /// <summary>
-/// The left iron boss: its health, attacks and death; the right one (FinalBossFerroDireito) builds on it.
+/// The left iron boss: its health, hits and death, and the fight's camera and animator parameters. The
+/// level starts the fight the way it triggers everything, by SendMessage("Acionar");
+/// FinalBossFerroDireito builds on it.
 /// </summary>
 public class FinalBossFerroEsquerdo : MonoBehaviour
 {
 	public int Health;
-	public bool morreu;
-	public bool levandoDano;
-	public bool perseguir;
+	public bool morreu, levandoDano, perseguir;
 	public bool Atacar, AtacarSubir, AtacarDescer, PreparaRasante, rasante, corta, FadigaDepoisDeAtaque;
+	/// added to the camera's z while the boss chases
 	public float ZoomCamera;
 	public string parametroAttackA, parametroAttackB, parametroLevandoDano, parametroMorrer;
 	public Animator _animator;
@@ -22,15 +24,66 @@ public class FinalBossFerroEsquerdo : MonoBehaviour
 	public GameObject RaioDestruir;
 	public CameraController cameraController;
 
-	public virtual void Update() { }
+	/// The fight begins: the boss chases, with the scene's camera if none is set.
+	public void Acionar()
+	{
+		if (cameraController == null) cameraController = FindObjectOfType<CameraController>();
+		perseguir = true;
+		LutarComplemento();
+	}
 
-	public virtual void LutarComplemento() { }
+	public virtual void Update()
+	{
+		if (perseguir && !morreu) cameraController.LookTo(new Vector3(0, 0, ZoomCamera));
+	}
 
-	public virtual void TakeDamage(int valor) { }
+	public virtual void LutarComplemento()
+	{
+		Atacar = true;
+		_animator.SetBool(parametroAttackA, true);
+	}
 
-	public virtual bool Morrer() { return false; }
+	/// A hit blinks the boss; at 0 health it dies.
+	public virtual void TakeDamage(int valor)
+	{
+		if (morreu) return;
+		Health -= valor;
+		_animator.SetBool(parametroLevandoDano, true);
+		if (Health <= 0) Morrer();
+		else Flick(2);
+	}
 
-	public virtual void TrocarParaOProximoBoss() { }
+	public virtual bool Morrer()
+	{
+		perseguir = Atacar = AtacarSubir = AtacarDescer = levandoDano = FadigaDepoisDeAtaque = PreparaRasante = rasante = false;
+		morreu = true;
+		_animator.SetBool(parametroMorrer, true);
+		Destroy(RaioDestruir);
+		TrocarParaOProximoBoss();
+		return true;
+	}
 
-	public void Flick(int vezes) { }
+	/// This boss leaves the fight with its life bar.
+	public virtual void TrocarParaOProximoBoss()
+	{
+		Destroy(_clone_LifeBar);
+		Destroy(gameObject);
+	}
+
+	/// Blinks the renderer off and on, vezes times.
+	public void Flick(int vezes)
+	{
+		StartCoroutine(FlickCo(vezes));
+	}
+
+	IEnumerator FlickCo(int vezes)
+	{
+		for (int i = 0; i < vezes; i++)
+		{
+			_renderer.enabled = false;
+			yield return new WaitForSeconds(0.1f);
+			_renderer.enabled = true;
+			yield return new WaitForSeconds(0.1f);
+		}
+	}
 }

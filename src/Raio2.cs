@@ -105,9 +105,8 @@ public class Raio2 : Raio{
 		if(contadorScrooling>1){
 			contadorScrooling=0;
 		}
-		// Fade-in also takes its rate from DuracaoFadeOut; DuracaoFadeIn only sets the coroutine's
-		// wait.
-		transform.localScale=new Vector3(Mathf.Lerp(transform.localScale.x,EscalaInicial.x,3f/DuracaoFadeOut*Time.deltaTime),transform.localScale.y,1);
+		// Width eases back toward its initial value at 3/DuracaoFadeIn per second.
+		transform.localScale=new Vector3(Mathf.Lerp(transform.localScale.x,EscalaInicial.x,3f/DuracaoFadeIn*Time.deltaTime),transform.localScale.y,1);
 		if(transform.localScale.x>EscalaInicial.x-0.01f){ 
 			transform.localScale=new Vector3(EscalaInicial.x,transform.localScale.y,1);
 		_religar=false;
