@@ -5,27 +5,9 @@ namespace MoreMountains.Tools
 	/// <summary>
 	/// A singleton that survives scene loads: the first instance is kept, later duplicates destroy themselves.
 	/// </summary>
-	public class PersistentSingleton<T> : MonoBehaviour where T : Component
+	public class PersistentSingleton<T> : Singleton<T> where T : Component
 	{
-		protected static T _instance;
-
-		public static T Instance
-		{
-			get
-			{
-				if (_instance == null)
-				{
-					_instance = FindObjectOfType<T>();
-					if (_instance == null)
-					{
-						_instance = new GameObject(typeof(T).Name).AddComponent<T>();
-					}
-				}
-				return _instance;
-			}
-		}
-
-		protected virtual void Awake()
+		protected override void Awake()
 		{
 			if (_instance == null || _instance == this)
 			{
