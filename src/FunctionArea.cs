@@ -44,7 +44,7 @@ public class FunctionArea : MonoBehaviour {
     }
     void OnTriggerEnter2D(Collider2D colisor)
     {
-        if (colisor.gameObject.layer == 9 && Time.time > _TempoUltimoAcionamento)
+        if (colisor.gameObject.layer == 9 && Time.time > _TempoUltimoAcionamento + TempoMinimoEntreUmAcionamentoEOutro)
         {
             print("Acionou");
             _TempoUltimoAcionamento = Time.time;

@@ -95,11 +95,13 @@ namespace MoreMountains.CorgiEngine
 
 		protected virtual void Update()
 		{
-			if (_controller.State.IsGrounded && _controller.Speed.y <= 0)
+			if ((_controller.State.IsGrounded && _controller.Speed.y <= 0) || BehaviorState.Gripping)
 			{
 				BehaviorState.Jumping = BehaviorState.DoubleJumping = false;
 				BehaviorState.NumberOfJumpsLeft = BehaviorParameters.NumberOfJumps;
 			}
+			// held by a grip: it does not fall, and may jump off as from the ground
+			if (BehaviorState.Gripping) _controller.SetVerticalForce(0);
 			bool ativo = _LevelManager == null || _LevelManager.IndexDoPersonagemAtivo == id;
 			float movimento = ativo && BehaviorState.CanMoveFreely && !BehaviorState.IsDead ? _horizontalMove : 0;
 			_normalizedHorizontalSpeed = movimento;
@@ -128,6 +130,7 @@ namespace MoreMountains.CorgiEngine
 		{
 			if (!BehaviorState.CanMoveFreely || !BehaviorState.CanJump || BehaviorState.IsDead || BehaviorState.NumberOfJumpsLeft <= 0) return;
 			BehaviorState.NumberOfJumpsLeft--;
+			BehaviorState.Gripping = false;
 			BehaviorState.DoubleJumping = !_controller.State.IsGrounded;
 			BehaviorState.Jumping = BehaviorState.JustStartedJumping = _jumpButtonPressed = true;
 			_controller.SetVerticalForce(Mathf.Sqrt(2f * Parametros.JumpHeight * Mathf.Abs(_controller.Parameters.Gravity)));

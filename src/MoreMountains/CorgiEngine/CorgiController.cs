@@ -30,6 +30,9 @@ namespace MoreMountains.CorgiEngine
 		bool _congelado, _semGravidade;
 		Transform _chao;
 		Vector3 _chaoPosicao;
+		// what is left of a push from outside (a knockback, a gust): it rides on the speed the
+		// character sets itself and fades out within a few tenths of a second
+		float _empurrao;
 
 		protected virtual void Start()
 		{
@@ -77,9 +80,10 @@ namespace MoreMountains.CorgiEngine
 			{
 				State.IsCollidingRight = Speed.x > 0;
 				State.IsCollidingLeft = Speed.x < 0;
-				Speed.x = 0;
+				Speed.x = _empurrao = 0;
 			}
 			transform.position += new Vector3(passo.x, 0, 0);
+			_empurrao = Mathf.Lerp(_empurrao, 0, 10 * Time.deltaTime);
 			bool subindo = passo.y > 0;
 			State.IsCollidingBelow = false;
 			if (!IgnoreRaycast && Mover(new Vector2(0, subindo ? 1 : -1), ref passo.y, ref parede))
@@ -128,13 +132,22 @@ namespace MoreMountains.CorgiEngine
 			return bateu;
 		}
 
-		public void SetForce(Vector2 force) { Speed = force; }
+		public void SetForce(Vector2 force)
+		{
+			Speed = force;
+			_empurrao = force.x;
+		}
 
-		public void SetHorizontalForce(float x) { Speed.x = x; }
+		/// The character's own horizontal speed, plus what is left of a push.
+		public void SetHorizontalForce(float x) { Speed.x = x + _empurrao; }
 
 		public void SetVerticalForce(float y) { Speed.y = y; }
 
-		public void AddHorizontalForce(float x) { Speed.x += x; }
+		public void AddHorizontalForce(float x)
+		{
+			Speed.x += x;
+			_empurrao += x;
+		}
 
 		/// Back to the default parameters and gravity.
 		public void ResetParameters()

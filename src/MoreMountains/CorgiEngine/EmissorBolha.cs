@@ -44,12 +44,11 @@ namespace MoreMountains.CorgiEngine
         {
 
 
-            // Coroutina is never assigned, so every enable starts another emitter loop. The first
-            // OnEnable also runs before Start, when Delay is still null, so that loop yields one
-            // frame at a time until Start sets Delay.
+            // One emitter loop only. The first OnEnable runs before Start, when Delay is still
+            // null, so that loop yields one frame at a time until Start sets Delay.
             if (Coroutina == null)
             {
-                StartCoroutine(EmiteBolhas());
+                Coroutina = StartCoroutine(EmiteBolhas());
             }
 
         }

@@ -35,9 +35,9 @@ namespace MoreMountains.CorgiEngine
 			if (personagemCorrespondente == null)
 				return;
 
-			// The easing runs while the shown value differs from the jetpack fuel left. It moves
-			// toward Oxigenio by a fraction of 3 times the frame time.
-			if (_ultimoValorDeOxigenio != personagemCorrespondente.BehaviorState.JetpackFuelDurationLeft)
+			// The easing runs while the shown value differs from Oxigenio. It moves toward it by a
+			// fraction of 3 times the frame time.
+			if (_ultimoValorDeOxigenio != personagemCorrespondente.Oxigenio)
 			{
 				_ultimoValorDeOxigenio = Mathf.Lerp (_ultimoValorDeOxigenio, personagemCorrespondente.Oxigenio, 3f * Time.deltaTime);
 				// Lerp only approaches its target, so small values are snapped to zero.
