@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The start: does Unity's part for one small level built in code from the game's classes, holds
-// "Horizontal" right for three seconds and prints what happened.
+// "Horizontal" right for three seconds (with a jump over the spikes once they hurt) and prints what happened.
 static class Program
 {
 	static GameObject Box(string name, float x, float y, Vector2 size, bool trigger, params Type[] components)
@@ -41,10 +41,19 @@ static class Program
 		bar.imagem = new GameObject("HealthFill", typeof(Image)).GetComponent<Image>();
 
 		EngineLoop.SetAxis("Horizontal", 1);
-		for (int second = 1; second <= 3; second++)
+		int soltaPuloEm = -1;
+		for (int frame = 1; frame <= 180; frame++)
 		{
-			EngineLoop.Run(1);
-			Console.WriteLine($"{second} s: Paxua at ({paxua.transform.position.x:0.0}, {paxua.transform.position.y:0.0}), health {paxua.Health}, points {GameManager.Instance.Points}");
+			// like a player, Paxua jumps over the spikes once they have hurt him, holding the button 0.4 s
+			if (soltaPuloEm < 0 && paxua.levandoDano)
+			{
+				EngineLoop.PressButton("Jump");
+				soltaPuloEm = frame + 24;
+			}
+			if (frame == soltaPuloEm) EngineLoop.ReleaseButton("Jump");
+			EngineLoop.Step();
+			if (frame % 60 == 0)
+				Console.WriteLine($"{frame / 60} s: Paxua at ({paxua.transform.position.x:0.0}, {paxua.transform.position.y:0.0}), health {paxua.Health}, points {GameManager.Instance.Points}");
 		}
 		Console.WriteLine($"Outcome: points {GameManager.Instance.Points}, health {paxua.Health}/{paxua.BehaviorParameters.MaxHealth} (bar {bar.imagem.fillAmount:0.00}), " +
 			$"position x {paxua.transform.position.x:0.0}, camera x {GameObject.Find("Regular Camera").transform.position.x:0.0}");
