@@ -60,6 +60,8 @@ namespace UnityEngine
             Application.targetFrameRate = -1;
             QualitySettings.vSyncCount = 1;
             QualitySettings.level = 0;
+            AudioListener.volume = 1f;
+            AudioListener.pause = false;
             Random.InitState(0);
         }
 
