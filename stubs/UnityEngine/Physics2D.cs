@@ -92,7 +92,7 @@ namespace UnityEngine
             pairs = now;
             foreach (var p in now) Notify(p.Value.a, p.Value.b, old.ContainsKey(p.Key) ? "Stay2D" : "Enter2D");
             foreach (var p in old)
-                if (!now.ContainsKey(p.Key) && !p.Value.a.destroyed && !p.Value.b.destroyed) Notify(p.Value.a, p.Value.b, "Exit2D");
+                if (!now.ContainsKey(p.Key)) Notify(p.Value.a, p.Value.b, "Exit2D");
         }
 
         // The overlap of two boxes, if it has a positive area.
@@ -109,10 +109,11 @@ namespace UnityEngine
             Send(b, a, phase, trigger);
         }
 
-        // To every MonoBehaviour of the collider's object, enabled or not, as Unity does.
+        // To every MonoBehaviour of the collider's object, enabled or not, as Unity does; a destroyed
+        // collider gets nothing, but the one it leaves behind gets its Exit.
         static void Send(Collider2D self, Collider2D other, string phase, bool trigger)
         {
-            if (!self.go.live) return;
+            if (self.destroyed || !self.go.live) return;
             object arg = other;
             if (!trigger)
             {
