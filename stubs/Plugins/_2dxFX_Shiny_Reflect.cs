@@ -4,7 +4,6 @@ using UnityEngine;
 public class _2dxFX_Shiny_Reflect : MonoBehaviour
 {
     public bool Brilhando = true;
-    public float Intensidade = 1f;
 
     public void DesabilitaShiny() { Brilhando = false; }
 }

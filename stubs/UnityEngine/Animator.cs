@@ -13,7 +13,6 @@ namespace UnityEngine
         public float normalizedTime { get; }
         // Every state lasts 1 second in the stand-in.
         public float length => 1f;
-        public bool IsName(string name) => Animator.StringToHash(name) == fullPathHash;
     }
 
     public class Animator : Behaviour
@@ -38,10 +37,6 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
-        public void SetTrigger(string name) => SetBool(name, true);
-        public void SetTrigger(int id) => SetBool(id, true);
-        public void ResetTrigger(string name) => SetBool(name, false);
-        public void ResetTrigger(int id) => SetBool(id, false);
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => floats[id] = value;
         public float GetFloat(string name) => GetFloat(StringToHash(name));

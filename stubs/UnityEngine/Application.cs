@@ -12,12 +12,10 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
         public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
-        public static void Quit() { }
 
         internal static void Log(string condition, string stackTrace, LogType type)
         {

@@ -25,7 +25,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
@@ -36,8 +35,6 @@ namespace UnityEngine
         public void Pause() { if (isPlaying) { paused = true; isPlaying = false; } }
         public void UnPause() { if (paused) { paused = false; isPlaying = true; } }
         // A one-shot sound overlaps whatever plays and changes no state.
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
         void Update()
         {

@@ -26,12 +26,5 @@ namespace UnityEngine
             float h = orthographicSize, w = h * aspect;
             return new Vector3((position.x - c.x + w) / (2f * w) * Screen.width, (position.y - c.y + h) / (2f * h) * Screen.height, position.z - c.z);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector3 c = transform.position;
-            float h = orthographicSize, w = h * aspect;
-            return new Vector3(c.x + (position.x / Screen.width * 2f - 1f) * w, c.y + (position.y / Screen.height * 2f - 1f) * h, c.z + position.z);
-        }
     }
 }

@@ -115,7 +115,6 @@ namespace UnityEngine
                 if (value) Wake(this); else Disable(this);
             }
         }
-        public bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

@@ -11,13 +11,10 @@ namespace UnityEngine
         internal static int touches;
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
         public static bool GetButtonUp(string buttonName) => buttonsUp.Contains(buttonName);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static bool GetMouseButtonDown(int button) => keysDown.Contains(KeyCode.Mouse0 + button);
         public static int touchCount => touches;
 

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        bool playing, paused, emitting = true, looping = true;
+        bool playing, emitting = true, looping = true;
         float duration = 5f, rateOverTime = 10f, rateOverDistance, elapsed;
 
         public struct MinMaxCurve
@@ -25,7 +25,6 @@ namespace UnityEngine
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
             public bool enabled { get => ps.emitting; set => ps.emitting = value; }
             public MinMaxCurve rateOverTime { get => ps.rateOverTime; set => ps.rateOverTime = value.constant; }
-            public float rateOverTimeMultiplier { get => ps.rateOverTime; set => ps.rateOverTime = value; }
             public MinMaxCurve rateOverDistance { get => ps.rateOverDistance; set => ps.rateOverDistance = value.constant; }
             // Obsolete in Unity: rateOverTime under its old name.
             public MinMaxCurve rate { get => rateOverTime; set => rateOverTime = value; }
@@ -44,14 +43,10 @@ namespace UnityEngine
         // Obsolete in Unity: emission.enabled under its old name.
         public bool enableEmission { get => emitting; set => emitting = value; }
         public bool isPlaying => playing;
-        public bool isPaused => paused;
-        public bool isStopped => !playing && !paused;
-        public bool isEmitting => playing && emitting;
         public float time => elapsed;
 
-        public void Play(bool withChildren = true) { foreach (var p in Family(withChildren)) { p.playing = true; p.paused = false; } }
-        public void Stop(bool withChildren = true) { foreach (var p in Family(withChildren)) { p.playing = p.paused = false; p.elapsed = 0f; } }
-        public void Pause(bool withChildren = true) { foreach (var p in Family(withChildren)) if (p.playing) { p.playing = false; p.paused = true; } }
+        public void Play(bool withChildren = true) { foreach (var p in Family(withChildren)) p.playing = true; }
+        public void Stop(bool withChildren = true) { foreach (var p in Family(withChildren)) { p.playing = false; p.elapsed = 0f; } }
         public void Clear(bool withChildren = true) { }
         public bool IsAlive(bool withChildren = true) => Array.Exists(Family(withChildren), p => p.playing);
 

@@ -47,8 +47,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class Shader : Object
@@ -67,7 +65,6 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
 
         T Get<T>(string name, T fallback) => props.TryGetValue(name, out object v) ? (T)v : fallback;
-        public bool HasProperty(string name) => props.ContainsKey(name);
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public float GetFloat(string name) => Get(name, 0f);
@@ -81,7 +78,6 @@ namespace UnityEngine
         Vector4 ST(string name) => Get(name + "_ST", new Vector4(1, 1, 0, 0));
         public Vector2 GetTextureScale(string name) { Vector4 v = ST(name); return new Vector2(v.x, v.y); }
         public void SetTextureScale(string name, Vector2 value) { Vector4 v = ST(name); props[name + "_ST"] = new Vector4(value.x, value.y, v.z, v.w); }
-        public Vector2 GetTextureOffset(string name) { Vector4 v = ST(name); return new Vector2(v.z, v.w); }
         public void SetTextureOffset(string name, Vector2 value) { Vector4 v = ST(name); props[name + "_ST"] = new Vector4(v.x, v.y, value.x, value.y); }
     }
 
@@ -115,7 +111,6 @@ namespace UnityEngine
             this.width = width; this.height = height; format = textureFormat; pixels = new Color[width * height];
         }
         int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
-        public Color GetPixel(int x, int y) => pixels[Index(x, y)];
         public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
         public Color[] GetPixels() => (Color[])pixels.Clone();
         // Row by row from the block's bottom-left corner.
@@ -136,8 +131,7 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public int depth { get; set; }
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 
     public sealed class Sprite : Object
@@ -159,7 +153,6 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public int[] triangles { get; set; } = new int[0];
-        public void RecalculateBounds() { }
     }
 
     public sealed class MeshFilter : Component
@@ -201,6 +194,5 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }

@@ -8,10 +8,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float time => (float)now;
         public static float deltaTime => timeScale / 60f;
-        public static float fixedDeltaTime => deltaTime;
         public static float unscaledDeltaTime => 1f / 60f;
-        public static float unscaledTime => (float)unscaled;
-        public static float realtimeSinceStartup => (float)unscaled;
         public static int frameCount { get; internal set; }
     }
 }

@@ -67,7 +67,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => p is null ? 0 : p.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (p is null) return;
@@ -92,8 +91,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
-        public Vector3 InverseTransformPoint(Vector3 position) => worldToLocalMatrix.MultiplyPoint3x4(position);
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
         internal virtual void CopyLocal(Transform s) { lp = s.lp; lr = s.lr; ls = s.ls; }

@@ -354,5 +354,18 @@ namespace Game.Tests
 			Assert.InRange(platform.transform.position.x - paxua.transform.position.x, 0.45f, 0.55f);
 			Assert.Empty(TestScene.Errors);
 		}
+
+		[Fact]
+		public void TheControllerStateResetKeepsTheGroundAndAssumesAFall()
+		{
+			CorgiControllerState state = new CorgiControllerState { IsCollidingLeft = true, IsCollidingBelow = true, JustGotGrounded = true };
+			state.Reset();
+			Assert.False(state.IsCollidingLeft || state.JustGotGrounded);
+			Assert.True(state.IsFalling && state.IsGrounded);
+			state.IsGrounded_ShadowCont = 0.1f;
+			Assert.True(state.IsGrounded_Shadow);
+			state.IsGrounded_ShadowCont = 0;
+			Assert.False(state.IsGrounded_Shadow);
+		}
 	}
 }

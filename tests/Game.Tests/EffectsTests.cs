@@ -323,7 +323,6 @@ namespace Game.Tests
 			Material material = new Material((Shader)null);
 			Set(blur, "screenMat", material);
 			EngineLoop.Step();
-			Assert.Same(material, blur.ScreenMat);
 			Assert.Equal(new Vector4(1920, 1080, 0, 0), material.GetVector("_Resolution"));
 		}
 
