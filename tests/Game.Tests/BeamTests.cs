@@ -39,10 +39,8 @@ namespace Game.Tests
 		// Paxua standing on the floor at x, with room for many hits.
 		public static CharacterBehavior Player(float x)
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior player = CharacterScene.Character<CharacterBehavior>(0, new Vector3(x, 0.5f, 0));
+			CharacterBehavior player = TestScene.Paxua(x);
 			player.BehaviorParameters.MaxHealth = 1000;
-			level.PersonagensInstanciados = new[] { player };
 			return player;
 		}
 	}

@@ -12,9 +12,9 @@ namespace Game.Tests
 		// life bar and, as child 0, the hitbox (layer 13) that relays its animation events and hits.
 		static FinalBossFerroDireito Ferro()
 		{
-			LevelManager level = CharacterScene.Level();
+			LevelManager level = TestScene.Level();
 			level.PersonagensInstanciados = Enumerable.Range(0, 5)
-				.Select(i => CharacterScene.Character<CharacterBehavior>(i, new Vector3(-2 * i, 0.5f, 0))).ToArray();
+				.Select(i => TestScene.Character<CharacterBehavior>(i, new Vector3(-2 * i, 0.5f, 0))).ToArray();
 			GameObject go = TestScene.Make("FERRO", new Vector3(10, 3, 0), typeof(Animator), typeof(SpriteRenderer));
 			GameObject corpo = TestScene.Make("Corpo", new Vector3(10, 2, 0), typeof(FinalBossFerroDireitoCommunicate));
 			corpo.layer = 13;
@@ -202,9 +202,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheIntroPansToTheBossWhoLaughsThenTeleportsTheFiveAndReleasesThePlayer()
 		{
-			LevelManager level = CharacterScene.Level();
+			LevelManager level = TestScene.Level();
 			CharacterBehavior[] personagens = Enumerable.Range(0, 5)
-				.Select(i => CharacterScene.Character<CharacterBehavior>(i, new Vector3(-3 * i, 0.5f, 0))).ToArray();
+				.Select(i => TestScene.Character<CharacterBehavior>(i, new Vector3(-3 * i, 0.5f, 0))).ToArray();
 			level.PersonagensInstanciados = personagens;
 			GameObject gatilho = TestScene.Make("Gatilho", new Vector3(0, 0.5f, 0), typeof(BossApresentacao));
 			TestScene.Box(gatilho, Vector2.one, true);

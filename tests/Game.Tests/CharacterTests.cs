@@ -6,51 +6,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>
-	/// A level as the characters need it: a "Regular Camera", the managers and a floor on layer 8 whose
-	/// top is at y 0, from x -50 to 50. Characters stand on layer 9 with a unit box.
-	/// </summary>
-	static class CharacterScene
-	{
-		public static LevelManager Level()
-		{
-			TestScene.Reset();
-			TestScene.Make("Regular Camera", new Vector3(0, 0, -10), typeof(CameraController));
-			TestScene.Make("GameManager", Vector3.zero, typeof(GameManager));
-			GameObject floor = TestScene.Make("Floor", new Vector3(0, -0.5f, 0));
-			floor.layer = 8;
-			TestScene.Box(floor, new Vector2(100, 1), false);
-			return TestScene.Make("LevelManager", Vector3.zero, typeof(LevelManager), typeof(InputManager)).GetComponent<LevelManager>();
-		}
-
-		// The behaviour comes last, so that its Awake finds the other components, as in a loaded scene.
-		public static T Character<T>(int id, Vector3 position, params Type[] others) where T : CharacterBehavior
-		{
-			GameObject go = TestScene.Make(typeof(T).Name + id, position, others.Append(typeof(T)).ToArray());
-			go.layer = 9;
-			TestScene.Box(go, Vector2.one, false);
-			go.GetComponent<CorgiController>().PlatformMask = 1 << 8;
-			T character = go.GetComponent<T>();
-			character.id = id;
-			return character;
-		}
-
-		public static GameObject Enemy(Vector3 position)
-		{
-			GameObject enemy = TestScene.Make("Enemy", position);
-			enemy.layer = 13;
-			return enemy;
-		}
-	}
-
 	public class CharacterTests
 	{
 		[Fact]
 		public void TheActiveCharacterWalksTurnsJumpsAndLandsWhileTheOtherStays()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 1, 0), typeof(Animator));
-			CharacterBehavior paramin = CharacterScene.Character<CharacterBehavior>(1, new Vector3(-5, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 1, 0), typeof(Animator));
+			CharacterBehavior paramin = TestScene.Character<CharacterBehavior>(1, new Vector3(-5, 0.5f, 0));
 			level.PersonagensInstanciados = new[] { paxua, paramin };
 			Transform camera = GameObject.Find("Regular Camera").transform;
 			EngineLoop.Run(0.5f);
@@ -87,8 +50,8 @@ namespace Game.Tests
 		[Fact]
 		public void JumpsAreCountedCutShortAndLockedAway()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
 			level.PersonagensInstanciados = new[] { paxua };
 			EngineLoop.Step();
 			CorgiController controller = paxua._controller;
@@ -150,9 +113,9 @@ namespace Game.Tests
 		[Fact]
 		public void LimasShieldFollowsTheButtonBlocksHitsOnItsSideAndStopsHerAtAnEnemy()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehaviorLima lima = CharacterScene.Character<CharacterBehaviorLima>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(SpriteRenderer));
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(1, new Vector3(-10, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehaviorLima lima = TestScene.Character<CharacterBehaviorLima>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(SpriteRenderer));
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(1, new Vector3(-10, 0.5f, 0));
 			level.PersonagensInstanciados = new[] { lima, paxua };
 			lima.Health = 100;
 			lima.Permissions.DefendeComEscudo = true;
@@ -172,9 +135,9 @@ namespace Game.Tests
 			Assert.True(escudo.Trigger.enabled && escudo.Colisor.enabled);
 			Assert.Equal(1, lima._animator.GetInteger("EscudoLima"));
 			Assert.True(lima._animator.GetBool("Grounded"));
-			lima.TakeDamage(10, CharacterScene.Enemy(new Vector3(2, 0.5f, 0)));
+			lima.TakeDamage(10, TestScene.Enemy(new Vector3(2, 0.5f, 0)));
 			Assert.Equal(100, lima.Health);
-			lima.TakeDamage(10, CharacterScene.Enemy(new Vector3(-2, 0.5f, 0)));
+			lima.TakeDamage(10, TestScene.Enemy(new Vector3(-2, 0.5f, 0)));
 			Assert.Equal(90, lima.Health);
 			Assert.Equal(0, lima.EscudoPosicao);
 			Assert.False(escudo.Trigger.enabled || escudo.Colisor.enabled);
@@ -186,7 +149,7 @@ namespace Game.Tests
 			Assert.False(lima._isFacingRight);
 			EngineLoop.SetAxis("Horizontal", 0);
 			TestScene.Press("Fire");
-			lima.TakeDamage(10, CharacterScene.Enemy(new Vector3(-2, 0.5f, 0)));
+			lima.TakeDamage(10, TestScene.Enemy(new Vector3(-2, 0.5f, 0)));
 			Assert.Equal(90, lima.Health);
 			EngineLoop.SetAxis("Horizontal", 1);
 			EngineLoop.Run(0.5f);
@@ -224,7 +187,7 @@ namespace Game.Tests
 			EngineLoop.SetAxis("Horizontal", 0);
 			TestScene.Press("Fire");
 			float x = lima.transform.position.x;
-			GameObject enemy = CharacterScene.Enemy(new Vector3(x + 1.2f, 0.5f, 0));
+			GameObject enemy = TestScene.Enemy(new Vector3(x + 1.2f, 0.5f, 0));
 			TestScene.Box(enemy, new Vector2(0.6f, 1), true);
 			TestScene.Box(enemy, new Vector2(0.6f, 1), false);
 			EngineLoop.Run(0.1f);
@@ -241,8 +204,8 @@ namespace Game.Tests
 		[Fact]
 		public void LimaosSliceSlowsComesBackIsCaughtAndHitsALeverAndAnEnemy()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehaviorLimao limao = CharacterScene.Character<CharacterBehaviorLimao>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(AtiraFatiaLimao));
+			LevelManager level = TestScene.Level();
+			CharacterBehaviorLimao limao = TestScene.Character<CharacterBehaviorLimao>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(AtiraFatiaLimao));
 			level.PersonagensInstanciados = new CharacterBehavior[] { limao };
 			limao.Permissions.ShootEnabled = true;
 			// the slice's prefab, kept out of the scene under an inactive holder
@@ -276,7 +239,7 @@ namespace Game.Tests
 			TestScene.Box(lever, Vector2.one, true);
 			GatilhosGerenciadorDeQuests alavanca = lever.GetComponent<GatilhosGerenciadorDeQuests>();
 			alavanca.AtivaComFatiaBoomerang = true;
-			GameObject enemy = CharacterScene.Enemy(new Vector3(8, 0.5f, 0));
+			GameObject enemy = TestScene.Enemy(new Vector3(8, 0.5f, 0));
 			TestScene.Box(enemy, Vector2.one, false);
 			enemy.AddComponent<Health>().CurrentHealth = 5;
 			TestScene.Press("Fire");
@@ -295,11 +258,11 @@ namespace Game.Tests
 		[Fact]
 		public void TheJetpackLiftsWhileFuelLastsStopsWhenEmptyAndRefuels()
 		{
-			LevelManager level = CharacterScene.Level();
+			LevelManager level = TestScene.Level();
 			GUIManager gui = TestScene.Make("GUI", Vector3.zero, typeof(GUIManager)).GetComponent<GUIManager>();
 			gui.JetpackBar = new GameObject("JetpackBar");
 			gui.JetpackBar.SetActive(false);
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0), typeof(CharacterJetpack));
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0), typeof(CharacterJetpack));
 			level.PersonagensInstanciados = new[] { paxua };
 			paxua.Permissions.JetpackEnabled = true;
 			CharacterJetpack jetpack = paxua._jetpack;
@@ -333,8 +296,8 @@ namespace Game.Tests
 		[Fact]
 		public void AMovingPlatformCarriesTheCharacterUntilTheJetpackLiftsItOff()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 1.6f, 0), typeof(CharacterJetpack));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 1.6f, 0), typeof(CharacterJetpack));
 			level.PersonagensInstanciados = new[] { paxua };
 			paxua.Permissions.JetpackEnabled = true;
 			GameObject platform = TestScene.Make("Plataforma", new Vector3(0, 1, 0), typeof(Rigidbody2D));

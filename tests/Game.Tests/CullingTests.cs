@@ -86,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFunctionAreaRaisesTheSolverIterationsWhileInsideAtMostOnceASecond()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			GameObject zone = TestScene.Make("Area", new Vector3(8, 0.5f, 0), typeof(FunctionArea));
 			TestScene.Box(zone, Vector2.one, true);
 			zone.GetComponent<FunctionArea>().VelocityIterationsOnEnter = 16;

@@ -16,9 +16,9 @@ namespace Game.Tests
 		[Fact]
 		public void TouchDamageHurtsAndKnocksBackOnlyThePlayer()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
-			CharacterBehavior paramin = CharacterScene.Character<CharacterBehavior>(1, new Vector3(3, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
+			CharacterBehavior paramin = TestScene.Character<CharacterBehavior>(1, new Vector3(3, 0.5f, 0));
 			level.PersonagensInstanciados = new[] { paxua, paramin };
 			paxua.tag = "Player";
 			paxua.BehaviorParameters.MovementSpeed = 3;
@@ -40,7 +40,7 @@ namespace Game.Tests
 		[Fact]
 		public void ContactDamageKeepsAHalfSecondCooldownAndCanBeBypassedOrForced()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			CausaDano fogo = Hazard<CausaDano>("Fogo", new Vector3(0, 0.5f, 0), true);
 			fogo.DanoQueCausa = 10;
 			// inside from the start: the cooldown counts from time 0, then a hit every half second or so
@@ -75,7 +75,7 @@ namespace Game.Tests
 		[Fact]
 		public void ProjectilesHurtBySolidContactAndBreakOnTheCharacterOrTheFloor()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			GameObject puff = new GameObject("Puff");
 			CausaDano Rock(float x, float y)
 			{
@@ -98,7 +98,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheToasterMinionHurtsByItsSizeShrinksAwayAndDiesToTheBossHit()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua(3);
+			CharacterBehavior paxua = TestScene.Paxua(3);
 			MonstrinhoFilhoDaTorradeira Minion(float x, int layer)
 			{
 				MonstrinhoFilhoDaTorradeira minion = Hazard<MonstrinhoFilhoDaTorradeira>("Monstrinho", new Vector3(x, 0.5f, 0), true);

@@ -26,9 +26,9 @@ namespace Game.Tests
 		[Fact]
 		public void AButtonSwitchesTheActiveCharacterUnlessSwitchingIsLocked()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
-			CharacterBehaviorBrauna brauna = CharacterScene.Character<CharacterBehaviorBrauna>(1, new Vector3(10, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
+			CharacterBehaviorBrauna brauna = TestScene.Character<CharacterBehaviorBrauna>(1, new Vector3(10, 0.5f, 0));
 			level.PersonagensInstanciados = new CharacterBehavior[] { paxua, brauna };
 			BotaoDoPersonagem paxuaButton = Button(0), braunaButton = Button(1);
 			EngineLoop.Run(0.5f);
@@ -58,8 +58,8 @@ namespace Game.Tests
 		[Fact]
 		public void ADeadCharacterRespawnsAtTheLastCheckpointWithTheCoinAndStimpackBack()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0));
 			paxua.RespawnInfinito = true;
 			level.PersonagensInstanciados = new[] { paxua };
 			GameObject coin = Pickup<Coin>(new Vector3(3, 0.5f, 0)), stimpack = Pickup<Stimpack>(new Vector3(5, 0.5f, 0));
@@ -68,7 +68,7 @@ namespace Game.Tests
 			GameObject checkpoint = TestScene.Make("CheckPoint", new Vector3(7, 2, 0), typeof(CheckPoint));
 			TestScene.Box(checkpoint, new Vector2(1, 5), true);
 			EngineLoop.Step();
-			paxua.TakeDamage(30, CharacterScene.Enemy(new Vector3(1, 0, 0)));
+			paxua.TakeDamage(30, TestScene.Enemy(new Vector3(1, 0, 0)));
 			Assert.Equal(70, paxua.Health);
 
 			EngineLoop.SetAxis("Horizontal", 1);
@@ -79,7 +79,7 @@ namespace Game.Tests
 			Assert.False(coin.activeSelf || stimpack.activeSelf);
 			Assert.Same(checkpoint.GetComponent<CheckPoint>(), level.CheckPointAtual);
 
-			paxua.TakeDamage(90, CharacterScene.Enemy(new Vector3(10, 0, 0)));
+			paxua.TakeDamage(90, TestScene.Enemy(new Vector3(10, 0, 0)));
 			Assert.True(paxua.BehaviorState.IsDead);
 			Assert.Equal(0, paxua.Health);
 			EngineLoop.Run(0.9f);
@@ -95,10 +95,10 @@ namespace Game.Tests
 		[Fact]
 		public void HitsPassThroughImmunityAndEnemyLayersAndHealthIsCapped()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0), typeof(SpriteRenderer));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 0.5f, 0), typeof(SpriteRenderer));
 			level.PersonagensInstanciados = new[] { paxua };
-			GameObject enemy = CharacterScene.Enemy(Vector3.zero);
+			GameObject enemy = TestScene.Enemy(Vector3.zero);
 			EngineLoop.Step();
 			Renderer renderer = paxua.GetComponent<Renderer>();
 			Color own = renderer.material.color;
@@ -131,8 +131,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheHipsterGrowsShrinksOnAHitAndDiesOnTheNextFallingThroughTheFloor()
 		{
-			LevelManager level = CharacterScene.Level();
-			SuperHipsterBrosCharacter hipster = CharacterScene.Character<SuperHipsterBrosCharacter>(0, new Vector3(0, 2, 0), typeof(SpriteRenderer));
+			LevelManager level = TestScene.Level();
+			SuperHipsterBrosCharacter hipster = TestScene.Character<SuperHipsterBrosCharacter>(0, new Vector3(0, 2, 0), typeof(SpriteRenderer));
 			level.PersonagensInstanciados = new CharacterBehavior[] { hipster };
 			hipster.HurtEffect = new GameObject("Ai");
 			hipster.RespawnInfinito = true;
@@ -144,7 +144,7 @@ namespace Game.Tests
 			Assert.Equal(2f, hipster.transform.localScale.y);
 			Assert.Equal(1f, hipster.transform.position.y, 3);
 
-			hipster.TakeDamage(10, CharacterScene.Enemy(Vector3.zero));
+			hipster.TakeDamage(10, TestScene.Enemy(Vector3.zero));
 			Assert.Equal(Vector3.one, hipster.transform.localScale);
 			Assert.True(Physics2D.GetIgnoreLayerCollision(9, 13));
 			Assert.NotNull(GameObject.Find("Ai(Clone)"));
@@ -152,7 +152,7 @@ namespace Game.Tests
 			Assert.False(Physics2D.GetIgnoreLayerCollision(9, 13));
 
 			// at its first size a hit kills: it jumps up, falls through the floor, then respawns on it
-			hipster.TakeDamage(10, CharacterScene.Enemy(Vector3.zero));
+			hipster.TakeDamage(10, TestScene.Enemy(Vector3.zero));
 			Assert.True(hipster.BehaviorState.IsDead);
 			Assert.False(hipster.GetComponent<Collider2D>().enabled);
 			EngineLoop.Run(0.5f);
@@ -192,9 +192,9 @@ namespace Game.Tests
 		[Fact]
 		public void LandingClearsTheOverridesThatKeptTheOtherCharacterAfloat()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(0, 3, 0));
-			CharacterBehavior paramin = CharacterScene.Character<CharacterBehavior>(1, new Vector3(5, 3, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(0, new Vector3(0, 3, 0));
+			CharacterBehavior paramin = TestScene.Character<CharacterBehavior>(1, new Vector3(5, 3, 0));
 			level.PersonagensInstanciados = new[] { paxua, paramin };
 			paramin._controller._overrideParameters = new CorgiControllerParameters { Gravity = 0 };
 			paramin._overrideBehaviorParameters = new CharacterBehaviorParameters();

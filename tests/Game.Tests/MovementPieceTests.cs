@@ -16,7 +16,7 @@ namespace Game.Tests
 		[Fact]
 		public void AJumpPadLaunchesTheCharacterToAGripThatHoldsItUntilItJumpsOff()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			Trigger("Jumper", new Vector3(0, 0.5f, 0), Vector2.one).AddComponent<Jumper>();
 			Trigger("Grip", new Vector3(0, 8, 0), Vector2.one).AddComponent<Grip>();
 			// colliders without a controller or a CharacterBehavior are left alone
@@ -41,7 +41,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheWindOverridesGravityInsideUntilALeverSwitchesItOffAndOnAgain()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			GameObject wind = Trigger("Vento", new Vector3(0, 3, 0), new Vector2(2, 6));
 			CorgiControllerPhysicsVolume2D volume = wind.AddComponent<CorgiControllerPhysicsVolume2D>();
 			volume.ControllerParameters = new CorgiControllerParameters { Gravity = 5 };
@@ -75,7 +75,7 @@ namespace Game.Tests
 		[Fact]
 		public void AMovingGustPushesOnlyCharactersWhileInsideAndGoesAfterItsLifetime()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			CorgiController crate = TestScene.Make<CorgiController>("Caixa", new Vector3(1, 0.5f, 0));
 			crate.DefaultParameters.Gravity = 0;
 			TestScene.Box(crate.gameObject, Vector2.one, false);
@@ -181,9 +181,9 @@ namespace Game.Tests
 		[Fact]
 		public void AShieldOnTheGroundIsLentAndLimasRaisedShieldBouncesAFallingCharacter()
 		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehaviorLima lima = CharacterScene.Character<CharacterBehaviorLima>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(SpriteRenderer));
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(1, new Vector3(0, 4, 0));
+			LevelManager level = TestScene.Level();
+			CharacterBehaviorLima lima = TestScene.Character<CharacterBehaviorLima>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(SpriteRenderer));
+			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(1, new Vector3(0, 4, 0));
 			level.PersonagensInstanciados = new[] { lima, paxua };
 			lima.Permissions.DefendeComEscudo = true;
 			GameObject shield = TestScene.Make("Escudo", new Vector3(0, 1.3f, 0), typeof(EscudoPegavel3));

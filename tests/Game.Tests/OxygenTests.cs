@@ -43,7 +43,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABubbleGivesItsWholeOxygenUpToTheMaximumWithASoundAtMostOnceASecond()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			paxua.Oxigenio = 50;
 			paxua.MaxOxigenio = 100;
 			paxua.PegandoBolhaDeAr = AudioClip.Create("Ar", 44100, 1, 44100, false);
@@ -106,7 +106,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheHealthAndOxygenBarsEaseTowardTheCharactersValues()
 		{
-			CharacterBehavior paxua = PickupTests.Paxua();
+			CharacterBehavior paxua = TestScene.Paxua();
 			EngineLoop.Step();
 			paxua.Health = 50;
 			paxua.Oxigenio = 50;

@@ -6,15 +6,6 @@ namespace Game.Tests
 {
 	public class PickupTests
 	{
-		/// A level whose only character is Paxua, on the floor at x.
-		internal static CharacterBehavior Paxua(float x = 0, params System.Type[] others)
-		{
-			LevelManager level = CharacterScene.Level();
-			CharacterBehavior paxua = CharacterScene.Character<CharacterBehavior>(0, new Vector3(x, 0.5f, 0), others);
-			level.PersonagensInstanciados = new[] { paxua };
-			return paxua;
-		}
-
 		static T Pack<T>(float x) where T : Component
 		{
 			GameObject pack = TestScene.Make(typeof(T).Name + x, new Vector3(x, 0.5f, 0), typeof(T));
@@ -25,7 +16,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnergyAndFuelPacksFillACharacterOnLayer9UpToItsLimits()
 		{
-			CharacterBehavior paxua = Paxua(0, typeof(CharacterJetpack));
+			CharacterBehavior paxua = TestScene.Paxua(0, typeof(CharacterJetpack));
 			paxua._jetpack.JetpackFuelDuration = 5;
 			PackDeEnergia energia = Pack<PackDeEnergia>(2), energia2 = Pack<PackDeEnergia>(4);
 			PackdeFuel fuel = Pack<PackdeFuel>(6), maximo = Pack<PackdeFuel>(8);
@@ -36,7 +27,7 @@ namespace Game.Tests
 			GameObject rock = TestScene.Make("Rock", new Vector3(2, 0.5f, 0));
 			rock.layer = 9;
 			TestScene.Box(rock, Vector2.one, false);
-			CharacterBehavior other = CharacterScene.Character<CharacterBehavior>(1, new Vector3(6, 0.5f, 0));
+			CharacterBehavior other = TestScene.Character<CharacterBehavior>(1, new Vector3(6, 0.5f, 0));
 			other.gameObject.layer = 12;
 			EngineLoop.Step();
 			paxua.Health = 60;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MoreMountains.CorgiEngine;
 using UnityEngine;
 
@@ -67,6 +68,47 @@ namespace Game.Tests
 			EngineLoop.Step();
 			EngineLoop.ReleaseButton(button);
 			EngineLoop.Step();
+		}
+
+		/// A level as the characters need it: a "Regular Camera", the managers and a floor on layer 8 whose
+		/// top is at y 0, from x -50 to 50. Characters stand on layer 9 with a unit box.
+		public static LevelManager Level()
+		{
+			Reset();
+			Make("Regular Camera", new Vector3(0, 0, -10), typeof(CameraController));
+			Make("GameManager", Vector3.zero, typeof(GameManager));
+			GameObject floor = Make("Floor", new Vector3(0, -0.5f, 0));
+			floor.layer = 8;
+			Box(floor, new Vector2(100, 1), false);
+			return Make("LevelManager", Vector3.zero, typeof(LevelManager), typeof(InputManager)).GetComponent<LevelManager>();
+		}
+
+		// The behaviour comes last, so that its Awake finds the other components, as in a loaded scene.
+		public static T Character<T>(int id, Vector3 position, params Type[] others) where T : CharacterBehavior
+		{
+			GameObject go = Make(typeof(T).Name + id, position, others.Append(typeof(T)).ToArray());
+			go.layer = 9;
+			Box(go, Vector2.one, false);
+			go.GetComponent<CorgiController>().PlatformMask = 1 << 8;
+			T character = go.GetComponent<T>();
+			character.id = id;
+			return character;
+		}
+
+		public static GameObject Enemy(Vector3 position)
+		{
+			GameObject enemy = Make("Enemy", position);
+			enemy.layer = 13;
+			return enemy;
+		}
+
+		/// A level whose only character is Paxua, on the floor at x.
+		public static CharacterBehavior Paxua(float x = 0, params Type[] others)
+		{
+			LevelManager level = Level();
+			CharacterBehavior paxua = Character<CharacterBehavior>(0, new Vector3(x, 0.5f, 0), others);
+			level.PersonagensInstanciados = new[] { paxua };
+			return paxua;
 		}
 	}
 }
