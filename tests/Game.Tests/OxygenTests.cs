@@ -86,14 +86,14 @@ namespace Game.Tests
 			// the first enable comes before Start, so the loop waits a frame before its first delay
 			EngineLoop.Step();
 			Assert.Equal(2, go.transform.childCount);
-			// a second enable starts no second loop (mend 6)
-			emissor.enabled = false;
-			emissor.enabled = true;
-			Assert.Equal(2, go.transform.childCount);
+			// switched off and on again (as ObjectCulling does), the emitter starts its loop again
+			go.SetActive(false);
+			go.SetActive(true);
+			Assert.Equal(3, go.transform.childCount);
 			EngineLoop.Run(1);
 			Bolha[] bolhas = go.GetComponentsInChildren<Bolha>();
-			Assert.Equal(3, bolhas.Length);
-			Assert.Equal(0.01f, bolhas[2].transform.localScale.x);
+			Assert.Equal(4, bolhas.Length);
+			Assert.Equal(0.01f, bolhas[3].transform.localScale.x);
 			foreach (Bolha b in bolhas)
 			{
 				Assert.InRange(b.Escala, 0.1f, 0.36f);

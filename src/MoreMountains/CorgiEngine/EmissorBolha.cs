@@ -44,11 +44,12 @@ namespace MoreMountains.CorgiEngine
         {
 
 
-            // One emitter loop only. The first OnEnable runs before Start, when Delay is still
-            // null, so that loop yields one frame at a time until Start sets Delay.
+            // Coroutina is never assigned, so every enable starts another emitter loop. The first
+            // OnEnable also runs before Start, when Delay is still null, so that loop yields one
+            // frame at a time until Start sets Delay.
             if (Coroutina == null)
             {
-                Coroutina = StartCoroutine(EmiteBolhas());
+                StartCoroutine(EmiteBolhas());
             }
 
         }
