@@ -55,6 +55,9 @@ public class BossEletrocutaAgua : MonoBehaviour {
     IEnumerator DesligaDeVez()
     {
         yield return StartCoroutine(SomFadeOut(0.4f));
+        // The boss's stay re-arms the water during the fade.
+        ColisorParticulaEletrocutadora.enabled = false;
+        _moduloEmissao.rate = 0;
         Destroy(this);
     }
     void OnTriggerExit2D(Collider2D collider)

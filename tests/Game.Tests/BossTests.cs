@@ -293,6 +293,9 @@ namespace Game.Tests
 			EngineLoop.Run(0.3f);
 			Assert.Equal(0f, eletrocuta.FonteDeSomDeCodigo.volume);
 			Assert.Null(agua.GetComponent<BossEletrocutaAgua>());
+			// the boss still stands in it, yet the water stays off
+			Assert.False(eletrocuta.ColisorParticulaEletrocutadora.enabled);
+			Assert.Equal(0f, emissao.rateOverTime.constant);
 			Assert.Empty(TestScene.Errors);
 		}
 
