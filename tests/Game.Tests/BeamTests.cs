@@ -81,11 +81,16 @@ namespace Game.Tests
 		{
 			CharacterBehavior player = BeamScene.Player(10);
 			Raio raio = BeamScene.Beam<Raio>(new Vector3(0, 3, 0));
-			EngineLoop.Run(0.5f);
+			// a beam placed off (its contact damage bypassed) fades out harmlessly over the player
+			Raio desligado = BeamScene.Beam<Raio>(new Vector3(10, 3, 0));
+			desligado.Deligado = desligado.GetComponent<CausaDano>().bypassDano = true;
+			// switched off while the cycle narrows it
+			EngineLoop.Run(4.5f);
 			raio.gameObject.SendMessage("Acionar");
 			EngineLoop.Run(1.1f);
 			Assert.True(raio.Deligado);
 			Assert.Equal(0f, raio.transform.localScale.x);
+			Assert.Equal(1000, player.Health);
 			raio.Desligar();
 			player.transform.position = new Vector3(0, 0.5f, 0);
 			EngineLoop.Run(1.1f);
@@ -98,7 +103,8 @@ namespace Game.Tests
 			EngineLoop.Run(1.1f);
 			Assert.Equal(1f, raio.transform.localScale.x);
 			Assert.True(raio.EmitirDanoHabilitado);
-			Assert.True(player.Health < 1000);
+			Assert.Equal(10, raio.DanoMaximo);
+			Assert.Equal(990, player.Health);
 			Assert.Empty(TestScene.Errors);
 		}
 

@@ -97,6 +97,7 @@ namespace MoreMountains.CorgiEngine
 
             if (Deligado)
             {
+                EmitirDanoHabilitado = false;
                 StartCoroutine(DesligandoRaioCo());
             }
             else
@@ -211,8 +212,10 @@ namespace MoreMountains.CorgiEngine
             {
                 Audios[i].volume = 0.1f;
             }
-            // Re-running Start re-reads the scale and sizes from the restored state. Because
-            // Deligado is false by this point, it also starts the on/off cycle again.
+            // Re-running Start re-reads the scale and sizes from the restored state, and DanoMaximo
+            // from the full damage, not the one the cycle scaled down. Because Deligado is false
+            // by this point, it also starts the on/off cycle again.
+            CausaDanos.DanoQueCausa = DanoMaximo;
             Start();
         }
 
