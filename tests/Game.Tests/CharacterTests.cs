@@ -170,6 +170,7 @@ namespace Game.Tests
 			EngineLoop.ReleaseButton("Fire");
 			EngineLoop.Step();
 			Assert.Equal(0, lima.EscudoPosicao);
+			Assert.False(escudo.Trigger.enabled || escudo.Colisor.enabled);
 
 			// looking up ends only while she is the active character
 			level.trocarDePersonagemAtivo(1);

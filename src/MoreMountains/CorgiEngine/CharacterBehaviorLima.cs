@@ -218,6 +218,8 @@ namespace MoreMountains.CorgiEngine
             if (ModoHoldJump) {
                 ModoHoldJump = false;
                 EscudoPosicao = 0;
+                escudoPegavel.Trigger.enabled = false;
+                escudoPegavel.Colisor.enabled = false;
             }
         }
 
