@@ -40,7 +40,7 @@ namespace Game.Tests
 		public static CharacterBehavior Player(float x)
 		{
 			CharacterBehavior player = TestScene.Paxua(x);
-			player.BehaviorParameters.MaxHealth = 1000;
+			player.Health = player.BehaviorParameters.MaxHealth = 1000;
 			return player;
 		}
 	}

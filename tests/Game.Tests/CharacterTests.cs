@@ -117,7 +117,6 @@ namespace Game.Tests
 			CharacterBehaviorLima lima = TestScene.Character<CharacterBehaviorLima>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(SpriteRenderer));
 			CharacterBehavior paxua = TestScene.Character<CharacterBehavior>(1, new Vector3(-10, 0.5f, 0));
 			level.PersonagensInstanciados = new[] { lima, paxua };
-			lima.Health = 100;
 			lima.Permissions.DefendeComEscudo = true;
 			GameObject shield = TestScene.Make("Escudo", new Vector3(0.8f, 0.5f, 0), typeof(EscudoPegavel3));
 			shield.transform.SetParent(lima.transform);

@@ -120,7 +120,7 @@ namespace Game.Tests
 			painel.RemoveWater2D();
 			painel.RemoveScriptsPersonagem();
 			EngineLoop.Step();
-			Assert.Equal(new Component[] { paxua.transform, water }, paxua.GetComponents<Component>());
+			Assert.Equal(new Component[] { paxua.transform, paxua.GetComponent<SpriteRenderer>(), water }, paxua.GetComponents<Component>());
 			Assert.True(water.Water2DSimulation == null);
 			Assert.NotNull(other.GetComponent<Animator>());
 

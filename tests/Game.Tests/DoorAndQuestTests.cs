@@ -177,7 +177,6 @@ namespace Game.Tests
 		{
 			Reset();
 			CharacterBehavior player = Player(new Vector3(-10, 0, 0));
-			player.spriterenderer = player.GetComponent<SpriteRenderer>();
 			GameObject parede = Make("Parede", Vector3.zero, typeof(Animator), typeof(SpriteRenderer));
 			SpriteRenderer sprite = parede.GetComponent<SpriteRenderer>();
 			sprite.sortingLayerName = "Casas";
@@ -220,7 +219,8 @@ namespace Game.Tests
 			Press("Jump");
 			EngineLoop.Run(0.3f);
 			Assert.False(casa.dentro);
-			Assert.Equal(0, player.spriterenderer.sortingOrder);
+			Assert.Equal("Personagens", player.spriterenderer.sortingLayerName);
+			Assert.Equal(10, player.spriterenderer.sortingOrder);
 			Assert.Equal(1f, sprite.material.color.a);
 			Assert.Empty(Errors);
 		}

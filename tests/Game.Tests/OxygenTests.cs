@@ -44,10 +44,11 @@ namespace Game.Tests
 		public void ABubbleGivesItsWholeOxygenUpToTheMaximumWithASoundAtMostOnceASecond()
 		{
 			CharacterBehavior paxua = TestScene.Paxua();
-			paxua.Oxigenio = 50;
-			paxua.MaxOxigenio = 100;
+			// MaxOxigenio left at 0 takes the starting oxygen
+			paxua.Oxigenio = 100;
 			paxua.PegandoBolhaDeAr = AudioClip.Create("Ar", 44100, 1, 44100, false);
 			EngineLoop.Run(1.1f);
+			paxua.Oxigenio = 50;
 			Bolha bolha = Bubble(new Vector3(0, 0.5f, 0));
 			bolha.Oxigenio = 20.7f;
 			EngineLoop.Step();

@@ -47,10 +47,13 @@ namespace Game.Tests
 			return box;
 		}
 
-		/// A level's only player (tag Player, layer 9, no gravity), made active by the level's LevelManager.
+		/// A level's only player (tag Player, layer 9, no gravity, drawn on Personagens/10), made active by the
+		/// level's LevelManager.
 		public static CharacterBehavior Player(Vector3 position)
 		{
 			GameObject go = Make("Player", position, typeof(CorgiController), typeof(Animator), typeof(SpriteRenderer));
+			go.GetComponent<SpriteRenderer>().sortingLayerName = "Personagens";
+			go.GetComponent<SpriteRenderer>().sortingOrder = 10;
 			go.tag = "Player";
 			go.layer = 9;
 			Box(go, Vector2.one, false);

@@ -9,7 +9,7 @@ namespace MoreMountains.CorgiEngine
 	/// the LevelManager's active one, takes damage, dies and respawns through the LevelManager, and feeds
 	/// its animator.
 	/// </summary>
-	[RequireComponent(typeof(CorgiController))]
+	[RequireComponent(typeof(CorgiController), typeof(SpriteRenderer))]
 	public class CharacterBehavior : MonoBehaviour
 	{
 		public CharacterBehaviorParameters BehaviorParameters = new CharacterBehaviorParameters();
@@ -72,10 +72,15 @@ namespace MoreMountains.CorgiEngine
 		// the behaviour parameters a physics volume overrides, else the character's own
 		CharacterBehaviorParameters Parametros { get { return _overrideBehaviorParameters ?? BehaviorParameters; } }
 
-		/// Cached in Awake, so that subclasses replacing Start (Lima) have them too.
+		/// Cached in Awake, so that subclasses replacing Start (Lima) have them too, with the health and
+		/// the sorting layer and order that a character leaving a house (EntrarNaCasinha) gets back.
 		protected virtual void Awake()
 		{
 			_controller = GetComponent<CorgiController>();
+			spriterenderer = GetComponent<SpriteRenderer>();
+			_SortingLayerBackup = spriterenderer.sortingLayerID;
+			_layer = spriterenderer.sortingOrder;
+			Health = BehaviorParameters.MaxHealth;
 			_animator = GetComponent<Animator>();
 			_jetpack = GetComponent<CharacterJetpack>();
 			_shoot = GetComponent<CharacterShoot>();
@@ -88,7 +93,8 @@ namespace MoreMountains.CorgiEngine
 			_initialScale = transform.localScale;
 			_isFacingRight = transform.localScale.x > 0;
 			_originalGravity = _controller.Parameters.Gravity;
-			Health = BehaviorParameters.MaxHealth;
+			// A maximum of zero counts as unset, so the starting oxygen becomes the maximum.
+			if (MaxOxigenio == 0) MaxOxigenio = Oxigenio;
 			BehaviorState.Initialize();
 			BehaviorState.NumberOfJumpsLeft = BehaviorParameters.NumberOfJumps;
 		}
