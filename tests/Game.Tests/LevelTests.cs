@@ -138,11 +138,15 @@ namespace Game.Tests
 			hipster.RespawnInfinito = true;
 			level.TempoParaRenascer = 2;
 			level.CheckPointAtual = TestScene.Make("CheckPoint", new Vector3(0, 3, 0), typeof(CheckPoint)).GetComponent<CheckPoint>();
-			EngineLoop.Step();
+			EngineLoop.Run(1);
+			// grown on the floor, it stands back on its top and walks on
 			hipster.Grow(2);
+			EngineLoop.SetAxis("Horizontal", 1);
 			EngineLoop.Run(0.5f);
+			EngineLoop.SetAxis("Horizontal", 0);
 			Assert.Equal(2f, hipster.transform.localScale.y);
 			Assert.Equal(1f, hipster.transform.position.y, 3);
+			Assert.True(hipster.transform.position.x > 1);
 
 			hipster.TakeDamage(10, TestScene.Enemy(Vector3.zero));
 			Assert.Equal(Vector3.one, hipster.transform.localScale);

@@ -113,7 +113,8 @@ namespace MoreMountains.CorgiEngine
 		}
 
 		// Three rays across the box's side along dir (an axis): shortens passo to the nearest platform
-		// within it (or within the skin) and says whether one was met.
+		// within it (or within the skin) and says whether one was met. Downward, a box that reaches into
+		// a platform (grown, or set down too low) is put back on its top.
 		bool Mover(Vector2 dir, ref float passo, ref RaycastHit2D parede)
 		{
 			Vector2 meio = Meio(), lado = new Vector2(dir.y, dir.x);
@@ -124,7 +125,7 @@ namespace MoreMountains.CorgiEngine
 			{
 				RaycastHit2D hit = Physics2D.Raycast(Centro() + lado * largura * i, dir, alcance + distancia + Pele, PlatformMask);
 				if (!hit || hit.distance - alcance > distancia + Pele) continue;
-				distancia = Mathf.Clamp(hit.distance - alcance, 0, distancia);
+				distancia = Mathf.Clamp(hit.distance - alcance, dir.y < 0 ? -alcance : 0, distancia);
 				parede = hit;
 				bateu = true;
 			}
