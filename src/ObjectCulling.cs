@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using MoreMountains.CorgiEngine;
 
 /// <summary>
 /// Puts every object on Layers into a grid of clusters that spans their bounding box. Only the
@@ -305,11 +306,11 @@ public class ObjectCulling : MonoBehaviour
 		ClusterAtualX = (int)((pos.x - PontoDeInicioCluster.x) / TamanhoDosClusters.x);
 		ClusterAtualY = (int)((pos.y - PontoDeInicioCluster.y) / TamanhoDosClusters.y);
 
-		// While a scan is running the previous cluster is left unchanged, so the move is retried
-		// on the next frame.
+		// While a scan is running, or the debug panel has switched the culling updates off, the
+		// previous cluster is left unchanged, so the move is retried on a later frame.
 		if (ClusterAtualX != ClusterAnteriorX || ClusterAtualY != ClusterAnteriorY)
 		{
-			if (!CoroutinaLigada)
+			if (!CoroutinaLigada && GameManager.UpdateCulling)
 			{
 				CoroutinaLigada = true;
 				Coroutina = StartCoroutine(ScannCulling());

@@ -48,6 +48,16 @@ namespace Game.Tests
 			Assert.Equal(5, culling.NumeroDeClustersX);
 			Assert.False(near.activeSelf || farther.activeSelf);
 			Assert.True(far.activeSelf);
+
+			// with the debug panel's culling switch off, a move changes nothing until it is on again
+			KillThem painel = DebugPanelTests.Panel("");
+			painel.LigarDesligarUpdateCulling();
+			camera.transform.position = Vector3.zero;
+			EngineLoop.Run(0.1f);
+			Assert.False(near.activeSelf);
+			painel.LigarDesligarUpdateCulling();
+			EngineLoop.Step();
+			Assert.True(near.activeSelf);
 			Assert.Empty(TestScene.Errors);
 		}
 

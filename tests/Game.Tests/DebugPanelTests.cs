@@ -11,7 +11,7 @@ namespace Game.Tests
 	public class DebugPanelTests
 	{
 		// The panel as the scene holds it: the name field, the culling toggle and the log on child 2.
-		static KillThem Panel(string entrada)
+		internal static KillThem Panel(string entrada)
 		{
 			GameObject panel = new GameObject("PainelDebug");
 			foreach (System.Type part in new[] { typeof(InputField), typeof(Toggle), typeof(Text) })
@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePanelPausesAndSetsFrameRateVSyncQualityAndCullingUpdates()
+		public void ThePanelPausesAndSetsFrameRateVSyncAndQuality()
 		{
 			TestScene.Reset();
 			GameManager gameManager = TestScene.Make<GameManager>("GameManager");
@@ -56,10 +56,6 @@ namespace Game.Tests
 			Assert.Equal("V-sync: 0", painel.LogUi.text);
 			painel.SetQualidade(3);
 			Assert.Equal(3, QualitySettings.GetQualityLevel());
-			bool culling = GameManager.UpdateCulling;
-			painel.LigarDesligarUpdateCulling();
-			Assert.Equal(!culling, GameManager.UpdateCulling);
-			painel.LigarDesligarUpdateCulling();
 
 			painel.Kill();
 			EngineLoop.Step();

@@ -8,7 +8,8 @@ namespace MoreMountains.CorgiEngine
 	/// </summary>
 	public class GameManager : PersistentSingleton<GameManager>
 	{
-		public static bool UpdateCulling;
+		/// whether ObjectCulling follows the camera (the debug panel's switch)
+		public static bool UpdateCulling = true;
 		public int Points;
 		public int TargetFrameRate;
 		/// whether the InputManager hands the input to the player
