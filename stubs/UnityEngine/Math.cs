@@ -353,32 +353,14 @@ namespace UnityEngine
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 
-    // Xorshift128, seeded like Unity's InitState; the first seed is 0 so runs repeat.
+    // Draws from System.Random, made anew by InitState; the first seed is 0 so runs repeat.
     public static class Random
     {
-        static uint s0, s1, s2, s3;
-        static Random() { InitState(0); }
-        public static void InitState(int seed)
-        {
-            s0 = (uint)seed; s1 = s0 * 1812433253u + 1; s2 = s1 * 1812433253u + 1; s3 = s2 * 1812433253u + 1;
-        }
-        static uint Next()
-        {
-            uint t = s0 ^ (s0 << 11);
-            s0 = s1; s1 = s2; s2 = s3;
-            return s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
-        }
-        public static float value => (Next() & 0x7FFFFFu) / (float)0x7FFFFF;
+        static System.Random random = new System.Random(0);
+        public static void InitState(int seed) { random = new System.Random(seed); }
+        public static float value => (float)random.NextDouble();
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            if (maxExclusive > minInclusive) return (int)(minInclusive + Next() % (uint)(maxExclusive - minInclusive));
-            if (maxExclusive < minInclusive) return (int)(minInclusive - Next() % (uint)(minInclusive - maxExclusive));
-            return minInclusive;
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get { float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
-        }
+        public static int Range(int minInclusive, int maxExclusive) =>
+            maxExclusive >= minInclusive ? random.Next(minInclusive, Math.Max(minInclusive + 1, maxExclusive)) : minInclusive - random.Next(minInclusive - maxExclusive);
     }
 }
