@@ -66,7 +66,7 @@ namespace UnityEngine
         {
             if (c.destroyed || !c.go.live) return;
             if (!c.awoken) { c.awoken = true; Call(c, "Awake"); }
-            if (c is Behaviour b && b.enabled && !c.onEnabled && c.go.live && !c.destroyed) { c.onEnabled = true; Call(c, "OnEnable"); }
+            if ((!(c is Behaviour b) || b.enabled) && !c.onEnabled && c.go.live && !c.destroyed) { c.onEnabled = true; Call(c, "OnEnable"); }
         }
 
         internal static void Disable(Component c)

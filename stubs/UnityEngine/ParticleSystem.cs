@@ -52,8 +52,9 @@ namespace UnityEngine
 
         ParticleSystem[] Family(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
 
-        // Unity's playOnAwake default; a system that does not loop ends after its duration.
-        void Awake() => Play(false);
+        // Unity's playOnAwake default, on every activation of its object; a system that does not loop
+        // ends after its duration.
+        void OnEnable() => Play(false);
         void Update()
         {
             if (!playing) return;

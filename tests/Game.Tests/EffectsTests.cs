@@ -178,6 +178,12 @@ namespace Game.Tests
 			EngineLoop.Run(0.2f);
 			Assert.True(burst == null);
 			Assert.True(pooled != null && !pooled.activeSelf);
+			// taken from the pool again, it plays its whole duration once more
+			pooled.SetActive(true);
+			EngineLoop.Run(1);
+			Assert.True(pooled.activeSelf);
+			EngineLoop.Run(0.8f);
+			Assert.False(pooled.activeSelf);
 		}
 
 		[Fact]
