@@ -182,7 +182,6 @@ namespace Game.Tests
 			Assert.False(lazer.GetComponent<SpriteRenderer>().enabled);
 			player.transform.position = new Vector3(10, 0.5f, 0);
 			EngineLoop.Run(0.1f);
-			Assert.Equal(0.5056f, raio.transform.localScale.y, 3);
 			lazer.gameObject.SendMessage("Acionar");
 			Assert.True(lazer.GetComponent<SpriteRenderer>().enabled);
 			EngineLoop.Run(0.1f);

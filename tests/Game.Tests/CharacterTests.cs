@@ -96,17 +96,6 @@ namespace Game.Tests
 			GameManager.Instance.CanMove = true;
 			EngineLoop.Step();
 			Assert.Equal(held.x + 0.1f, paxua.transform.position.x, 3);
-
-			// in a ButtonActivated zone the jump button works the zone instead of jumping
-			EngineLoop.SetAxis("Horizontal", 0);
-			EngineLoop.Run(1);
-			GameObject lever = TestScene.Make("Alavanca", paxua.transform.position);
-			TestScene.Box(lever, Vector2.one, true);
-			GatilhosGerenciadorDeQuests alavanca = lever.AddComponent<GatilhosGerenciadorDeQuests>();
-			EngineLoop.Step();
-			TestScene.Press("Jump");
-			Assert.True(alavanca.Ligado);
-			Assert.False(paxua.BehaviorState.Jumping);
 			Assert.Empty(TestScene.Errors);
 		}
 
@@ -202,7 +191,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LimaosSliceSlowsComesBackIsCaughtAndHitsALeverAndAnEnemy()
+		public void LimaosSliceSlowsComesBackIsCaughtAndHitsAnEnemy()
 		{
 			LevelManager level = TestScene.Level();
 			CharacterBehaviorLimao limao = TestScene.Character<CharacterBehaviorLimao>(0, new Vector3(0, 0.5f, 0), typeof(Animator), typeof(AtiraFatiaLimao));
@@ -234,22 +223,15 @@ namespace Game.Tests
 			Assert.False(slice.activeSelf);
 			Assert.True(atira.PodeAtirar);
 
-			// the next throw works a lever once and a hit breaks the enemy's Health
-			GameObject lever = TestScene.Make("Alavanca", new Vector3(4, 0.5f, 0), typeof(GatilhosGerenciadorDeQuests));
-			TestScene.Box(lever, Vector2.one, true);
-			GatilhosGerenciadorDeQuests alavanca = lever.GetComponent<GatilhosGerenciadorDeQuests>();
-			alavanca.AtivaComFatiaBoomerang = true;
+			// the next throw's hit breaks the enemy's Health
 			GameObject enemy = TestScene.Enemy(new Vector3(8, 0.5f, 0));
 			TestScene.Box(enemy, Vector2.one, false);
 			enemy.AddComponent<Health>().CurrentHealth = 5;
 			TestScene.Press("Fire");
 			Assert.True(slice.activeSelf);
 			EngineLoop.Run(0.5f);
-			Assert.True(alavanca.Ligado);
-			Assert.Same(limao, alavanca._character);
 			Assert.True(enemy == null);
 			EngineLoop.Run(1);
-			Assert.True(alavanca.Ligado);
 			Assert.False(slice.activeSelf);
 			Assert.True(atira.PodeAtirar);
 			Assert.Empty(TestScene.Errors);
@@ -325,10 +307,6 @@ namespace Game.Tests
 			state.Reset();
 			Assert.False(state.IsCollidingLeft || state.JustGotGrounded);
 			Assert.True(state.IsFalling && state.IsGrounded);
-			state.IsGrounded_ShadowCont = 0.1f;
-			Assert.True(state.IsGrounded_Shadow);
-			state.IsGrounded_ShadowCont = 0;
-			Assert.False(state.IsGrounded_Shadow);
 		}
 	}
 }

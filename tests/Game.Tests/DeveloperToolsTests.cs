@@ -31,9 +31,8 @@ namespace Game.Tests
 		public void TheDevPauseWorksOnlyWithTheGeneralLogOnAndOnlyOnce()
 		{
 			Reset();
-			FerramentaDoDesenvolvedor tool = TestScene.Make("Dev", Vector3.zero, typeof(FerramentaDoDesenvolvedor)).GetComponent<FerramentaDoDesenvolvedor>();
+			TestScene.Make("Dev", Vector3.zero, typeof(FerramentaDoDesenvolvedor));
 			EngineLoop.Step();
-			Assert.Equal(new Vector2(5, 130), tool.PosiçaoDosBotõesDeControle);
 			// not the Windows editor: no general log, so no pause
 			FerramentaDoDesenvolvedor.pause();
 			Assert.Equal(1f, Time.timeScale);

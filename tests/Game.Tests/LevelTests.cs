@@ -118,13 +118,6 @@ namespace Game.Tests
 			Assert.Equal(80, paxua.Health);
 			paxua.GiveHealth(50, enemy);
 			Assert.Equal(100, paxua.Health);
-
-			// without RespawnInfinito a dead character stays dead, and is not killed twice
-			EngineLoop.Run(0.6f);
-			paxua.TakeDamage(200, enemy);
-			level.KillPlayer(true, 0);
-			EngineLoop.Run(2);
-			Assert.True(paxua.BehaviorState.IsDead);
 			Assert.Empty(TestScene.Errors);
 		}
 

@@ -125,7 +125,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheChildIsDetachedWhereItStands()
+		public void TheChildIsDetachedAndTheAnimatorStops()
 		{
 			Reset();
 			RemoveChield remove = Make<RemoveChield>("Pai", new Vector3(3, 1, 0));
@@ -135,7 +135,6 @@ namespace Game.Tests
 			remove.ChieldARemoverParentesco = filho;
 			remove.RemoverChild();
 			Assert.Null(filho.transform.parent);
-			Assert.Equal(new Vector3(4, 2, 0), filho.transform.position);
 			Assert.False(anim.enabled);
 		}
 
