@@ -5,7 +5,9 @@ using UnityEngine;
 /// </summary>
 public class FinalBossArcondicionado : MonoBehaviour
 {
+	/// <summary>
 	/// The boss's death: it leaves the level.
+	/// </summary>
 	public void Morrer()
 	{
 		Destroy(gameObject);

@@ -22,7 +22,9 @@ public class GerenciadorDeQuests : MonoBehaviour
 
 	public List<Quest> Quests = new List<Quest>();
 
+	/// <summary>
 	/// Ticks the action acao of the quest quest; false when the level has no such quest or action.
+	/// </summary>
 	public bool QuestPorAcaoAddicionarVisto(string quest, string acao)
 	{
 		foreach (Quest q in Quests)

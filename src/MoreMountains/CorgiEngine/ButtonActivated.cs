@@ -29,7 +29,9 @@ namespace MoreMountains.CorgiEngine
 			OnEnable2();
 		}
 
+		/// <summary>
 		/// A hook for subclasses, called at the end of OnEnable.
+		/// </summary>
 		public virtual void OnEnable2() { }
 
 		protected virtual void OnTriggerEnter2D(Collider2D collider)
@@ -62,7 +64,9 @@ namespace MoreMountains.CorgiEngine
 			return _buttonA == null;
 		}
 
+		/// <summary>
 		/// The "GUI/ButtonA" prompt above the zone, faded in over 0.2 s.
+		/// </summary>
 		public virtual void ShowPrompt()
 		{
 			_buttonA = (GameObject)Instantiate(Resources.Load("GUI/ButtonA"), _collider.bounds.center + PromptRelativePosition, Quaternion.identity, transform);
@@ -71,7 +75,9 @@ namespace MoreMountains.CorgiEngine
 			StartCoroutine(MMFade.FadeSprite(sprite, 0.2f, Color.white));
 		}
 
+		/// <summary>
 		/// Fades the prompt out and destroys it.
+		/// </summary>
 		public virtual IEnumerator HidePrompt()
 		{
 			GameObject prompt = _buttonA;
@@ -81,7 +87,9 @@ namespace MoreMountains.CorgiEngine
 			Destroy(prompt);
 		}
 
+		/// <summary>
 		/// What the button does, pressed while a character stands in the zone.
+		/// </summary>
 		public abstract void TriggerButtonAction();
 	}
 }

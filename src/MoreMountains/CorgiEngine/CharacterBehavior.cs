@@ -72,8 +72,10 @@ namespace MoreMountains.CorgiEngine
 		// the behaviour parameters a physics volume overrides, else the character's own
 		CharacterBehaviorParameters Parametros { get { return _overrideBehaviorParameters ?? BehaviorParameters; } }
 
+		/// <summary>
 		/// Cached in Awake, so that subclasses replacing Start (Lima) have them too, with the health and
 		/// the sorting layer and order that a character leaving a house (EntrarNaCasinha) gets back.
+		/// </summary>
 		protected virtual void Awake()
 		{
 			_controller = GetComponent<CorgiController>();
@@ -117,7 +119,9 @@ namespace MoreMountains.CorgiEngine
 			UpdateAnimator();
 		}
 
+		/// <summary>
 		/// Looking up or crouching on the ground, and the landing effect.
+		/// </summary>
 		protected virtual void VerticalMovement()
 		{
 			bool noChao = _controller.State.IsGrounded;
@@ -131,7 +135,9 @@ namespace MoreMountains.CorgiEngine
 
 		public void SetVerticalMove(float value) { _verticalMove = value; }
 
+		/// <summary>
 		/// Jumps JumpHeight high while jumps are left: NumberOfJumps counts the one from the ground.
+		/// </summary>
 		public void JumpStart()
 		{
 			if (!BehaviorState.CanMoveFreely || !BehaviorState.CanJump || BehaviorState.IsDead || BehaviorState.NumberOfJumpsLeft <= 0) return;
@@ -142,7 +148,9 @@ namespace MoreMountains.CorgiEngine
 			_controller.SetVerticalForce(Mathf.Sqrt(2f * Parametros.JumpHeight * Mathf.Abs(_controller.Parameters.Gravity)));
 		}
 
+		/// <summary>
 		/// Letting go of the button while rising halves the rise.
+		/// </summary>
 		public void JumpStop()
 		{
 			_jumpButtonPressed = BehaviorState.JustStartedJumping = false;
@@ -184,8 +192,10 @@ namespace MoreMountains.CorgiEngine
 			_animator.SetBool(H_E_Morreu, BehaviorState.Morreu);
 		}
 
+		/// <summary>
 		/// A hit while not immune: layers 12 and 13 (enemies, hazards) pass through the player's layer 9 for
 		/// half a second, and the health lost kills at 0 or less, else hurts with a red flicker.
+		/// </summary>
 		public virtual void TakeDamage(int damage, GameObject instigator)
 		{
 			if (Imunidade) return;
@@ -212,7 +222,9 @@ namespace MoreMountains.CorgiEngine
 			_controller.SetForce(Vector2.zero);
 		}
 
+		/// <summary>
 		/// Back to life at the point, with full health and its collisions back.
+		/// </summary>
 		public void RespawnAt(Vector3 ponto)
 		{
 			transform.position = ponto;
@@ -224,7 +236,9 @@ namespace MoreMountains.CorgiEngine
 			_controller.SetForce(Vector2.zero);
 		}
 
+		/// <summary>
 		/// Pulled by a plug (Desplugar): the "outros" animations take over until ForcaPlugOut.
+		/// </summary>
 		public virtual void ForcaPlugIn()
 		{
 			if (_animator != null) _animator.SetBool("outros", true);
@@ -245,14 +259,18 @@ namespace MoreMountains.CorgiEngine
 			if (SomTomandoDano != null) SoundManager.Instance.PlaySound(SomTomandoDano, transform.position);
 		}
 
+		/// <summary>
 		/// Drops the override parameters and walks at WalkSpeed again.
+		/// </summary>
 		public void ResetParameters()
 		{
 			_overrideBehaviorParameters = null;
 			BehaviorParameters.MovementSpeed = BehaviorParameters.WalkSpeed;
 		}
 
+		/// <summary>
 		/// The hurt animation: hurt and immune for half a second.
+		/// </summary>
 		public IEnumerator AnimacaoTomandoDano()
 		{
 			levandoDano = Imunidade = true;
@@ -262,7 +280,9 @@ namespace MoreMountains.CorgiEngine
 			if (_animator != null) _animator.SetBool("TomandoDano", false);
 		}
 
+		/// <summary>
 		/// A frame later, once the collider has its new size, the controller's rays follow it.
+		/// </summary>
 		public IEnumerator RecalculateRaysCo()
 		{
 			yield return null;

@@ -17,7 +17,9 @@ namespace MoreMountains.CorgiEngine
 		public float JetpackFuelDurationLeft;
 		public ButtonActivated ButtonActivatedZone;
 
+		/// <summary>
 		/// A living character, free to move, jump, hit and fly, doing none of it yet.
+		/// </summary>
 		public void Initialize()
 		{
 			CanMoveFreely = CanJump = CanMelee = CanJetpack = true;

@@ -7,12 +7,12 @@ namespace MoreMountains.CorgiEngine
 	/// </summary>
 	public class CharacterShoot : MonoBehaviour
 	{
-		public Vector2 Direcao = Vector2.right;
-
-		/// Turns the weapon round with the character.
+		/// <summary>
+		/// Turns the weapon round with the character: it sits on the character, whose flipped scale
+		/// already turns it, so nothing is left to do here.
+		/// </summary>
 		public void Flip()
 		{
-			Direcao = -Direcao;
 		}
 	}
 }

@@ -48,7 +48,9 @@ namespace MoreMountains.CorgiEngine
 			SetRaysParameters();
 		}
 
+		/// <summary>
 		/// Takes the box the rays leave from: the collider's size and offset now.
+		/// </summary>
 		public void SetRaysParameters()
 		{
 			if (_box == null) return;
@@ -139,7 +141,9 @@ namespace MoreMountains.CorgiEngine
 			_empurrao = force.x;
 		}
 
+		/// <summary>
 		/// The character's own horizontal speed, plus what is left of a push.
+		/// </summary>
 		public void SetHorizontalForce(float x) { Speed.x = x + _empurrao; }
 
 		public void SetVerticalForce(float y) { Speed.y = y; }
@@ -150,7 +154,9 @@ namespace MoreMountains.CorgiEngine
 			_empurrao += x;
 		}
 
+		/// <summary>
 		/// Back to the default parameters and gravity.
+		/// </summary>
 		public void ResetParameters()
 		{
 			_overrideParameters = null;
@@ -167,7 +173,9 @@ namespace MoreMountains.CorgiEngine
 			SetRaysParameters();
 		}
 
+		/// <summary>
 		/// Whether no platform above keeps the box from its original height.
+		/// </summary>
 		public bool CanGoBackToOriginalSize()
 		{
 			if (_box == null) return true;
@@ -175,7 +183,9 @@ namespace MoreMountains.CorgiEngine
 			return !Physics2D.Raycast(_box.bounds.center, Vector2.up, _box.bounds.extents.y + falta, PlatformMask);
 		}
 
+		/// <summary>
 		/// The character falls through every platform (a death jump off the screen).
+		/// </summary>
 		public void CollisionsOff() { PlatformMask = 0; }
 
 		public void CollisionsOn() { PlatformMask = _platformMaskSave; }
@@ -186,7 +196,9 @@ namespace MoreMountains.CorgiEngine
 			State.OnAMovingPlatform = false;
 		}
 
+		/// <summary>
 		/// Passes through the layer of the platform stood on for that long.
+		/// </summary>
 		public IEnumerator DisableCollisionsWithMovingPlatforms(float duration)
 		{
 			if (_chao == null) yield break;
@@ -195,7 +207,9 @@ namespace MoreMountains.CorgiEngine
 			PlatformMask = _platformMaskSave;
 		}
 
+		/// <summary>
 		/// Takes the character's control away (no walking, jumping or flying); congelar also holds it still.
+		/// </summary>
 		public void TravaPersonagem(bool congelar)
 		{
 			if (_CharacterBehavior != null)

@@ -19,7 +19,9 @@ namespace MoreMountains.CorgiEngine
 			DialogueText.color = textColor;
 		}
 
+		/// <summary>
 		/// Shows the button hint when the player moves the dialogue on by button.
+		/// </summary>
 		public void ButtonActive(bool state)
 		{
 			ButtonA.SetActive(state);

@@ -22,7 +22,9 @@ namespace MoreMountains.CorgiEngine
 			Points += points;
 		}
 
+		/// <summary>
 		/// Stops time, or starts it again when it is stopped.
+		/// </summary>
 		public void Pause()
 		{
 			if (Time.timeScale > 0) Time.timeScale = 0;
@@ -34,7 +36,9 @@ namespace MoreMountains.CorgiEngine
 			Time.timeScale = 1;
 		}
 
+		/// <summary>
 		/// Takes the controls away, the player standing still, until CanMove is set again.
+		/// </summary>
 		public void FreezeCharacter()
 		{
 			CanMove = false;

@@ -35,8 +35,10 @@ namespace MoreMountains.CorgiEngine
 			SceneManager.LoadScene(levelName);
 		}
 
+		/// <summary>
 		/// Kills the character of that id; with respawn it comes back at the last checkpoint passed, and
 		/// so do the level's respawn listeners (coins, stimpacks).
+		/// </summary>
 		public void KillPlayer(bool respawn, int id)
 		{
 			CharacterBehavior personagem = PersonagensInstanciados[id];
@@ -53,7 +55,9 @@ namespace MoreMountains.CorgiEngine
 				ouvinte.onPlayerRespawnInThisCheckpoint(CheckPointAtual, personagem);
 		}
 
+		/// <summary>
 		/// Makes that character the one the input drives, unless switching is locked.
+		/// </summary>
 		public void trocarDePersonagemAtivo(int id)
 		{
 			if (!travarTrocaDePersonagens) Ativar(id);

@@ -5,7 +5,9 @@ namespace MoreMountains.CorgiEngine
 {
 	public class SoundManager : PersistentSingleton<SoundManager>
 	{
+		/// <summary>
 		/// Plays the clip once from a source at the location, removed when the clip ends.
+		/// </summary>
 		public void PlaySound(AudioClip sfx, Vector3 location)
 		{
 			if (sfx == null) return;

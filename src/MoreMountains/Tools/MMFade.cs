@@ -5,7 +5,9 @@ namespace MoreMountains.Tools
 {
 	public static class MMFade
 	{
+		/// <summary>
 		/// Moves the sprite's material colour to color over duration seconds; stops if the sprite is destroyed.
+		/// </summary>
 		public static IEnumerator FadeSprite(SpriteRenderer target, float duration, Color color)
 		{
 			Color start = target.material.color;
