@@ -6,10 +6,8 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal AnimatorStateInfo(int hash, float time) { fullPathHash = shortNameHash = hash; normalizedTime = time; }
+        internal AnimatorStateInfo(int hash, float time) { fullPathHash = hash; normalizedTime = time; }
         public int fullPathHash { get; }
-        public int shortNameHash { get; }
-        public int nameHash => fullPathHash;
         public float normalizedTime { get; }
         // Every state lasts 1 second in the stand-in.
         public float length => 1f;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error = 0, Log = 3, Exception = 4 }
 
     public static class Application
     {
@@ -15,7 +15,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
-        public static void LoadLevel(string name) => SceneManager.LoadScene(name);
 
         internal static void Log(string condition, string stackTrace, LogType type)
         {
@@ -41,7 +40,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Log);
-        public static void LogWarning(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Warning);
         public static void LogError(object message) => Application.Log(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Error);
         public static void LogException(Exception exception) =>
             Application.Log(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);

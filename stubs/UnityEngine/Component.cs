@@ -16,12 +16,9 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string tag) => go.CompareTag(tag);
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 
@@ -123,7 +120,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Methods(GetType(), methodName).First(m => m.GetParameters().Length == 0).Invoke(this, null));
         public void StopCoroutine(Coroutine routine) { if (!(routine is null)) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Coroutine.all.ForEach(c => c.done |= c.routine == routine && ReferenceEquals(c.owner, this));
         public void StopAllCoroutines() => Coroutine.all.ForEach(c => c.done |= ReferenceEquals(c.owner, this));
 
         public void Invoke(string methodName, float time) => Coroutine.invokes.Add((this, methodName, Time.now + time));

@@ -61,7 +61,6 @@ namespace UnityEngine
             QualitySettings.vSyncCount = 1;
             QualitySettings.level = 0;
             AudioListener.volume = 1f;
-            AudioListener.pause = false;
             Random.InitState(0);
         }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, typeof(Transform)) { }
         public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool prefab, Type transformType)
@@ -65,7 +64,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1 })
-                    if (t != null && GetComponent(t) is null)
+                    if (t != null && !comps.Any(t.IsInstanceOfType))
                     {
                         if (typeof(Transform).IsAssignableFrom(t)) transform.Replace((Transform)Activator.CreateInstance(t, true));
                         else AddComponent(t);
@@ -75,7 +74,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
@@ -91,13 +89,6 @@ namespace UnityEngine
             if (!includeInactive && !activeInHierarchy) return;
             found.AddRange(comps.OfType<T>());
             foreach (Transform child in transform) child.gameObject.Collect(found, includeInactive);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; !(t is null); t = t.parent)
-                if (t.gameObject.activeInHierarchy)
-                    foreach (var c in t.gameObject.comps) if (c is T found) return found;
-            return default;
         }
 
         public void SendMessage(string methodName) => Send(methodName, null, false);

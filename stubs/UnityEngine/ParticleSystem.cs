@@ -11,10 +11,7 @@ namespace UnityEngine
         public struct MinMaxCurve
         {
             public float constant { get; set; }
-            public float constantMin { get; set; }
-            public float constantMax { get; set; }
             public MinMaxCurve(float constant) : this() { this.constant = constant; }
-            public MinMaxCurve(float min, float max) : this() { constantMin = min; constantMax = max; }
             public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
@@ -43,11 +40,9 @@ namespace UnityEngine
         // Obsolete in Unity: emission.enabled under its old name.
         public bool enableEmission { get => emitting; set => emitting = value; }
         public bool isPlaying => playing;
-        public float time => elapsed;
 
         public void Play(bool withChildren = true) { foreach (var p in Family(withChildren)) p.playing = true; }
         public void Stop(bool withChildren = true) { foreach (var p in Family(withChildren)) { p.playing = false; p.elapsed = 0f; } }
-        public void Clear(bool withChildren = true) { }
         public bool IsAlive(bool withChildren = true) => Array.Exists(Family(withChildren), p => p.playing);
 
         ParticleSystem[] Family(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };

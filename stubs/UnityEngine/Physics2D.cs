@@ -11,19 +11,15 @@ namespace UnityEngine
         static readonly HashSet<int> ignored = new HashSet<int>();
         static Dictionary<(int, int), (Collider2D a, Collider2D b)> pairs = new Dictionary<(int, int), (Collider2D a, Collider2D b)>();
 
-        public static Vector2 gravity { get; set; }
+        static readonly Vector2 gravity = new Vector2(0f, -9.81f);
         public static int velocityIterations { get; set; }
         public static int positionIterations { get; set; }
-        public static bool queriesHitTriggers { get; set; }
-        public static bool queriesStartInColliders { get; set; }
 
         static Physics2D() => Reset();
         internal static void Reset()
         {
-            gravity = new Vector2(0f, -9.81f);
             velocityIterations = 8;
             positionIterations = 3;
-            queriesHitTriggers = queriesStartInColliders = true;
             ignored.Clear();
             pairs.Clear();
         }
@@ -37,7 +33,7 @@ namespace UnityEngine
 
         static Collider2D[] Colliders() => Object.components.OfType<Collider2D>().Where(c => c.go.live && c.enabled).ToArray();
 
-        // The nearest enabled collider in the mask whose box the ray crosses; a ray starting inside hits at distance 0.
+        // The nearest enabled collider (triggers too) in the mask whose box the ray crosses; a ray starting inside hits at distance 0.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1)
         {
             Vector2 dir = direction.normalized;
@@ -45,24 +41,23 @@ namespace UnityEngine
             float bestDistance = float.PositiveInfinity;
             foreach (var c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Bounds b = c.bounds;
                 float[] o = { origin.x, origin.y }, d = { dir.x, dir.y }, lo = { b.min.x, b.min.y }, hi = { b.max.x, b.max.y };
                 float near = 0f, far = distance;
-                Vector2 normal = -dir;
                 bool hit = true;
                 for (int k = 0; k < 2 && hit; k++)
                 {
                     if (Math.Abs(d[k]) < 1e-9f) { hit = o[k] >= lo[k] && o[k] <= hi[k]; continue; }
                     float t1 = (lo[k] - o[k]) / d[k], t2 = (hi[k] - o[k]) / d[k];
                     if (t1 > t2) (t1, t2) = (t2, t1);
-                    if (t1 > near) { near = t1; normal = k == 0 ? new Vector2(-Math.Sign(d[k]), 0f) : new Vector2(0f, -Math.Sign(d[k])); }
+                    if (t1 > near) near = t1;
                     far = Math.Min(far, t2);
                     hit = near <= far;
                 }
-                if (!hit || near >= bestDistance || (near == 0f && !queriesStartInColliders)) continue;
+                if (!hit || near >= bestDistance) continue;
                 bestDistance = near;
-                best = new RaycastHit2D { collider = c, point = origin + dir * near, normal = normal, distance = near, fraction = near / distance };
+                best = new RaycastHit2D { collider = c, point = origin + dir * near, distance = near };
             }
             return best;
         }
@@ -73,7 +68,7 @@ namespace UnityEngine
             foreach (var rb in Object.components.OfType<Rigidbody2D>().ToArray())
             {
                 if (!rb.go.live) continue;
-                if (!rb.isKinematic) rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
+                if (!rb.isKinematic) rb.velocity += (gravity * rb.gravityScale + rb.force) * dt;
                 if (rb.moveTo.HasValue) rb.position = rb.moveTo.Value;
                 else if (rb.velocity != Vector2.zero) rb.position += rb.velocity * dt;
                 rb.force = Vector2.zero;
@@ -118,13 +113,10 @@ namespace UnityEngine
             if (!trigger)
             {
                 Rect? r = phase == "Exit2D" ? null : Overlap(self.bounds, other.bounds);
-                Vector2 d = self.bounds.center - other.bounds.center;
-                Vector2 normal = r.HasValue && r.Value.width < r.Value.height ? new Vector2(d.x >= 0 ? 1 : -1, 0) : new Vector2(0, d.y >= 0 ? 1 : -1);
-                Vector2 v = self.attachedRigidbody?.velocity ?? Vector2.zero, ov = other.attachedRigidbody?.velocity ?? Vector2.zero;
                 arg = new Collision2D
                 {
-                    collider = other, otherCollider = self, relativeVelocity = ov - v,
-                    contacts = r.HasValue ? new[] { new ContactPoint2D { point = r.Value.center, normal = normal } } : new ContactPoint2D[0]
+                    collider = other,
+                    contacts = r.HasValue ? new[] { new ContactPoint2D { point = r.Value.center } } : new ContactPoint2D[0]
                 };
             }
             foreach (var c in self.go.comps.ToArray())
@@ -136,28 +128,21 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public float fraction { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -166,16 +151,13 @@ namespace UnityEngine
         internal Vector2 force;
         internal Vector2? moveTo;
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
         public Vector2 position
         {
             get => transform.position;
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
-        public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0f, 0f, value); }
         public void AddForce(Vector2 force) => this.force += force;
         public void MovePosition(Vector2 position) => moveTo = position;
     }
@@ -192,15 +174,6 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale, p = transform.position;
                 return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z), new Vector3(Math.Abs(Size.x * s.x), Math.Abs(Size.y * s.y), 0f));
-            }
-        }
-        public Rigidbody2D attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; !(t is null); t = t.parent)
-                    if (t.GetComponent<Rigidbody2D>() is Rigidbody2D rb) return rb;
-                return null;
             }
         }
     }

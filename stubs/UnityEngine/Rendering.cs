@@ -52,7 +52,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         Shader() { }
-        public static Shader Find(string name) => new Shader { name = name };
         public static int PropertyToID(string name) => Animator.StringToHash(name);
     }
 
@@ -60,14 +59,12 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Shader shader { get; set; }
-        public Material(Shader shader) { this.shader = shader; props["_Color"] = Color.white; }
-        public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
+        public Material(Shader shader) { props["_Color"] = Color.white; }
+        public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); }
 
         T Get<T>(string name, T fallback) => props.TryGetValue(name, out object v) ? (T)v : fallback;
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public float GetFloat(string name) => Get(name, 0f);
         public void SetFloat(string name, float value) => props[name] = value;
         public Color GetColor(string name) => Get(name, new Color(0, 0, 0, 0));
         public void SetColor(string name, Color value) => props[name] = value;
@@ -81,18 +78,12 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) { Vector4 v = ST(name); props[name + "_ST"] = new Vector4(v.x, v.y, value.x, value.y); }
     }
 
+    // Nothing reads a block back here, so it keeps nothing.
     public sealed class MaterialPropertyBlock
     {
-        readonly Dictionary<int, object> props = new Dictionary<int, object>();
-        T Get<T>(int id) => props.TryGetValue(id, out object v) ? (T)v : default(T);
-        public void SetFloat(int nameID, float value) => props[nameID] = value;
-        public float GetFloat(int nameID) => Get<float>(nameID);
-        public void SetColor(int nameID, Color value) => props[nameID] = value;
-        public Color GetColor(int nameID) => Get<Color>(nameID);
-        public void SetVector(int nameID, Vector4 value) => props[nameID] = value;
-        public Vector4 GetVector(int nameID) => Get<Vector4>(nameID);
-        public void SetTexture(int nameID, Texture value) => props[nameID] = value;
-        public Texture GetTexture(int nameID) => Get<Texture>(nameID);
+        public void SetColor(int nameID, Color value) { }
+        public void SetVector(int nameID, Vector4 value) { }
+        public void SetTexture(int nameID, Texture value) { }
     }
 
     public class Texture : Object
@@ -104,11 +95,10 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         Color[] pixels;
-        public TextureFormat format { get; }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            this.width = width; this.height = height; format = textureFormat; pixels = new Color[width * height];
+            this.width = width; this.height = height; pixels = new Color[width * height];
         }
         int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
         public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
@@ -131,7 +121,7 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        RenderTexture() { }
     }
 
     public sealed class Sprite : Object
@@ -155,10 +145,7 @@ namespace UnityEngine
         public int[] triangles { get; set; } = new int[0];
     }
 
-    public sealed class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; }
-    }
+    public sealed class MeshFilter : Component { }
 
     public sealed class MeshRenderer : Renderer { }
 
@@ -166,22 +153,19 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
         public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
     }
 
     public class GUIContent
     {
-        public string text;
-        public GUIContent(string text) { this.text = text; }
+        public GUIContent(string text) { }
     }
 
     // Immediate-mode GUI: nothing is shown and no control is ever clicked.
     public static class GUI
     {
         public static Color backgroundColor { get; set; } = Color.white;
-        public static Color color { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
         public static bool Button(Rect position, GUIContent content) => false;
         public static bool Toggle(Rect position, bool value, GUIContent content) => value;

@@ -22,7 +22,5 @@ namespace UnityEngine
             prefab.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f));
             return loaded[path] = prefab;
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 }

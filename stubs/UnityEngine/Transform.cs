@@ -15,7 +15,6 @@ namespace UnityEngine
         protected Transform() { }
 
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
         public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
         public Matrix4x4 localToWorldMatrix => p is null ? Matrix4x4.TRS(lp, lr, ls) : p.localToWorldMatrix * Matrix4x4.TRS(lp, lr, ls);
@@ -34,10 +33,8 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
         public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Transform parent { get => p; set => SetParent(value); }
-        public Transform root => p is null ? this : p.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -57,14 +54,6 @@ namespace UnityEngine
                 localScale = p is null ? ws : new Vector3(ws.x / p.lossyScale.x, ws.y / p.lossyScale.y, ws.z / p.lossyScale.z);
             }
             go.Refresh();
-        }
-
-        // A direct child by name (or a path of names separated by '/').
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (var part in name.Split('/')) if ((t = t.children.Find(c => c.name == part)) is null) break;
-            return t;
         }
 
         public void SetSiblingIndex(int index)
@@ -93,7 +82,7 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
-        internal virtual void CopyLocal(Transform s) { lp = s.lp; lr = s.lr; ls = s.ls; }
+        internal void CopyLocal(Transform s) { lp = s.lp; lr = s.lr; ls = s.ls; }
 
         // A required RectTransform takes the Transform's place, state and children.
         internal void Replace(Transform n)
@@ -115,11 +104,5 @@ namespace UnityEngine
         RectTransform() { }
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Vector2 sizeDelta { get; set; }
-        internal override void CopyLocal(Transform s)
-        {
-            base.CopyLocal(s);
-            if (s is RectTransform r) sizeDelta = r.sizeDelta;
-        }
     }
 }
