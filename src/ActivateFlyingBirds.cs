@@ -109,9 +109,10 @@ public class ActivateFlyingBirds : MonoBehaviour {
             yield return null;
         }
 
-        // This checks every bird, not only the one that finished.
+        // This checks every bird, not only the one that finished: each bird at or past this
+        // bird's end point is hidden.
         for (int i2 = 0; i2 < flyingBirds.Length; i2++) {
-            if (flyingBirds[i2].transform.position.x < timeToHideBirds) {
+            if (flyingBirds[i2].transform.position.x <= endPos.x) {
                 flyingBirds[i2].SetActive (false);
             }
         }

@@ -17,6 +17,8 @@ public class LigaImagemUiEFazFadeInOut : MonoBehaviour {
 	}
 	
 	public void FadeIn(){
+		// A switch-off still pending from FadeOut is cancelled.
+		CancelInvoke();
 		foreach(GameObject Imagens in ImagensFades){
 			Imagens.SetActive(true);
 		}

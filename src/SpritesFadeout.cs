@@ -14,7 +14,7 @@ public class SpritesFadeout : MonoBehaviour
 
     /// <summary>
     /// Each call flips Out. Hiding turns off the renderers and deactivates or destroys the listed
-    /// objects. Showing turns the renderers back on and reactivates the objects.
+    /// objects. Showing turns the renderers back on and reactivates the objects not destroyed.
     /// </summary>
     public void Acionar()
     {
@@ -47,7 +47,10 @@ public class SpritesFadeout : MonoBehaviour
 
             foreach (var a in ObjetosADesativarAtivar)
             {
-                a.SetActive(true);
+                if (a != null)
+                {
+                    a.SetActive(true);
+                }
             }
             Out = true;
         }

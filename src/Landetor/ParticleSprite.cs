@@ -106,7 +106,12 @@ namespace Landetor
 
             // A batch is removed only after its timer passes the duration, so it is still drawn
             // once with t above 1. Example: with a duration of 1 and steps of 0.3, it is drawn at
-            // 1.2 and then removed.
+            // 1.2 and then removed, with its mesh and blast texture.
+            foreach (var batch in m_batches.Where(batch => batch.timer > m_blastDuration))
+            {
+                Destroy(batch.mesh);
+                Destroy(batch.blastTexture);
+            }
             m_batches.RemoveAll(batch => batch.timer > m_blastDuration);
         }
 
@@ -152,7 +157,8 @@ namespace Landetor
             var batch = new ShardBatch();
             batch.materialPropertyBlock.SetTexture(_MainTexID, sprite.texture);
             batch.materialPropertyBlock.SetTexture(_BlastTexID, texture);
-            batch.materialPropertyBlock.SetVector(_UVScaleID, new Vector4((float)(sprite.texture.width / width), (float)(sprite.texture.height / height)));
+            batch.blastTexture = texture;
+            batch.materialPropertyBlock.SetVector(_UVScaleID, new Vector4((float)sprite.texture.width / width, (float)sprite.texture.height / height));
 
             // Set vertices and triangle indices for our mesh
             batch.mesh.vertices = new Vector3[]
@@ -204,6 +210,7 @@ namespace Landetor
         {
             public float timer = 0;
             public Mesh mesh = new Mesh();
+            public Texture2D blastTexture;
             public List<Shard> shards = new List<Shard>();
             public MaterialPropertyBlock materialPropertyBlock = new MaterialPropertyBlock();
         }

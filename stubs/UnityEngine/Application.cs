@@ -1,4 +1,4 @@
-// A plain stand-in for Unity's engine (UnityEngine), not the engine: Application, QualitySettings, Screen and Debug's log.
+// A plain stand-in for Unity's engine (UnityEngine), not the engine: Application, QualitySettings, Screen, Debug's log and the error for a destroyed object.
 using System;
 using UnityEngine.SceneManagement;
 
@@ -35,6 +35,11 @@ namespace UnityEngine
     {
         public static int width => 1920;
         public static int height => 1080;
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public static class Debug

@@ -31,7 +31,11 @@ namespace UnityEngine
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         internal bool Live => !destroyed && !prefab && active && (transform.parent is null || transform.parent.gameObject.Live);
 
-        public void SetActive(bool value) { active = value; Refresh(); }
+        public void SetActive(bool value)
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            active = value; Refresh();
+        }
         public bool CompareTag(string tag) => this.tag == tag;
 
         // Sends Awake/OnEnable or OnDisable where being active in the scene changed, down the hierarchy.

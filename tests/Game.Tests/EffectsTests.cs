@@ -111,7 +111,7 @@ namespace Game.Tests
 			Near(new Vector3(-90, 5, 0), near.transform.position);
 			Assert.False(near.activeSelf);
 			Near(new Vector3(200, 0, 0), far.transform.position);
-			Assert.True(far.activeSelf);
+			Assert.False(far.activeSelf);
 			EngineLoop.Run(1f);
 			Assert.True(flock.animBirds.All(a => a.speed == 1f));
 
@@ -300,10 +300,14 @@ namespace Game.Tests
 			}
 			EngineLoop.Step();
 			Assert.Equal(8, blaster.ShardCount);
+			object batch = ((System.Collections.IList)typeof(SpriteBlaster).GetField("m_batches", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(blaster))[0];
+			Object mesh = (Object)batch.GetType().GetField("mesh").GetValue(batch), texture = (Object)batch.GetType().GetField("blastTexture").GetValue(batch);
 			EngineLoop.Run(0.9f);
 			Assert.Equal(8, blaster.ShardCount);
 			EngineLoop.Run(0.2f);
 			Assert.Equal(0, blaster.ShardCount);
+			// a finished batch's mesh and blast texture go with it
+			Assert.True(mesh == null && texture == null);
 			Assert.Empty(TestScene.Errors);
 		}
 

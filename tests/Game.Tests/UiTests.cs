@@ -121,6 +121,12 @@ namespace Game.Tests
 			fade.SendMessage("Acionar");
 			EngineLoop.Step();
 			Assert.False(objeto);
+			// the sprites still toggle once the objects are gone
+			fade.SendMessage("Acionar");
+			Assert.True(sprite.enabled);
+			fade.SendMessage("Acionar");
+			Assert.False(sprite.enabled);
+			Assert.Empty(Errors);
 		}
 
 		[Fact]
