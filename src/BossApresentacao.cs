@@ -47,14 +47,16 @@ public class BossApresentacao : MonoBehaviour
 		
     }
 
+    bool _apresentou;
+
     /// <summary>
-    /// Any collider on layer 9 starts the intro, and nothing stops it from starting again on a
-    /// later entry.
+    /// The first collider on layer 9 starts the intro; it runs once, so later entries do nothing.
     /// </summary>
     public void OnTriggerEnter2D(Collider2D colisor)
     {
-        if (colisor.gameObject.layer == 9)
+        if (colisor.gameObject.layer == 9 && !_apresentou)
         {
+            _apresentou = true;
             StartCoroutine(LerparCameraParaCo());
         }
     }

@@ -26,7 +26,8 @@ public class LazerDoRaio : MonoBehaviour
 		}
 		if (Desligado)
 			GetComponent<SpriteRenderer>().enabled = false;
-		_raio = CopiarEscalaY.GetComponent<Raio>();
+		if (CopiarEscalaY != null)
+			_raio = CopiarEscalaY.GetComponent<Raio>();
 	}
 
 
@@ -59,8 +60,9 @@ public class LazerDoRaio : MonoBehaviour
 			// X is kept as it is and Z is forced to 1.
 			transform.localScale = new Vector3(transform.localScale.x, (CopiarEscalaY.localScale.y * ProporcaoY), 1);
 		}
-		// While switched on, the Raio is fired again whenever its damage emission is not enabled.
-		if (!Desligado) {
+		// While switched on, the Raio (if any) is fired again whenever its damage emission is not
+		// enabled.
+		if (!Desligado && _raio != null) {
 			if (!_raio.EmitirDanoHabilitado) {
 				_raio.AtiraRaio ();
 			}

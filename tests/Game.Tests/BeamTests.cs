@@ -105,6 +105,14 @@ namespace Game.Tests
 			Assert.True(raio.EmitirDanoHabilitado);
 			Assert.Equal(10, raio.DanoMaximo);
 			Assert.Equal(990, player.Health);
+			// re-lit over the player, it keeps its whole length and light for when the player leaves
+			player.transform.position = new Vector3(10, 0.5f, 0);
+			EngineLoop.Step();
+			Assert.Equal(1f, raio.transform.localScale.y);
+			Assert.Equal(1f, raio.Luz.localScale.y);
+			// and the cycle that follows (7 s) ends at full damage
+			EngineLoop.Run(7);
+			Assert.Equal(10, raio.CausaDanos.DanoQueCausa);
 			Assert.Empty(TestScene.Errors);
 		}
 
@@ -186,6 +194,9 @@ namespace Game.Tests
 			Assert.True(lazer.GetComponent<SpriteRenderer>().enabled);
 			EngineLoop.Run(0.1f);
 			Assert.Equal(3f, lazer.transform.localScale.y);
+			// one with no beam to copy only shows and hides its sprite
+			TestScene.Make("Solto", Vector3.zero, typeof(SpriteRenderer), typeof(LazerDoRaio));
+			EngineLoop.Step();
 			Assert.Empty(TestScene.Errors);
 		}
 	}

@@ -226,6 +226,11 @@ namespace Game.Tests
 			Assert.True(intro.AnimatorAExecutarQuandoChegarLa.GetBool("Rindo"));
 			Assert.NotNull(GameObject.Find("TempAudio"));
 			Assert.False(personagens[0].BehaviorState.CanMoveFreely);
+			// entering again starts no second intro
+			personagens[0].transform.position = new Vector3(5, 0.5f, 0);
+			EngineLoop.Step();
+			personagens[0].transform.position = new Vector3(0, 0.5f, 0);
+			EngineLoop.Step();
 			EngineLoop.Run(3);
 			Assert.False(intro.AnimatorAExecutarQuandoChegarLa.GetBool("Rindo"));
 			EngineLoop.Run(30);

@@ -207,14 +207,16 @@ namespace MoreMountains.CorgiEngine
                 }
                 yield return new WaitForEndOfFrame();
             }
-            transform.localScale = new Vector3(EscalaInicial.x, transform.localScale.y, 1);
+            transform.localScale = new Vector3(EscalaInicial.x, EscalaInicial.y, 1);
+            Luz.localScale = LuzTamanhoInicial;
             for (int i = 0; i < Audios.Length; i++)
             {
                 Audios[i].volume = 0.1f;
             }
-            // Re-running Start re-reads the scale and sizes from the restored state, and DanoMaximo
-            // from the full damage, not the one the cycle scaled down. Because Deligado is false
-            // by this point, it also starts the on/off cycle again.
+            // Re-running Start re-reads the scale, sizes and light from the restored state, not
+            // the ones a blocked ray shortened, and DanoMaximo from the full damage, not the one
+            // the cycle scaled down. Because Deligado is false by this point, it also starts the
+            // on/off cycle again.
             CausaDanos.DanoQueCausa = DanoMaximo;
             Start();
         }
@@ -269,6 +271,7 @@ namespace MoreMountains.CorgiEngine
                     yield return new WaitForEndOfFrame();
                 }
                 transform.localScale = new Vector3(EscalaInicial.x, EscalaInicial.y, 1);
+                CausaDanos.DanoQueCausa = DanoMaximo;
 
 
                 proximoDaCamera = true;
@@ -428,7 +431,7 @@ namespace MoreMountains.CorgiEngine
 
         public virtual void OnTriggerExit2D(Collider2D colisor)
         {
-            if (colisor.gameObject.layer == 25 || colisor.gameObject.layer == 9)
+            if (colisor.gameObject.layer == 25 || colisor.gameObject.layer == 9 || colisor.gameObject.layer == 31)
             {
                 contadorColisores -= 1;
                 AtiraRaio();
