@@ -187,6 +187,18 @@ namespace Game.Tests
 			EngineLoop.SetAxis("Horizontal", -1);
 			EngineLoop.Run(0.5f);
 			Assert.Equal(x - 3, lima.transform.position.x, 3);
+			// facing left, an enemy whose solid box sits off its pivot is pushed out to the shield's edge
+			TestScene.Press("Fire");
+			EngineLoop.Step();
+			EngineLoop.SetAxis("Horizontal", 0);
+			TestScene.Press("Fire");
+			GameObject torto = TestScene.Enemy(new Vector3(lima.transform.position.x - 1.2f, 0.5f, 0));
+			TestScene.Box(torto, new Vector2(0.6f, 1), true);
+			BoxCollider2D solido = TestScene.Box(torto, new Vector2(0.6f, 1), false);
+			solido.offset = new Vector2(0.3f, 0);
+			EngineLoop.Run(0.5f);
+			Assert.False(lima._isFacingRight);
+			Assert.Equal(escudo.Colisor.bounds.min.x, solido.bounds.max.x, 2);
 			Assert.Empty(TestScene.Errors);
 		}
 
@@ -266,12 +278,19 @@ namespace Game.Tests
 			EngineLoop.Run(1.5f);
 			Assert.True(paxua._controller.State.IsGrounded);
 			Assert.False(paxua.BehaviorState.Jetpacking);
-			EngineLoop.Run(0.55f);
+			// one refuel, after its 1 s cooldown, fills a tenth of the tank a second
+			EngineLoop.Run(1.2f);
+			Assert.False(paxua.BehaviorState.Jetpacking);
+			EngineLoop.Run(0.35f);
 			Assert.True(paxua.BehaviorState.Jetpacking);
 			Assert.True(paxua.transform.position.y > 0.6f);
 			EngineLoop.ReleaseButton("Jetpack");
 			EngineLoop.Step();
 			Assert.False(paxua.BehaviorState.Jetpacking);
+			EngineLoop.Run(1.1f);
+			float fuel = paxua.BehaviorState.JetpackFuelDurationLeft;
+			EngineLoop.Run(1);
+			Assert.Equal(fuel + 0.1f, paxua.BehaviorState.JetpackFuelDurationLeft, 2);
 			Assert.Empty(TestScene.Errors);
 		}
 

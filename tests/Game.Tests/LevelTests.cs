@@ -34,6 +34,7 @@ namespace Game.Tests
 			EngineLoop.Run(0.5f);
 			Assert.Same(paxua, LevelManager._player);
 			Assert.True(paxuaButton.personageAtivado);
+			Assert.Null(paxuaButton.GetComponent<Camera>());
 			Assert.Equal(0.3f, braunaButton.imagem[0].canvasRenderer.GetAlpha(), 3);
 
 			braunaButton.trocarDePersonagemAtivo();

@@ -101,6 +101,11 @@ namespace Game.Tests
 				Assert.Equal(20 * b.Escala * b.Escala, b.Oxigenio, 4);
 			}
 			Assert.True(bolhas[0].transform.position.y > 0.5f);
+			// disabled and enabled again, it still runs one loop
+			emissor.enabled = false;
+			emissor.enabled = true;
+			EngineLoop.Run(1.5f);
+			Assert.Equal(6, go.GetComponentsInChildren<Bolha>().Length);
 			Assert.Empty(TestScene.Errors);
 		}
 

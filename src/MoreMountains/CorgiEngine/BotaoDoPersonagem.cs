@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using MoreMountains.Tools;
 namespace MoreMountains.CorgiEngine
 {
-    [RequireComponent(typeof(Camera))]
     public class BotaoDoPersonagem : MonoBehaviour
     {
         /// <summary>

@@ -28,6 +28,7 @@ namespace MoreMountains.CorgiEngine
 		protected CharacterBehavior _characterBehavior;
 		protected CorgiController _controller;
 		public bool fuelburnCoroutineLigada = false;
+		public bool refuelCoroutineLigada = false;
 
 		/// <summary>
 		/// Initialization
@@ -151,7 +152,9 @@ namespace MoreMountains.CorgiEngine
 			}
 
 			_characterBehavior.BehaviorState.CanJump = true;
-			if (!JetpackUnlimited)
+			// One refuel at a time: the burn starts one when it ends, and an empty tank calls this
+			// every frame.
+			if (!JetpackUnlimited && !refuelCoroutineLigada)
 			{
 			    StartCoroutine(JetpackRefuel());
 			}
@@ -208,6 +211,7 @@ namespace MoreMountains.CorgiEngine
 
 
 		//Ativa o refuel
+		if (!refuelCoroutineLigada)
 		StartCoroutine (JetpackRefuel());
 
 	}
@@ -218,6 +222,7 @@ namespace MoreMountains.CorgiEngine
 	/// <returns>The refuel.</returns>
 	protected virtual IEnumerator JetpackRefuel()
 	{
+		refuelCoroutineLigada = true;
 
 		yield return new WaitForSeconds(JetpackRefuelCooldown);
 
@@ -248,6 +253,7 @@ namespace MoreMountains.CorgiEngine
 		// Also reached when flight resumes or the character dies, so CanJetpack ends true either
 		// way.
 		_characterBehavior.BehaviorState.CanJetpack = true;
+		refuelCoroutineLigada = false;
 	}
 }
 }

@@ -44,13 +44,15 @@ namespace MoreMountains.CorgiEngine
         {
 
 
-            // Coroutina is never assigned, so every enable starts another emitter loop. The first
-            // OnEnable also runs before Start, when Delay is still null, so that loop yields one
+            // Every enable starts the emitter loop again: deactivating the object stopped it, and
+            // a loop left running by a disabled component is stopped first, so only one runs. The
+            // first OnEnable runs before Start, when Delay is still null, so that loop yields one
             // frame at a time until Start sets Delay.
-            if (Coroutina == null)
+            if (Coroutina != null)
             {
-                StartCoroutine(EmiteBolhas());
+                StopCoroutine(Coroutina);
             }
+            Coroutina = StartCoroutine(EmiteBolhas());
 
         }
 

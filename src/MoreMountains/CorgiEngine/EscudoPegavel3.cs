@@ -115,7 +115,7 @@ namespace MoreMountains.CorgiEngine
                 }
                 else {
                     Bounds centroTamanhoDoColisorNaoTrigger = colisores[1].bounds;
-                    Vector3 posicioPersonagemAtual = transform.parent.transform.position;
+                    Vector3 posicioPersonagemAtual = (transform.parent != null ? transform.parent : transform).position;
                     float diferencia = 0;
 
 
@@ -136,7 +136,7 @@ namespace MoreMountains.CorgiEngine
                         colisor.gameObject.transform.position = new Vector3(colisor.contacts[0].point.x + centroTamanhoDoColisorNaoTrigger.size.x / 2 + diferenca + diferencia,
                                                                                               colisor.gameObject.transform.position.y, colisor.gameObject.transform.position.z);
                     } else {
-                        colisor.gameObject.transform.position = new Vector3(colisor.contacts[0].point.x - centroTamanhoDoColisorNaoTrigger.size.x / 2 - diferenca - diferencia,
+                        colisor.gameObject.transform.position = new Vector3(colisor.contacts[0].point.x - centroTamanhoDoColisorNaoTrigger.size.x / 2 + diferenca - diferencia,
                                                                                              colisor.gameObject.transform.position.y, colisor.gameObject.transform.position.z);
                     }
                 }
