@@ -40,7 +40,7 @@ public class ObjectCulling : MonoBehaviour
 	public void Destruir(GameObject Objeto)
 	{
 		ClusterAtualX = (int)(( Objeto.transform.position.x - PontoDeInicioCluster.x) / TamanhoDosClusters.x);
-		ClusterAtualY = (int)(( transform.position.y - PontoDeInicioCluster.y) / TamanhoDosClusters.y);
+		ClusterAtualY = (int)(( Objeto.transform.position.y - PontoDeInicioCluster.y) / TamanhoDosClusters.y);
 
 		for (int x = 0; x < GameObjectsDoCluster.GetLength(0); x++)
 			for (int y = 0; y < GameObjectsDoCluster.GetLength(1); y++)
@@ -63,6 +63,8 @@ public class ObjectCulling : MonoBehaviour
 		StopCoroutine(Coroutina);
 		CoroutinaLigada = false;
 
+		// Culled objects are switched back on first so that the rescan finds them again.
+		AtivaTodos();
 		TodosOsGameObjetos.Clear();
 		for (int x = 0; x < GameObjectsDoCluster.GetLength(0); x++)
 			for (int y = 0; y < GameObjectsDoCluster.GetLength(1); y++)
@@ -210,6 +212,12 @@ public class ObjectCulling : MonoBehaviour
 				}
 			}
 		}
+
+		// A scan cut off by a deactivation, or left running by a disabled component, is dropped
+		// so that Inicializar starts a new one.
+		if (Coroutina != null)
+			StopCoroutine(Coroutina);
+		CoroutinaLigada = false;
 
 		TodosOsGameObjetos.Clear ();
 		ReiniciarVariáveis = true;

@@ -40,10 +40,8 @@ namespace Game.Tests
 			Assert.False(near.activeSelf);
 			Assert.Single(culling.GameObjectsDoCluster[2, 0]);
 
-			// a rebuild takes in a new object, after everything is shown again
+			// a rebuild takes in a new object and keeps the culled ones
 			GameObject farther = Prop("Arvore", 85);
-			culling.AtivaTodos();
-			Assert.True(near.activeSelf);
 			culling.Reinicializar();
 			Assert.Equal(5, culling.NumeroDeClustersX);
 			Assert.False(near.activeSelf || farther.activeSelf);
@@ -58,6 +56,15 @@ namespace Game.Tests
 			painel.LigarDesligarUpdateCulling();
 			EngineLoop.Step();
 			Assert.True(near.activeSelf);
+
+			// switched off mid-scan and on again, it still follows the camera
+			Assert.True(culling.CoroutinaLigada);
+			camera.SetActive(false);
+			camera.SetActive(true);
+			camera.transform.position = new Vector3(45, 0, 0);
+			EngineLoop.Run(0.1f);
+			Assert.True(far.activeSelf);
+			Assert.False(near.activeSelf);
 			Assert.Empty(TestScene.Errors);
 		}
 
