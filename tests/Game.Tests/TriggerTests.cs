@@ -380,6 +380,20 @@ namespace Game.Tests
 			EngineLoop.Step();
 			Assert.Null(GameObject.Find("Mensagem(Clone)"));
 			Assert.Empty(Errors);
+
+			// a camera pan with no camera in the scene: the error, then the message as without a pan
+			go = Make("Chamada", new Vector3(20, 0, 0));
+			Box(go, new Vector2(2, 2), true);
+			chamada = go.AddComponent<ChamadaParaAcao>();
+			chamada.ObjetoComMensagemAInstanciar = mensagem;
+			chamada.LerparCameraPara = go.transform;
+			player.transform.position = go.transform.position;
+			EngineLoop.Run(1);
+			Assert.Equal(1f, UiTests.Alpha(GameObject.Find("Mensagem(Clone)").GetComponent<Image>()));
+			EngineLoop.Run(3);
+			Assert.Null(GameObject.Find("Mensagem(Clone)"));
+			Assert.True(player.BehaviorState.CanMoveFreely);
+			Assert.Single(Errors);
 		}
 
 		[Fact]

@@ -110,7 +110,7 @@ namespace MoreMountains.CorgiEngine
         {
             if (cameraController == null)
             {
-                cameraController = GameObject.Find("Regular Camera").GetComponent<CameraController>();
+                cameraController = GameObject.Find("Regular Camera")?.GetComponent<CameraController>();
                 if (cameraController == null)
                 {
                     Debug.LogError("Não foi possivel encontrar câmera na cena");
@@ -210,10 +210,10 @@ namespace MoreMountains.CorgiEngine
                         character.BehaviorState.InButtonActivatedZone = false;
                         character.BehaviorState.ButtonActivatedZone = null;
                         Destroy(_Clone);
-                        if (LerparCameraPara != null)
+                        if (LerparCameraPara != null && cameraController != null)
                         {
                             // A zero offset moves the camera back to its normal framing after a
-                            // pan.
+                            // pan; without a camera there was no pan.
                             cameraController.LookTo(new Vector3(0, 0, 0));
                         }
                         if (!ExibeMaisDeUmaVez)
