@@ -440,6 +440,25 @@ namespace Game.Tests
 			Press("Jump");
 			EngineLoop.Run(0.2f);
 			Assert.False(luz.enabled);
+
+			// a plug whose partner is already counted: one pull fires its target once; a plug that
+			// goes when pulled goes after it, not at the partner's call nor during the try
+			go = Make("Plug", new Vector3(20, 0, 0), typeof(Animator));
+			Box(go, new Vector2(2, 2), true);
+			plug = go.AddComponent<Desplugar>();
+			plug.Quest = "";
+			plug.DestruirAoAtivarGatilho = true;
+			plug.animatorObjetos = new[] { go.GetComponent<Animator>() };
+			plug.ObjetoAcionar = Target(out luz);
+			plug.AcionamentoExterno();
+			player.transform.position = go.transform.position;
+			EngineLoop.Run(1);
+			Press("Jump");
+			Assert.True(plug);
+			EngineLoop.Run(0.6f);
+			Assert.False(luz.enabled);
+			Assert.True(player.BehaviorState.CanMoveFreely);
+			Assert.False(plug);
 			Assert.Empty(Errors);
 		}
 	}

@@ -277,6 +277,9 @@ namespace MoreMountains.CorgiEngine
                 }
 
 
+                // With enough linked plugs already counted, the threshold check below starts the
+                // try, so it runs once.
+                if (!DependeDeAcionamentoExternoDeOutroPlug || QuantidadeAcionamentosExternos < QuantosPlugsAcionadosSaoNecessarios - 1)
                 StartCoroutine(AguardaTentativaDesplugar(false));
 
                
@@ -332,7 +335,9 @@ namespace MoreMountains.CorgiEngine
 
 
 
-            if (DestruirAoAtivarGatilho)
+            // The plug goes once its pull has gone through (end of AguardaTentativaDesplugar), so
+            // a try in progress is not cut short with the player locked.
+            if (DestruirAoAtivarGatilho && JaAcionouEmConjunto)
             {
                 Destroy(this.gameObject);
             }
@@ -431,6 +436,11 @@ namespace MoreMountains.CorgiEngine
 
             AcionarQuest();
 
+            // Kept until the delayed targets and sound have gone too.
+            if (DestruirAoAtivarGatilho)
+            {
+                Destroy(this.gameObject, TempoDelayAcionamento);
+            }
 
 
 
