@@ -175,6 +175,8 @@ namespace MoreMountains.CorgiEngine
             QuantidadeAcionamentosExternos++;
             AcionamentoVeioDoExterno = true;
             Prosseguir();
+            // Cleared here too, for the passes that Prosseguir ends early.
+            AcionamentoVeioDoExterno = false;
         }
 
         /// <summary>
