@@ -271,6 +271,16 @@ namespace Game.Tests
 			Assert.Equal(0f, player._animator.GetFloat("Speed"));
 			EngineLoop.Run(0.2f);
 			Assert.True(player.BehaviorState.CanMoveFreely);
+
+			// a lever that goes when used still frees the player in time
+			EngineLoop.SetAxis("Horizontal", 0);
+			alavanca.DestruirAoAtivarGatilho = true;
+			alavanca.LerparPersonagemParaAposicaoXEspecificada = false;
+			Press("Jump");
+			Assert.False(alavanca);
+			Assert.False(player.BehaviorState.CanMoveFreely);
+			EngineLoop.Run(1);
+			Assert.True(player.BehaviorState.CanMoveFreely);
 			Assert.Empty(Errors);
 		}
 
@@ -314,6 +324,7 @@ namespace Game.Tests
 			CameraController camera = Make<CameraController>("Regular Camera");
 			GatilhosGerenciadorDeQuests alavanca = Lever(out SpriteRenderer luz);
 			alavanca.LerparCameraPara = Make("Alvo", new Vector3(10, 3, 0)).transform;
+			alavanca.DestruirAoAtivarGatilho = true;
 			EngineLoop.Step();
 			player.transform.position = Vector3.zero;
 			EngineLoop.Run(1);
@@ -329,6 +340,7 @@ namespace Game.Tests
 			Assert.InRange(camera.transform.position.x, -0.5f, 0.5f);
 			Assert.True(player.BehaviorState.CanMoveFreely);
 			Assert.False(level.travarTrocaDePersonagens);
+			Assert.False(alavanca);
 			Assert.Empty(Errors);
 		}
 

@@ -265,7 +265,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
             }
             else
             {
-                StartCoroutine(LerparCameraParaCo());
+                Singleton<LevelManager>.Instance.StartCoroutine(LerparCameraParaCo());
             }
 
             // Fetched on each activation; other methods read this field and see null until the
@@ -306,7 +306,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
                 }
                     if (TravarPersonagemPorTantosSegundos != 0)
                     {
-                        StartCoroutine(TravaPersonagensPorAlgunsSegundos());
+                        _character.StartCoroutine(TravaPersonagensPorAlgunsSegundos());
                     }
             
             }
@@ -352,7 +352,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
                 
                     if (TravarPersonagemPorTantosSegundos != 0)
                     {
-                        StartCoroutine(TravaPersonagensPorAlgunsSegundos());
+                        _character.StartCoroutine(TravaPersonagensPorAlgunsSegundos());
                     }
                     if (LerparPersonagemParaAposicaoXEspecificada == true)
                     {
@@ -377,7 +377,8 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
             if (DestruirAoAtivarGatilho == true)
             {
                 // Destroy takes effect at the end of the frame, so the lines below still run.
-                // Coroutines already started on this object, such as the camera pan, stop with it.
+                // Coroutines started on this object stop with it; the camera pan and the timed
+                // lock run on the LevelManager and the character, so they still free the player.
                 Destroy(gameObject);
             }
             StartCoroutine(HidePrompt());
