@@ -224,6 +224,12 @@ namespace Game.Tests
 			Reset();
 			CharacterBehavior player = Player(new Vector3(-10, 0, 0));
 			GatilhosGerenciadorDeQuests alavanca = Lever(out SpriteRenderer luz);
+			// a lever placed on, never used, shows its on animation when enabled
+			alavanca.Ligado = true;
+			alavanca.gameObject.SetActive(false);
+			alavanca.gameObject.SetActive(true);
+			Assert.True(alavanca.GetComponent<Animator>().GetBool("on"));
+			alavanca.Ligado = false;
 			alavanca.AcionarSomenteUmaVez = true;
 			alavanca.SendMessage("Rebloquear");
 			EngineLoop.Step();

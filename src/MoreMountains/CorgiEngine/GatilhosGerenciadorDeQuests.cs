@@ -104,13 +104,14 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
 		}
 
         /// <summary>
-        /// Restores the lever's "on" animation when the object is re-enabled. _Animator is only
-        /// assigned inside Prosseguir, so this runs against whatever that call left there.
+        /// Restores the lever's "on" animation when the object is enabled, fetching the Animator
+        /// for a lever set on before it was ever used.
         /// </summary>
         public override void OnEnable2()
         {
             if (Ligado == true)
             {
+                _Animator = GetComponent<Animator>();
                 _Animator.SetBool(AnimaçãoAlavancaLigada, true);
             }
         }
@@ -269,7 +270,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
             }
 
             // Fetched on each activation; other methods read this field and see null until the
-            // trigger has fired once.
+            // trigger has fired once or was enabled while on.
             _Animator = GetComponent<Animator>();
 
             
