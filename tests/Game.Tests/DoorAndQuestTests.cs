@@ -89,15 +89,19 @@ namespace Game.Tests
 			Assert.Null(player.BehaviorState.ButtonActivatedZone);
 			Assert.False(porta._buttonA);
 
+			// the player held while talking is let go as the unlocked door opens and closes
+			porta.CanMoveWhileTalking = false;
 			player.transform.position = Vector3.zero;
 			EngineLoop.Run(0.3f);
 			Press("Jump");
 			Assert.True(Abrir(porta));
 			Assert.True(porta.aberta);
 			Assert.NotNull(porta._buttonA);
+			Assert.True(GameManager.Instance.CanMove);
 			Press("Jump");
 			Assert.False(Abrir(porta));
 			Assert.False(porta.aberta);
+			Assert.True(GameManager.Instance.CanMove);
 			Assert.Empty(Errors);
 		}
 
@@ -134,6 +138,8 @@ namespace Game.Tests
 			PortaPorChave outra = Door(new Vector3(20, 0, 0), "Trancada!");
 			outra.NomeDaQuest = "Fuga";
 			outra.NomeDaAção = "AbrirPorta";
+			outra.VezDoPlayerFalar = new bool[0];
+			outra.CanMoveWhileTalking = false;
 			player.transform.position = new Vector3(10, 0, 0);
 			EngineLoop.Step();
 			player.transform.position = outra.transform.position;
@@ -142,6 +148,7 @@ namespace Game.Tests
 			Assert.True(Visto(quests, 0));
 			Assert.True(Abrir(outra));
 			Assert.False(outra.Trancada);
+			Assert.True(GameManager.Instance.CanMove);
 			Assert.Empty(Errors);
 		}
 

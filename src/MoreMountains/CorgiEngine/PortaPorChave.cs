@@ -163,11 +163,11 @@ namespace MoreMountains.CorgiEngine
                 _dialogueBox =
                     newDialogueBox.GetComponent<DialogueBox>();
 
-                // Only element 0 of VezDoPlayerFalar is checked here, so an empty non-null array
-                // throws. The box is placed over the player, one unit above the top of the
-                // player's bounds plus DistanceFromTop; a player collider centred at y 0 with
-                // height 2 and DistanceFromTop 0 puts it at y 3.
-                if (VezDoPlayerFalar != null && VezDoPlayerFalar[0])
+                // Only element 0 of VezDoPlayerFalar is checked here; an empty array (the
+                // Inspector's default) places the box above the door. The box is placed over the
+                // player, one unit above the top of the player's bounds plus DistanceFromTop; a
+                // player collider centred at y 0 with height 2 and DistanceFromTop 0 puts it at y 3.
+                if (VezDoPlayerFalar != null && VezDoPlayerFalar.Length > 0 && VezDoPlayerFalar[0])
                 {
                     _PlayerCollider = LevelManager._player.GetComponent<Collider2D>();
 
@@ -288,6 +288,11 @@ namespace MoreMountains.CorgiEngine
                     }
 
 
+                    if (!CanMoveWhileTalking)
+                    {
+                        PersistentSingleton<GameManager>.Instance.CanMove = true;
+                    }
+
                     // _playing is cleared before the prompt is shown again, because CanShowPrompt
                     // only allows a prompt while no dialogue is playing.
                     _playing = false;
@@ -314,6 +319,10 @@ namespace MoreMountains.CorgiEngine
                         }
                         Trancada = false;
                         aberta = true;
+                        if (!CanMoveWhileTalking)
+                        {
+                            PersistentSingleton<GameManager>.Instance.CanMove = true;
+                        }
                         _playing = false;
                         ShowPrompt();
                     }
