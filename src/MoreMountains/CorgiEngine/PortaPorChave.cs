@@ -91,11 +91,11 @@ namespace MoreMountains.CorgiEngine
                 return;
             }
 
-            // Both branches set the same bool to true and play the same sound, and aberta is never
-            // changed here.
+            // Both branches play the same sound.
             if (!aberta)
             {
                 Animador.SetBool(AnimaçãoDeAbrirAPorta, true);
+                aberta = true;
 
                 if(SfxAbrindo != null)
                 {
@@ -104,7 +104,8 @@ namespace MoreMountains.CorgiEngine
             }
             else
             {
-                Animador.SetBool(AnimaçãoDeAbrirAPorta, true);
+                Animador.SetBool(AnimaçãoDeAbrirAPorta, false);
+                aberta = false;
 
                 if (SfxAbrindo != null)
                 {
@@ -293,6 +294,8 @@ namespace MoreMountains.CorgiEngine
                         PersistentSingleton<GameManager>.Instance.CanMove = true;
                     }
 
+                    // The box StartDialogue made has no line to show here.
+                    Destroy(_dialogueBox.gameObject);
                     // _playing is cleared before the prompt is shown again, because CanShowPrompt
                     // only allows a prompt while no dialogue is playing.
                     _playing = false;
@@ -323,6 +326,7 @@ namespace MoreMountains.CorgiEngine
                         {
                             PersistentSingleton<GameManager>.Instance.CanMove = true;
                         }
+                        Destroy(_dialogueBox.gameObject);
                         _playing = false;
                         ShowPrompt();
                     }
