@@ -233,6 +233,30 @@ namespace Game.Tests
 			Assert.Equal(0.6f, PlayerPrefs.GetFloat("PerolometroMain"));
 			Assert.Equal(0.8f, PlayerPrefs.GetFloat("EletrometroMain"));
 			Assert.True(GameManager.Instance.CanMove);
+
+			// a scene without the electricity meter counts it as zero and the screen still ends
+			Player(Vector3.zero);
+			(agua, eletro, perolas) = UiTests.Meters();
+			Object.Destroy(eletro.gameObject);
+			EngineLoop.Step();
+			agua.AguaFillImage.fillAmount = 0.75f;
+			go = Make("FinalScore", Vector3.zero);
+			go.SetActive(false);
+			go.transform.SetParent(new GameObject("Canvas").transform);
+			fim = go.AddComponent<FinalScoreAnimacao>();
+			fim.Estrelas = new[] { Make<Image>("E0"), Make<Image>("E1"), Make<Image>("E2") };
+			fim.ImagensParaFadeInIntro = fim.ImagensParaFadeIn2 = fim.MensagemFinalFadeIn = new Image[0];
+			fim.TextosParaFadeInIntro = fim.TextosParaFadeIn2 = fim.MensagemFinalTextFadeIn = new Text[0];
+			fim.BotaoA = Make<Image>("BotaoA");
+			fim.PorcentagemDeConclusao = Make<Text>("Porcentagem");
+			fim.MensagemDeFeedBackConclusao = Make<Text>("Mensagem");
+			go.SetActive(true);
+			EngineLoop.Run(6);
+			Assert.Equal("25%", fim.PorcentagemDeConclusao.text);
+			Assert.Equal(1f, UiTests.Alpha(fim.Estrelas[2]));
+			Press("Jump");
+			EngineLoop.Run(1.2f);
+			Assert.Equal("_LevelSelection", Scene);
 			Assert.Empty(Errors);
 		}
 	}

@@ -216,13 +216,13 @@ namespace MoreMountains.CorgiEngine
 			if(_Eletrometro!=null) { _Eletrometro.transform.SetParent(this.transform);_Eletrometro.transform.localScale = new Vector3(1,1,1); _Eletrometro.transform.SetAsLastSibling(); }
 			yield return new WaitForEndOfFrame();
 
-			// This loop only ends once the pearl meter sits within a small box around its target.
-			// The box is wider below the target on x (0.01) than above it (0.001). The other two
-			// meters are snapped into place at the same moment, so their positions never decide
-			// the exit.
+			// This loop only ends once the pearl meter sits within a small box around its target
+			// (at once without a pearl meter). The box is wider below the target on x (0.01) than
+			// above it (0.001). The other two meters are snapped into place at the same moment, so
+			// their positions never decide the exit; a missing meter is skipped.
 			while(true)
 			{
-				if(_Perolometro.transform.position.x>this.transform.position.x-0.01f+PosicaoPerolometro && _Perolometro.transform.position.x<this.transform.position.x+0.001f+PosicaoPerolometro &&
+				if(_Perolometro==null || _Perolometro.transform.position.x>this.transform.position.x-0.01f+PosicaoPerolometro && _Perolometro.transform.position.x<this.transform.position.x+0.001f+PosicaoPerolometro &&
 					_Perolometro.transform.position.y>this.transform.position.y-0.001f+OffsetYEletrometros && _Perolometro.transform.position.y<this.transform.position.y+0.001f+OffsetYEletrometros)
 				{
 					if (_Aguometro!=null) { _Aguometro.transform.position = this.transform.position + new Vector3 (PosicaoAguometro, OffsetYEletrometros, 0); }
@@ -234,8 +234,8 @@ namespace MoreMountains.CorgiEngine
 					// Lerp with 10*deltaTime moves each meter a fixed fraction of the remaining
 					// distance per frame, which slows as it gets close. The exact snap above is
 					// what finally places them.
-					_Aguometro.transform.position = Vector3.Lerp(_Aguometro.transform.position, this.transform.position+new Vector3(PosicaoAguometro,OffsetYEletrometros,0),10*Time.deltaTime);
-					_Eletrometro.transform.position = Vector3.Lerp(_Eletrometro.transform.position, this.transform.position+new Vector3(PosicaoEletrometro,OffsetYEletrometros,0),10*Time.deltaTime);
+					if(_Aguometro!=null) _Aguometro.transform.position = Vector3.Lerp(_Aguometro.transform.position, this.transform.position+new Vector3(PosicaoAguometro,OffsetYEletrometros,0),10*Time.deltaTime);
+					if(_Eletrometro!=null) _Eletrometro.transform.position = Vector3.Lerp(_Eletrometro.transform.position, this.transform.position+new Vector3(PosicaoEletrometro,OffsetYEletrometros,0),10*Time.deltaTime);
 					_Perolometro.transform.position = Vector3.Lerp(_Perolometro.transform.position, this.transform.position+new Vector3(PosicaoPerolometro,OffsetYEletrometros,0),10*Time.deltaTime);
 					yield return new WaitForEndOfFrame();
 					continue;
@@ -243,18 +243,19 @@ namespace MoreMountains.CorgiEngine
 			}
 
 			// Star 0 belongs to pearls, star 1 to electricity and star 2 to water. The Estrelas
-			// array must keep this order and hold at least three entries.
-			Estrelas[0].transform.parent = _Perolometro.transform;
+			// array must keep this order and hold at least three entries. A missing meter counts
+			// zero, so its star keeps its parent and stays hidden.
+			if(_Perolometro!=null){ Estrelas[0].transform.parent = _Perolometro.transform;}
 			Estrelas[0].rectTransform.anchoredPosition = new Vector2(0,0);
 			// Moving the star to the last sibling draws it above the meter it is parented to. The
 			// wait makes the earned stars appear one after another.
 			if(pontuacaoPerolas>0.7f){ Estrelas[0].CrossFadeAlpha(1,0.5f,false);Estrelas[0].transform.SetAsLastSibling();yield return new WaitForSeconds(0.5f);}
 
-			Estrelas[1].transform.parent = _Eletrometro.transform;
+			if(_Eletrometro!=null){ Estrelas[1].transform.parent = _Eletrometro.transform;}
 			Estrelas[1].rectTransform.anchoredPosition = new Vector2(0,0);
 			if(pontuacaoEletrometro>0.7f){ Estrelas[1].CrossFadeAlpha(1,0.5f,false);Estrelas[1].transform.SetAsLastSibling();yield return new WaitForSeconds(0.5f);}
 
-			Estrelas[2].transform.parent = _Aguometro.transform;
+			if(_Aguometro!=null){ Estrelas[2].transform.parent = _Aguometro.transform;}
 			Estrelas[2].rectTransform.anchoredPosition = new Vector2(0,0);
 			if(pontuacaoAgua>0.7f){ Estrelas[2].CrossFadeAlpha(1,0.5f,false);Estrelas[2].transform.SetAsLastSibling();yield return new WaitForSeconds(0.5f);}
 
@@ -394,8 +395,8 @@ namespace MoreMountains.CorgiEngine
 			}
 			// Every image and text inside each meter fades out, including the stars that were
 			// parented to them earlier.
-			Image[] ImagensElectrometro = _Eletrometro.GetComponentsInChildren<Image>();
-			Text[] TextosElectrometro = _Eletrometro.GetComponentsInChildren<Text>();
+			Image[] ImagensElectrometro = _Eletrometro!=null ? _Eletrometro.GetComponentsInChildren<Image>() : new Image[0];
+			Text[] TextosElectrometro = _Eletrometro!=null ? _Eletrometro.GetComponentsInChildren<Text>() : new Text[0];
 			foreach(Image i in ImagensElectrometro)
 			{
 				i.CrossFadeAlpha(0,1,false);
@@ -404,8 +405,8 @@ namespace MoreMountains.CorgiEngine
 			{
 				t.CrossFadeAlpha(0,1,false);
 			}
-			Image[] ImagensAguometro = _Aguometro.GetComponentsInChildren<Image>();
-			Text[] TextosAguometro = _Aguometro.GetComponentsInChildren<Text>();
+			Image[] ImagensAguometro = _Aguometro!=null ? _Aguometro.GetComponentsInChildren<Image>() : new Image[0];
+			Text[] TextosAguometro = _Aguometro!=null ? _Aguometro.GetComponentsInChildren<Text>() : new Text[0];
 			foreach(Image i in ImagensAguometro)
 			{
 				i.CrossFadeAlpha(0,1,false);
@@ -414,8 +415,8 @@ namespace MoreMountains.CorgiEngine
 			{
 				t.CrossFadeAlpha(0,1,false);
 			}
-			Image[] ImagensPerola = _Perolometro.GetComponentsInChildren<Image>();
-			Text[] TextosPerola = _Perolometro.GetComponentsInChildren<Text>();
+			Image[] ImagensPerola = _Perolometro!=null ? _Perolometro.GetComponentsInChildren<Image>() : new Image[0];
+			Text[] TextosPerola = _Perolometro!=null ? _Perolometro.GetComponentsInChildren<Text>() : new Text[0];
 			foreach(Image i in ImagensPerola)
 			{
 				i.CrossFadeAlpha(0,1,false);
