@@ -487,12 +487,12 @@ namespace MoreMountains.CorgiEngine
 		}
 
 		/// <summary>
-		/// This starts by setting the factor to 0 and then ramps 1 down to 0. If the blur was on,
-		/// it vanishes for a frame and then reappears before fading.
+		/// Lowers _BlurFactor from 1 to 0 over TempoFadeInOutBlur seconds, starting from the full
+		/// blur that GaussianIn left.
 		/// </summary>
 		IEnumerator GaussianOut()
 		{
-			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 0f);
+			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 1f);
 			float GaussianScaleMin=0;
 			yield return new WaitForEndOfFrame();
 			while(GaussianScaleMin<TempoFadeInOutBlur)
