@@ -178,6 +178,11 @@ namespace Game.Tests
 			Assert.InRange(camera.transform.position.y, 2.5f, 3.5f);
 			EngineLoop.Run(2);
 			Assert.InRange(camera.transform.position.x, -0.5f, 0.5f);
+			// no approach target: no approach
+			move.LerparCameraPara = null;
+			move.Acionar();
+			EngineLoop.Run(1.2f);
+			Assert.InRange(camera.transform.position.x, -0.5f, 0.5f);
 			Assert.Empty(Errors);
 
 			// a "Regular Camera" without a CameraController: an error and no pan

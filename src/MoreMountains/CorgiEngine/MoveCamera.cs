@@ -28,8 +28,8 @@ namespace MoreMountains.CorgiEngine {
                 }
             }
             // The loop waits until the camera is within 2 units left or 0.5 right of the target on
-            // x, and within 0.5 on y.
-            while (!(cameraController.transform.position.x > LerparCameraPara.position.x - 2f && cameraController.transform.position.x < LerparCameraPara.position.x + 0.5f && cameraController.transform.position.y > LerparCameraPara.position.y - 0.5f && cameraController.transform.position.y < LerparCameraPara.position.y + 0.5f)) {
+            // x, and within 0.5 on y; with no target there is no approach.
+            while (LerparCameraPara != null && !(cameraController.transform.position.x > LerparCameraPara.position.x - 2f && cameraController.transform.position.x < LerparCameraPara.position.x + 0.5f && cameraController.transform.position.y > LerparCameraPara.position.y - 0.5f && cameraController.transform.position.y < LerparCameraPara.position.y + 0.5f)) {
                 // The offset from the player to the target is taken in 2D, so z is dropped.
                 cameraController.LookTo ((Vector3) ((Vector2) LerparCameraPara.position - (Vector2) LevelManager._player.transform.position));
                 yield return new WaitForEndOfFrame ();
