@@ -21,7 +21,7 @@ namespace MoreMountains.CorgiEngine {
             NaoPodeCortar = true;
             if (cameraController == null) {
                 // This looks the camera up by object name when none is assigned.
-                cameraController = GameObject.Find ("Regular Camera").GetComponent<CameraController> ();
+                cameraController = GameObject.Find ("Regular Camera")?.GetComponent<CameraController> ();
                 if (cameraController == null) {
                     Debug.LogError ("Não foi possivel encontrar câmera de nome Regular Camera na cena");
                     yield break;
