@@ -176,6 +176,17 @@ namespace Game.Tests
 			EngineLoop.Step();
 			Assert.True(falsa);
 			Assert.False(quests.QuestPorAcaoAddicionarVisto("Nada", "PegarChave"));
+
+			// with no quest manager in the scene, a key that unlocks its door still goes
+			Object.DestroyImmediate(quests.gameObject);
+			chave = Make<Chave>("Chave", new Vector3(20, 0, 0));
+			Box(chave.gameObject, Vector2.one, true);
+			PortaPorChave porta = Door(new Vector3(40, 0, 0));
+			chave.PortaAAbrir = porta.gameObject;
+			player.transform.position = chave.transform.position;
+			EngineLoop.Step();
+			Assert.False(porta.Trancada);
+			Assert.False(chave);
 			Assert.Empty(Errors);
 		}
 

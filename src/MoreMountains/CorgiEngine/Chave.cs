@@ -77,11 +77,11 @@ namespace MoreMountains.CorgiEngine{
                     if (SfxPegandoChave!=null) {
                         PersistentSingleton<SoundManager>.Instance.PlaySound(SfxPegandoChave, transform.position);
                     }
-                    // Destruction only happens when a quest manager exists in the scene, even if a
-                    // door was already opened.
-                    if (ListradinhoColetou) { 
-                       Destroy(this.gameObject); 
-                    }
+                }
+                // A key that opened its door or ticked its action goes, with or without a quest
+                // manager in the scene.
+                if (ListradinhoColetou) { 
+                   Destroy(this.gameObject); 
                 }
 			}
 		}
