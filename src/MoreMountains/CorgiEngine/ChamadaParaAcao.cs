@@ -42,7 +42,8 @@ namespace MoreMountains.CorgiEngine
         private bool NaoPodeCortar ;
         protected override void OnTriggerEnter2D(Collider2D collider)
         {
-            if (collider.gameObject.layer == 9)
+            // Only a character on layer 9 gets the message, the freeze and the fades.
+            if (collider.gameObject.layer == 9 && collider.gameObject.GetComponent<CharacterBehavior>() != null)
             {
                 // Shows only on the first entry unless ExibeMaisDeUmaVez is set.
                 if ((!JaAtivou) || (ExibeMaisDeUmaVez))
@@ -67,8 +68,6 @@ namespace MoreMountains.CorgiEngine
 
 
                     character = collider.gameObject.GetComponent<CharacterBehavior>();
-                    // The clone is made before this check, so a layer 9 object without
-                    // CharacterBehavior gets a message but no fade coroutines and no freeze.
                     if (character != null)
                     {
                         JaAtivou = true;
