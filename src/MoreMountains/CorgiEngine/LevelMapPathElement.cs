@@ -264,7 +264,9 @@ namespace MoreMountains.CorgiEngine
 			{
 				return;
 			}
-			GUIManager.Instance.GetComponent<LevelSelectorGUI>().TurnOffLevelName();		
+			if(GUIManager.Instance.GetComponent<LevelSelectorGUI>()!=null){
+				GUIManager.Instance.GetComponent<LevelSelectorGUI>().TurnOffLevelName();		
+			}
 			levelMapCharacter.CollidingWithAPathElement=false;
 			levelMapCharacter.SetCurrentPathElement(null);
 			// Recorded so that automatic movement on the next element does not send the character
