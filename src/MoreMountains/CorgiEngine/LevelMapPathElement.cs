@@ -65,8 +65,8 @@ namespace MoreMountains.CorgiEngine
 				PlayerPrefs.Save();
 				print("Ativou level "+NomeDoLevelQueCorrespondeAEstrelinha);
 
-				if(ParticulaRuim!=null)
-					Instantiate(ParticulaRuim,transform.position,Quaternion.identity);			
+				if(ParticulaBoa!=null)
+					Instantiate(ParticulaBoa,transform.position,Quaternion.identity);			
 			}	
 		}
 
