@@ -7,6 +7,7 @@ using MoreMountains.Tools;
 public class skip : MonoBehaviour
 {
     private GameObject fadeObject;
+    private bool pulando;
     public string NomeDoLevelDeSaida = "Level 1";
     public float SegundosParaPularParaOProximolevel = 28.5f;
 
@@ -23,8 +24,11 @@ public class skip : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetButtonDown("Jump") || Input.GetMouseButtonDown(0))
+        if ((Input.GetButtonDown("Jump") || Input.GetMouseButtonDown(0)) && !pulando)
         {
+            // One skip only; it stops the timer, so the exit level is asked for once.
+            pulando = true;
+            StopAllCoroutines();
             StartCoroutine(FadeOut());
         }
     }
