@@ -38,8 +38,9 @@ public class Aguometro : MonoBehaviour {
     IEnumerator LerpMudandoNivelDeAgua()
     {
         // Eases the text and the fill toward the target by a deltaTime fraction each frame. It
-        // stops within 0.01 of the target, so a target of 0.5 ends once the fill passes 0.49.
-        while (AguaFillImage.fillAmount < (AguaAtual / 100) - 0.01f)
+        // stops within 0.01 of the target, so a target of 0.5 ends once the fill passes 0.49; a
+        // total above 100 aims at the full fill, which is as far as the fill goes.
+        while (AguaFillImage.fillAmount < Mathf.Clamp01(AguaAtual / 100) - 0.01f)
         {
             porcentagemAtual = Mathf.Lerp(porcentagemAtual, AguaAtual / 100, 1f * Time.deltaTime);
             texto.text = ((int)(porcentagemAtual * 100) + "%");
