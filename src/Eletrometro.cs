@@ -21,7 +21,7 @@ public class Eletrometro : MonoBehaviour
     }
 
     /// <summary>
-    /// Always adds; nothing keeps QuantiaAtual at or below 100.
+    /// Always adds; nothing keeps QuantiaAtual at or below QuantiaMaximo.
     /// </summary>
     public void Adicionar(int Quantidade)
     {
@@ -31,30 +31,31 @@ public class Eletrometro : MonoBehaviour
     }
 
     /// <summary>
-    /// Divides by a fixed 100 rather than QuantiaMaximo. Each call starts a new coroutine, so quick
+    /// Fill and percent are taken against QuantiaMaximo. Each call starts a new coroutine, so quick
     /// calls run several lerps at once.
     /// </summary>
     IEnumerator LerpMudandoNivelDeQuantia()
     {
 
         // Only counts upward; with a lower target the loop is skipped and the value snaps. Stops
-        // within 1% of the target, e.g. 0.49 for 50.
-        while (QuantiaFillImage.fillAmount < (QuantiaAtual / 100) - 0.01f)
+        // within 1% of the target, e.g. 0.49 for 50 of 100; past the maximum it aims at the full
+        // fill, which is as far as the fill goes.
+        while (QuantiaFillImage.fillAmount < Mathf.Clamp01(QuantiaAtual / QuantiaMaximo) - 0.01f)
         {
 
-            porcentagemAtual = Mathf.Lerp(porcentagemAtual, QuantiaAtual / 100, 1 * Time.deltaTime);
+            porcentagemAtual = Mathf.Lerp(porcentagemAtual, QuantiaAtual / QuantiaMaximo, 1 * Time.deltaTime);
 
             texto.text = (int)(porcentagemAtual * 100) + "%";
 
-            QuantiaFillImage.fillAmount = Mathf.Lerp(QuantiaFillImage.fillAmount, QuantiaAtual / 100, 1 * Time.deltaTime);
+            QuantiaFillImage.fillAmount = Mathf.Lerp(QuantiaFillImage.fillAmount, QuantiaAtual / QuantiaMaximo, 1 * Time.deltaTime);
 
 
             yield return new WaitForEndOfFrame();
         }
 
-        QuantiaFillImage.fillAmount = QuantiaAtual / 100;
+        QuantiaFillImage.fillAmount = QuantiaAtual / QuantiaMaximo;
 
-        texto.text = (int)((QuantiaAtual / 100) * 100) + "%";
+        texto.text = (int)((QuantiaAtual / QuantiaMaximo) * 100) + "%";
 
         print("Fim COroutine");
 
