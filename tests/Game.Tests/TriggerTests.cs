@@ -224,6 +224,12 @@ namespace Game.Tests
 			Reset();
 			CharacterBehavior player = Player(new Vector3(-10, 0, 0));
 			GatilhosGerenciadorDeQuests alavanca = Lever(out SpriteRenderer luz);
+			// a lever placed on, never used, shows its on animation when enabled
+			alavanca.Ligado = true;
+			alavanca.gameObject.SetActive(false);
+			alavanca.gameObject.SetActive(true);
+			Assert.True(alavanca.GetComponent<Animator>().GetBool("on"));
+			alavanca.Ligado = false;
 			alavanca.AcionarSomenteUmaVez = true;
 			alavanca.SendMessage("Rebloquear");
 			EngineLoop.Step();
@@ -271,6 +277,16 @@ namespace Game.Tests
 			Assert.Equal(0f, player._animator.GetFloat("Speed"));
 			EngineLoop.Run(0.2f);
 			Assert.True(player.BehaviorState.CanMoveFreely);
+
+			// a lever that goes when used still frees the player in time
+			EngineLoop.SetAxis("Horizontal", 0);
+			alavanca.DestruirAoAtivarGatilho = true;
+			alavanca.LerparPersonagemParaAposicaoXEspecificada = false;
+			Press("Jump");
+			Assert.False(alavanca);
+			Assert.False(player.BehaviorState.CanMoveFreely);
+			EngineLoop.Run(1);
+			Assert.True(player.BehaviorState.CanMoveFreely);
 			Assert.Empty(Errors);
 		}
 
@@ -314,6 +330,7 @@ namespace Game.Tests
 			CameraController camera = Make<CameraController>("Regular Camera");
 			GatilhosGerenciadorDeQuests alavanca = Lever(out SpriteRenderer luz);
 			alavanca.LerparCameraPara = Make("Alvo", new Vector3(10, 3, 0)).transform;
+			alavanca.DestruirAoAtivarGatilho = true;
 			EngineLoop.Step();
 			player.transform.position = Vector3.zero;
 			EngineLoop.Run(1);
@@ -329,6 +346,7 @@ namespace Game.Tests
 			Assert.InRange(camera.transform.position.x, -0.5f, 0.5f);
 			Assert.True(player.BehaviorState.CanMoveFreely);
 			Assert.False(level.travarTrocaDePersonagens);
+			Assert.False(alavanca);
 			Assert.Empty(Errors);
 		}
 
@@ -380,6 +398,20 @@ namespace Game.Tests
 			EngineLoop.Step();
 			Assert.Null(GameObject.Find("Mensagem(Clone)"));
 			Assert.Empty(Errors);
+
+			// a camera pan with no camera in the scene: the error, then the message as without a pan
+			go = Make("Chamada", new Vector3(20, 0, 0));
+			Box(go, new Vector2(2, 2), true);
+			chamada = go.AddComponent<ChamadaParaAcao>();
+			chamada.ObjetoComMensagemAInstanciar = mensagem;
+			chamada.LerparCameraPara = go.transform;
+			player.transform.position = go.transform.position;
+			EngineLoop.Run(1);
+			Assert.Equal(1f, UiTests.Alpha(GameObject.Find("Mensagem(Clone)").GetComponent<Image>()));
+			EngineLoop.Run(3);
+			Assert.Null(GameObject.Find("Mensagem(Clone)"));
+			Assert.True(player.BehaviorState.CanMoveFreely);
+			Assert.Single(Errors);
 		}
 
 		[Fact]
@@ -426,6 +458,25 @@ namespace Game.Tests
 			Press("Jump");
 			EngineLoop.Run(0.2f);
 			Assert.False(luz.enabled);
+
+			// a plug whose partner is already counted: one pull fires its target once; a plug that
+			// goes when pulled goes after it, not at the partner's call nor during the try
+			go = Make("Plug", new Vector3(20, 0, 0), typeof(Animator));
+			Box(go, new Vector2(2, 2), true);
+			plug = go.AddComponent<Desplugar>();
+			plug.Quest = "";
+			plug.DestruirAoAtivarGatilho = true;
+			plug.animatorObjetos = new[] { go.GetComponent<Animator>() };
+			plug.ObjetoAcionar = Target(out luz);
+			plug.AcionamentoExterno();
+			player.transform.position = go.transform.position;
+			EngineLoop.Run(1);
+			Press("Jump");
+			Assert.True(plug);
+			EngineLoop.Run(0.6f);
+			Assert.False(luz.enabled);
+			Assert.True(player.BehaviorState.CanMoveFreely);
+			Assert.False(plug);
 			Assert.Empty(Errors);
 		}
 	}

@@ -42,7 +42,8 @@ namespace MoreMountains.CorgiEngine
         private bool NaoPodeCortar ;
         protected override void OnTriggerEnter2D(Collider2D collider)
         {
-            if (collider.gameObject.layer == 9)
+            // Only a character on layer 9 gets the message, the freeze and the fades.
+            if (collider.gameObject.layer == 9 && collider.gameObject.GetComponent<CharacterBehavior>() != null)
             {
                 // Shows only on the first entry unless ExibeMaisDeUmaVez is set.
                 if ((!JaAtivou) || (ExibeMaisDeUmaVez))
@@ -67,8 +68,6 @@ namespace MoreMountains.CorgiEngine
 
 
                     character = collider.gameObject.GetComponent<CharacterBehavior>();
-                    // The clone is made before this check, so a layer 9 object without
-                    // CharacterBehavior gets a message but no fade coroutines and no freeze.
                     if (character != null)
                     {
                         JaAtivou = true;
@@ -110,7 +109,7 @@ namespace MoreMountains.CorgiEngine
         {
             if (cameraController == null)
             {
-                cameraController = GameObject.Find("Regular Camera").GetComponent<CameraController>();
+                cameraController = GameObject.Find("Regular Camera")?.GetComponent<CameraController>();
                 if (cameraController == null)
                 {
                     Debug.LogError("Não foi possivel encontrar câmera na cena");
@@ -210,10 +209,10 @@ namespace MoreMountains.CorgiEngine
                         character.BehaviorState.InButtonActivatedZone = false;
                         character.BehaviorState.ButtonActivatedZone = null;
                         Destroy(_Clone);
-                        if (LerparCameraPara != null)
+                        if (LerparCameraPara != null && cameraController != null)
                         {
                             // A zero offset moves the camera back to its normal framing after a
-                            // pan.
+                            // pan; without a camera there was no pan.
                             cameraController.LookTo(new Vector3(0, 0, 0));
                         }
                         if (!ExibeMaisDeUmaVez)

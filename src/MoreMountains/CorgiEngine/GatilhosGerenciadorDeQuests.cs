@@ -104,13 +104,14 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
 		}
 
         /// <summary>
-        /// Restores the lever's "on" animation when the object is re-enabled. _Animator is only
-        /// assigned inside Prosseguir, so this runs against whatever that call left there.
+        /// Restores the lever's "on" animation when the object is enabled, fetching the Animator
+        /// for a lever set on before it was ever used.
         /// </summary>
         public override void OnEnable2()
         {
             if (Ligado == true)
             {
+                _Animator = GetComponent<Animator>();
                 _Animator.SetBool(AnimaçãoAlavancaLigada, true);
             }
         }
@@ -265,11 +266,11 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
             }
             else
             {
-                StartCoroutine(LerparCameraParaCo());
+                Singleton<LevelManager>.Instance.StartCoroutine(LerparCameraParaCo());
             }
 
             // Fetched on each activation; other methods read this field and see null until the
-            // trigger has fired once.
+            // trigger has fired once or was enabled while on.
             _Animator = GetComponent<Animator>();
 
             
@@ -306,7 +307,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
                 }
                     if (TravarPersonagemPorTantosSegundos != 0)
                     {
-                        StartCoroutine(TravaPersonagensPorAlgunsSegundos());
+                        _character.StartCoroutine(TravaPersonagensPorAlgunsSegundos());
                     }
             
             }
@@ -352,7 +353,7 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
                 
                     if (TravarPersonagemPorTantosSegundos != 0)
                     {
-                        StartCoroutine(TravaPersonagensPorAlgunsSegundos());
+                        _character.StartCoroutine(TravaPersonagensPorAlgunsSegundos());
                     }
                     if (LerparPersonagemParaAposicaoXEspecificada == true)
                     {
@@ -377,7 +378,8 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
             if (DestruirAoAtivarGatilho == true)
             {
                 // Destroy takes effect at the end of the frame, so the lines below still run.
-                // Coroutines already started on this object, such as the camera pan, stop with it.
+                // Coroutines started on this object stop with it; the camera pan and the timed
+                // lock run on the LevelManager and the character, so they still free the player.
                 Destroy(gameObject);
             }
             StartCoroutine(HidePrompt());

@@ -65,8 +65,8 @@ namespace MoreMountains.CorgiEngine
 				PlayerPrefs.Save();
 				print("Ativou level "+NomeDoLevelQueCorrespondeAEstrelinha);
 
-				if(ParticulaRuim!=null)
-					Instantiate(ParticulaRuim,transform.position,Quaternion.identity);			
+				if(ParticulaBoa!=null)
+					Instantiate(ParticulaBoa,transform.position,Quaternion.identity);			
 			}	
 		}
 
@@ -264,7 +264,9 @@ namespace MoreMountains.CorgiEngine
 			{
 				return;
 			}
-			GUIManager.Instance.GetComponent<LevelSelectorGUI>().TurnOffLevelName();		
+			if(GUIManager.Instance.GetComponent<LevelSelectorGUI>()!=null){
+				GUIManager.Instance.GetComponent<LevelSelectorGUI>().TurnOffLevelName();		
+			}
 			levelMapCharacter.CollidingWithAPathElement=false;
 			levelMapCharacter.SetCurrentPathElement(null);
 			// Recorded so that automatic movement on the next element does not send the character
