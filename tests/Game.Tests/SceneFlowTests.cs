@@ -205,18 +205,23 @@ namespace Game.Tests
 			eletro.QuantiaFillImage.fillAmount = 0.8f;
 			PlayerPrefs.SetFloat("AguometroMain", 0.95f);
 
-			GameObject go = Make("FinalScore", Vector3.zero);
-			go.SetActive(false);
-			go.transform.SetParent(new GameObject("Canvas").transform);
-			FinalScoreAnimacao fim = go.AddComponent<FinalScoreAnimacao>();
-			Image[] estrelas = { Make<Image>("E0"), Make<Image>("E1"), Make<Image>("E2") };
-			fim.Estrelas = estrelas;
-			fim.ImagensParaFadeInIntro = fim.ImagensParaFadeIn2 = fim.MensagemFinalFadeIn = new Image[0];
-			fim.TextosParaFadeInIntro = fim.TextosParaFadeIn2 = fim.MensagemFinalTextFadeIn = new Text[0];
-			fim.BotaoA = Make<Image>("BotaoA");
-			fim.PorcentagemDeConclusao = Make<Text>("Porcentagem");
-			fim.MensagemDeFeedBackConclusao = Make<Text>("Mensagem");
-			go.SetActive(true);
+			// the score screen, woken once its fields are set
+			FinalScoreAnimacao Tela()
+			{
+				GameObject go = Make("FinalScore", Vector3.zero);
+				go.SetActive(false);
+				go.transform.SetParent(new GameObject("Canvas").transform);
+				FinalScoreAnimacao tela = go.AddComponent<FinalScoreAnimacao>();
+				tela.Estrelas = new[] { Make<Image>("E0"), Make<Image>("E1"), Make<Image>("E2") };
+				tela.ImagensParaFadeInIntro = tela.ImagensParaFadeIn2 = tela.MensagemFinalFadeIn = new Image[0];
+				tela.TextosParaFadeInIntro = tela.TextosParaFadeIn2 = tela.MensagemFinalTextFadeIn = new Text[0];
+				tela.BotaoA = Make<Image>("BotaoA");
+				tela.PorcentagemDeConclusao = Make<Text>("Porcentagem");
+				tela.MensagemDeFeedBackConclusao = Make<Text>("Mensagem");
+				go.SetActive(true);
+				return tela;
+			}
+			FinalScoreAnimacao fim = Tela();
 			Assert.False(GameManager.Instance.CanMove);
 			Assert.False(player.BehaviorState.CanMoveFreely);
 
@@ -226,7 +231,7 @@ namespace Game.Tests
 			Assert.Equal("77%", fim.PorcentagemDeConclusao.text);
 			Assert.Equal("Bom...", fim.MensagemDeFeedBackConclusao.text);
 			Assert.Equal(48, fim.MensagemDeFeedBackConclusao.fontSize);
-			Assert.Equal(new[] { 0f, 1f, 1f }, System.Array.ConvertAll(estrelas, UiTests.Alpha));
+			Assert.Equal(new[] { 0f, 1f, 1f }, System.Array.ConvertAll(fim.Estrelas, UiTests.Alpha));
 			Assert.Same(fim, player.BehaviorState.ButtonActivatedZone);
 			Assert.Equal("Main", Scene);
 
@@ -245,17 +250,7 @@ namespace Game.Tests
 			Object.Destroy(eletro.gameObject);
 			EngineLoop.Step();
 			agua.AguaFillImage.fillAmount = 0.75f;
-			go = Make("FinalScore", Vector3.zero);
-			go.SetActive(false);
-			go.transform.SetParent(new GameObject("Canvas").transform);
-			fim = go.AddComponent<FinalScoreAnimacao>();
-			fim.Estrelas = new[] { Make<Image>("E0"), Make<Image>("E1"), Make<Image>("E2") };
-			fim.ImagensParaFadeInIntro = fim.ImagensParaFadeIn2 = fim.MensagemFinalFadeIn = new Image[0];
-			fim.TextosParaFadeInIntro = fim.TextosParaFadeIn2 = fim.MensagemFinalTextFadeIn = new Text[0];
-			fim.BotaoA = Make<Image>("BotaoA");
-			fim.PorcentagemDeConclusao = Make<Text>("Porcentagem");
-			fim.MensagemDeFeedBackConclusao = Make<Text>("Mensagem");
-			go.SetActive(true);
+			fim = Tela();
 			EngineLoop.Run(6);
 			Assert.Equal("25%", fim.PorcentagemDeConclusao.text);
 			Assert.Equal(1f, UiTests.Alpha(fim.Estrelas[2]));
