@@ -130,7 +130,7 @@ namespace Game.Tests
 			Assert.Equal(0, lima.EscudoPosicao);
 			Assert.False(escudo.Trigger.enabled || escudo.Colisor.enabled);
 
-			// facing left, the side shield of a tap blocks from the left (mend 14) and holds the facing
+			// facing left, the side shield of a tap blocks from the left and holds the facing
 			EngineLoop.Run(0.6f);
 			EngineLoop.SetAxis("Horizontal", -1);
 			EngineLoop.Step();

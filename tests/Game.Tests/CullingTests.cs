@@ -114,7 +114,7 @@ namespace Game.Tests
 			EngineLoop.Run(0.2f);
 			Assert.Equal(8, Physics2D.velocityIterations);
 
-			// back in within a second of the last activation: nothing (mend 7)
+			// back in within a second of the last activation: nothing
 			EngineLoop.SetAxis("Horizontal", -1);
 			EngineLoop.Run(0.3f);
 			Assert.Equal(8, Physics2D.velocityIterations);

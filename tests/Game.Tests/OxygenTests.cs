@@ -124,7 +124,7 @@ namespace Game.Tests
 			EngineLoop.Step();
 			Assert.Equal(0.98833f, vida.imagem.fillAmount, 4);
 			Assert.Equal(0.011375f, ar.GetComponent<Image>().fillAmount, 4);
-			// the oxygen bar follows Oxigenio although the jetpack fuel stays 0 (mend 5)
+			// the oxygen bar follows Oxigenio although the jetpack fuel stays 0
 			EngineLoop.Run(5);
 			Assert.InRange(vida.imagem.fillAmount, 0.7665f, 0.767f);
 			Assert.Equal(50, vida.UltimaHealth);
