@@ -75,14 +75,14 @@ public class ActivateFlyingBirds : MonoBehaviour {
             float x = flyingBirds[i].transform.position.x + Random.Range (-6, 6);
             float y = flyingBirds[i].transform.position.y + Random.Range (-4, 4);
             float z = flyingBirds[i].transform.position.z;
-            Vector3 newPosition = new Vector3 (x, y, z);
+            Vector3 randomPosition = new Vector3 (x, y, z);
 
             // This is timeToHideBirds units left of the bird, e.g. 100 gives x - 100.
-            Vector3 startPosition = new Vector3 (flyingBirds[i].transform.position.x - timeToHideBirds, flyingBirds[i].transform.position.y, flyingBirds[i].transform.position.z);
+            Vector3 endPosition = new Vector3 (flyingBirds[i].transform.position.x - timeToHideBirds, flyingBirds[i].transform.position.y, flyingBirds[i].transform.position.z);
 
             // MoveObject receives the random point as its start and the far-left point as its end.
             // The bird jumps there, then flies left over tempo seconds.
-            StartCoroutine (MoveObject (flyingBirds[i].transform, newPosition, startPosition, tempo));
+            StartCoroutine (MoveObject (flyingBirds[i].transform, randomPosition, endPosition, tempo));
         }
         yield return new WaitForSeconds (Random.Range (0.01f, 0.03f));
     } //end IEnumerator activateObjects    
@@ -98,22 +98,22 @@ public class ActivateFlyingBirds : MonoBehaviour {
 
     IEnumerator MoveObject (Transform thisTransform, Vector3 startPos, Vector3 endPos, float time) {
 
-        float i = 0.0f;
+        float progress = 0.0f;
         // With tempo 2, progress grows 0.5 per second. Lerp clamps, so the last step lands exactly
         // on the end point.
         float rate = 1.0f / time;
 
-        while (i < 1.0f) {
-            i += Time.deltaTime * rate;
-            thisTransform.position = Vector3.Lerp (startPos, endPos, i);
+        while (progress < 1.0f) {
+            progress += Time.deltaTime * rate;
+            thisTransform.position = Vector3.Lerp (startPos, endPos, progress);
             yield return null;
         }
 
         // This checks every bird, not only the one that finished: each bird at or past this
         // bird's end point is hidden.
-        for (int i2 = 0; i2 < flyingBirds.Length; i2++) {
-            if (flyingBirds[i2].transform.position.x <= endPos.x) {
-                flyingBirds[i2].SetActive (false);
+        for (int i = 0; i < flyingBirds.Length; i++) {
+            if (flyingBirds[i].transform.position.x <= endPos.x) {
+                flyingBirds[i].SetActive (false);
             }
         }
 
