@@ -5,23 +5,23 @@ using UnityEngine;
 public class ActivateButterflies : MonoBehaviour {
     [Header("Butterflies")]
     public GameObject[] Butterflies;
-    ButterflyMove[] butterfly;
+    ButterflyMove[] butterflyMoves;
     [Header("Animator of the Butterflies")]
     public Animator[] animButterflies;
     [Header("Color of the Butterflies")]
     public bool yellow;
     public bool mistic, blue;
-    bool playerEntered, isObjectsDisabled;
+    bool playerEntered, butterfliesShown;
     [HideInInspector]
     public bool r;
-    WaitForSeconds eir;
+    WaitForSeconds directionChangeWait;
 
     void Awake () {
         // Each entry must carry a ButterflyMove, and animButterflies must line up with Butterflies
         // by index.
-        butterfly = new ButterflyMove[Butterflies.Length];
+        butterflyMoves = new ButterflyMove[Butterflies.Length];
         for (int i = 0; i < Butterflies.Length; i++) {
-            butterfly[i] = Butterflies[i].GetComponent<ButterflyMove> ();
+            butterflyMoves[i] = Butterflies[i].GetComponent<ButterflyMove> ();
         }
     } //end void Awake
 
@@ -29,7 +29,7 @@ public class ActivateButterflies : MonoBehaviour {
         for (int i = 0; i < Butterflies.Length; i++) {
             Butterflies[i].SetActive (false);
         }
-        eir = new WaitForSeconds (0.8f);
+        directionChangeWait = new WaitForSeconds (0.8f);
     } //end void Start
 
     void OnTriggerEnter2D (Collider2D other) {
@@ -44,7 +44,7 @@ public class ActivateButterflies : MonoBehaviour {
     void Update () {
 
         if (playerEntered) {
-            for (int i = 0; i < butterfly.Length; i++) {
+            for (int i = 0; i < butterflyMoves.Length; i++) {
                 // r lets only one MovRandom run at a time. It clears r after 0.8 s, so directions
                 // change about every 0.8 s.
                 if (!r) {
@@ -52,15 +52,15 @@ public class ActivateButterflies : MonoBehaviour {
                     r = true;
                 }
                 // randomX and randomY are speeds in units per second, each in -1..1.
-                butterfly[i].transform.position = new Vector3 (butterfly[i].transform.position.x + butterfly[i].randomX * Time.deltaTime, butterfly[i].transform.position.y + butterfly[i].randomY * Time.deltaTime, butterfly[i].transform.position.z);
+                butterflyMoves[i].transform.position = new Vector3 (butterflyMoves[i].transform.position.x + butterflyMoves[i].randomX * Time.deltaTime, butterflyMoves[i].transform.position.y + butterflyMoves[i].randomY * Time.deltaTime, butterflyMoves[i].transform.position.z);
             }
         }
     } //end void Update
     IEnumerator activateObjects () {
         yield return new WaitForSeconds (0.1f);
-        // isObjectsDisabled is never reset, so only the first entry shows the butterflies.
-        if (playerEntered && !isObjectsDisabled) {
-            isObjectsDisabled = true;
+        // butterfliesShown is never reset, so only the first entry shows the butterflies.
+        if (playerEntered && !butterfliesShown) {
+            butterfliesShown = true;
             for (int i = 0; i < Butterflies.Length; i++) {
                 Butterflies[i].SetActive (true);
                 if (yellow) {
@@ -84,11 +84,11 @@ public class ActivateButterflies : MonoBehaviour {
     } //end IEnumerator activateObjects
 
     public IEnumerator MovRandom () {
-        yield return eir;
+        yield return directionChangeWait;
 
-        for (int i = 0; i < butterfly.Length; i++) {
-            butterfly[i].randomX = Random.Range (-1f, 1f);
-            butterfly[i].randomY = Random.Range (-1f, 1f);
+        for (int i = 0; i < butterflyMoves.Length; i++) {
+            butterflyMoves[i].randomX = Random.Range (-1f, 1f);
+            butterflyMoves[i].randomY = Random.Range (-1f, 1f);
         }
         r = false;
     } //end IEnumerator
