@@ -29,11 +29,9 @@ public class BossEletrocutaAgua : MonoBehaviour {
 
     void OnTriggerStay2D(Collider2D collider)
     {
-        int layerObstacle = collider.gameObject.layer;
-
         // Only objects on layer 9 tagged "Boss" turn the water on, and this runs every physics
         // step the boss stays inside.
-        if (layerObstacle == 9)
+        if (collider.gameObject.layer == 9)
         {
             if (collider.gameObject.CompareTag("Boss"))
             {
@@ -62,9 +60,7 @@ public class BossEletrocutaAgua : MonoBehaviour {
     }
     void OnTriggerExit2D(Collider2D collider)
     {
-        int layerObstacle = collider.gameObject.layer;
-
-        if (layerObstacle == 9)
+        if (collider.gameObject.layer == 9)
         {
             if (collider.CompareTag("Boss"))
             {
@@ -80,11 +76,11 @@ public class BossEletrocutaAgua : MonoBehaviour {
     /// </summary>
     IEnumerator SomFadeOut(float t)
     {
-        float _t = t;
+        float duracao = t;
         while (t > 0)
         {
             t -= Time.deltaTime;
-            FonteDeSomDeCodigo.volume = t / _t;
+            FonteDeSomDeCodigo.volume = t / duracao;
             yield return new WaitForEndOfFrame();
         }
         // Forces exactly zero, since the last step can leave t slightly below zero.
