@@ -7,8 +7,7 @@ public class CausaDanoAoInimigo : MonoBehaviour {
     //BOSS DANO A CAIXA DESTRUITIVEL
 	void OnTriggerEnter2D(Collider2D colisor)
     {
-        int layerfunction = colisor.gameObject.layer;
-        if (layerfunction == 13)
+        if (colisor.gameObject.layer == 13)
         {
             // SendMessage needs a TakeDamage receiver on that object; without one Unity logs an
             // error.
