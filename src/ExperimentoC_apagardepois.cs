@@ -39,8 +39,8 @@ public class ExperimentoB : MonoBehaviour {
 	/// more.
 	/// </summary>
 	IEnumerator coroutina() {
-		float maximo = Time.time;
-		while (Time.time < maximo + 5f) { //Fazendoisso aqui embaixo se torna um loop de update só funcionando em coroutina
+		float inicio = Time.time;
+		while (Time.time < inicio + 5f) { //Fazendoisso aqui embaixo se torna um loop de update só funcionando em coroutina
 			print ("Contador de tempo no experimento " + Time.time);
 			yield return new WaitForEndOfFrame ();
 		}
