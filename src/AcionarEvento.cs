@@ -23,9 +23,7 @@ public class AcionarEvento : MonoBehaviour {
 		JaAcionado=true;
 		if (ObjetosAMudarLayer != null)
 			for (int index = 0; index < ObjetosAMudarLayer.Length; index++) {
-				{
-					ObjetosAMudarLayer[index].gameObject.layer = 29;
-				}
+				ObjetosAMudarLayer[index].layer = 29;
 			}
 	}
 }
