@@ -10,9 +10,7 @@ public class Diagnosis : MonoBehaviour
     /// </summary>
     public static void GetCaller()
     {
-        StackTrace currentStackTrace = new StackTrace();
-
-        var frames = currentStackTrace.GetFrames();
+        var frames = new StackTrace().GetFrames();
 
         print("MetodosQueChamaram(" + Time.time + "s)>");
 
