@@ -52,30 +52,30 @@ public class FinalBossFerroDireitoProjetil : MonoBehaviour
             ferro = GameObject.Find("FERRO");
             // Aims one unit below FERRO's pivot. GameObject.Find returns null if no object has
             // that name.
-            Vector2 diferencaEntreJogadoreMonstro = (Vector2)(ferro.transform.position + Vector3.down - transform.position);
-            _rigidbody.velocity = diferencaEntreJogadoreMonstro.normalized * VelocidadeTiro;
+            Vector2 diferencaEntreFerroEProjetil = (Vector2)(ferro.transform.position + Vector3.down - transform.position);
+            _rigidbody.velocity = diferencaEntreFerroEProjetil.normalized * VelocidadeTiro;
 
         }
 
         if (collisionLayer == 13)
         {
             jaColidiu = true;
-            FinalBossFerroDireitoCommunicate c;
-            c = colisor.GetComponent<FinalBossFerroDireitoCommunicate>();
-            // The hit collider must carry FinalBossFerroDireitoCommunicate, otherwise c is null
-            // here.
-            c.TakeDamage(valorDano);
+            FinalBossFerroDireitoCommunicate comunicador;
+            comunicador = colisor.GetComponent<FinalBossFerroDireitoCommunicate>();
+            // The hit collider must carry FinalBossFerroDireitoCommunicate, otherwise comunicador
+            // is null here.
+            comunicador.TakeDamage(valorDano);
 
             Instantiate(ParticulaExposao, transform.position, Quaternion.identity);
             // Stops emission but leaves the trails alive, so the particles fade out during the 3 s
             // before the object is destroyed.
             Destroy(GetComponent<ParticleSystem>());
-            var x = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
-            x.rateOverTime = 0;
-            x = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
-            x = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
+            var emissao = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverTime = 0;
+            emissao = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
+            emissao = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
 
             _rigidbody.velocity = Vector2.zero;
             Destroy(Colisor);
@@ -90,12 +90,12 @@ public class FinalBossFerroDireitoProjetil : MonoBehaviour
 
             Instantiate(ParticulaExposao, transform.position, Quaternion.identity);
             Destroy(GetComponent<ParticleSystem>());
-            var x = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
-            x.rateOverTime = 0;
-            x = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
-            x = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
+            var emissao = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverTime = 0;
+            emissao = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
+            emissao = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
 
             _rigidbody.velocity = Vector2.zero;
             Destroy(Colisor);
@@ -108,12 +108,12 @@ public class FinalBossFerroDireitoProjetil : MonoBehaviour
             characterBehavior.TakeDamage(30, gameObject);
             Instantiate(ParticulaExposao, transform.position, Quaternion.identity);
             Destroy(GetComponent<ParticleSystem>());
-            var x = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
-            x.rateOverTime = 0;
-            x = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
-            x = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
-            x.rateOverDistance = 0;
+            var emissao = transform.GetChild(0).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverTime = 0;
+            emissao = transform.GetChild(1).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
+            emissao = transform.GetChild(2).GetComponent<ParticleSystem>().emission;
+            emissao.rateOverDistance = 0;
 
             _rigidbody.velocity = Vector2.zero;
             Destroy(Colisor);
