@@ -57,13 +57,13 @@ public class MonstrinhoFilhoDaTorradeira : MonoBehaviour
 	{
 		var camada = colisor.gameObject.layer;
 		if (camada == 9) {
-			CharacterBehavior Saude = colisor.gameObject.GetComponent<CharacterBehavior> ();
-			if (Saude != null) {
+			CharacterBehavior personagem = colisor.gameObject.GetComponent<CharacterBehavior> ();
+			if (personagem != null) {
 				// Damage scales with remaining size, so half size times 30 gives 15. Below 5% of
 				// its starting size it deals none.
 				if (Mathf.Abs (transform.localScale.x) / escalaInicialX > 0.05) {
 					print (4);
-					Saude.TakeDamage ((int)(Mathf.Abs (transform.localScale.x) / escalaInicialX * DanoQueCausa), this.gameObject);
+					personagem.TakeDamage ((int)(Mathf.Abs (transform.localScale.x) / escalaInicialX * DanoQueCausa), this.gameObject);
 				}
 			}
 		}

@@ -40,9 +40,9 @@ namespace MoreMountains.CorgiEngine
             if (colisor.gameObject.layer == 9)
             {
                 noBotao = true;
-                CharacterBehavior titleScreen = colisor.gameObject.GetComponent<CharacterBehavior>();
-                if (titleScreen != null) {
-                    if (titleScreen.Permissions.PisãoPesado)
+                CharacterBehavior personagem = colisor.gameObject.GetComponent<CharacterBehavior>();
+                if (personagem != null) {
+                    if (personagem.Permissions.PisãoPesado)
                     {
                         // Squashes by 5 units per second until y is about 0.2.
                         if (transform.localScale.y > 0.2f)

@@ -23,8 +23,8 @@ namespace MoreMountains.CorgiEngine
         public bool ForcaDano = false;
         void OnTriggerEnter2D(Collider2D colisor)
         {
-            int layerfunction = colisor.gameObject.layer;
-            if (layerfunction == 9)
+            int camada = colisor.gameObject.layer;
+            if (camada == 9)
             {
                 // A hit lands only when more than 0.5s has passed since the last one.
                 if (Time.time > TempoultimoDano + 0.5f)
@@ -62,7 +62,7 @@ namespace MoreMountains.CorgiEngine
                     }
                 }
             }
-            else if (layerfunction == 8)
+            else if (camada == 8)
             {
                 if (DestroiAoEncostar)
                 {
@@ -80,8 +80,8 @@ namespace MoreMountains.CorgiEngine
         /// </summary>
         void OnTriggerStay2D(Collider2D colisor)
         {
-            int layerfunction = colisor.gameObject.layer;
-            if (layerfunction == 9)
+            int camada = colisor.gameObject.layer;
+            if (camada == 9)
             {
                 if (Time.time > TempoultimoDano + 0.5f)
                 {
@@ -103,8 +103,8 @@ namespace MoreMountains.CorgiEngine
         /// </summary>
         void OnCollisionEnter2D(Collision2D colisor)
         {
-            int layerfunction = colisor.gameObject.layer;
-            if (layerfunction == 9)
+            int camada = colisor.gameObject.layer;
+            if (camada == 9)
             {
                 if (Time.time > TempoultimoDano + 0.5f)
                 {
@@ -128,7 +128,7 @@ namespace MoreMountains.CorgiEngine
                     }
                 }
             }
-            else if (layerfunction == 8)
+            else if (camada == 8)
             {
                 if (DestroiAoEncostar)
                 {
