@@ -23,7 +23,7 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
     /// Holds the Time.time until which hits are ignored, so no hit lands in the first 5 seconds of
     /// play.
     /// </summary>
-    private float _TempoDeImunidade = 5;
+    private float _FimDaImunidade = 5;
 
     public Transform CameraLookOffsetDaBatalha;
 
@@ -58,7 +58,7 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
             Raios[RaiosAcionados].Acionar();
             // Lazer index is one ahead of the beam index, so the lazer for beam n+1 warms up while
             // beam n fires.
-            if (RaiosAcionados < this.LazersDosRaios.Length - 1 - 2)
+            if (RaiosAcionados < this.LazersDosRaios.Length - 3)
             {
                 if (RaiosAcionados < 3)
                 {
@@ -164,11 +164,11 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
     /// </summary>
     public override void TakeDamage(int valor)
     {
-        if (Time.time < this._TempoDeImunidade)
+        if (Time.time < this._FimDaImunidade)
         {
             return;
         }
-        _TempoDeImunidade = Time.time + TempoDeImunidade;
+        _FimDaImunidade = Time.time + TempoDeImunidade;
 
         Health -= valor;
         print("Levou dano =" + valor);
@@ -241,7 +241,7 @@ public class FinalBossFerroDireito : FinalBossFerroEsquerdo
     /// </summary>
     IEnumerator MorrendoAnimacaoCo()
     {
-        Flick(2); ;
+        Flick(2);
         StartCoroutine(Acinzenta());
         while (AnimacaoMorrendo)
         {
