@@ -19,12 +19,12 @@ public class LigaImagemUiEFazFadeInOut : MonoBehaviour {
 	public void FadeIn(){
 		// A switch-off still pending from FadeOut is cancelled.
 		CancelInvoke();
-		foreach(GameObject Imagens in ImagensFades){
-			Imagens.SetActive(true);
+		foreach(GameObject objeto in ImagensFades){
+			objeto.SetActive(true);
 		}
-		foreach (Image ImagensComponentes in ImagensFadesComponentes){
+		foreach (Image imagem in ImagensFadesComponentes){
 			// Alpha is set to zero instantly so the fade-in starts from transparent.
-			ImagensComponentes.CrossFadeAlpha(0, 0, false);
+			imagem.CrossFadeAlpha(0, 0, false);
 		}
 		StartCoroutine(FadeInCo());
 	}
@@ -34,22 +34,22 @@ public class LigaImagemUiEFazFadeInOut : MonoBehaviour {
 		// zero set this frame.
 		yield return new WaitForEndOfFrame();
 
-		foreach (Image ImagensComponentes in ImagensFadesComponentes){
-			ImagensComponentes.CrossFadeAlpha(1, 0.5f, false);
+		foreach (Image imagem in ImagensFadesComponentes){
+			imagem.CrossFadeAlpha(1, 0.5f, false);
 		}
 	}
 
 	public void FadeOut(){
 		// Objects are switched off at 1.1s, after the 0.5s fade has finished.
 		Invoke("DesativarObjetos", 1.1f);
-		foreach (Image ImagensComponentes in ImagensFadesComponentes){
-			ImagensComponentes.CrossFadeAlpha(0, 0.5f,false);
+		foreach (Image imagem in ImagensFadesComponentes){
+			imagem.CrossFadeAlpha(0, 0.5f,false);
 		}
 	}
 
 	public void DesativarObjetos(){
-		foreach (GameObject Imagens in ImagensFades){
-			Imagens.SetActive(false);
+		foreach (GameObject objeto in ImagensFades){
+			objeto.SetActive(false);
 		}
 	}
 }

@@ -179,13 +179,13 @@ namespace Landetor
                 new Vector2(sprite.rect.xMax / sprite.texture.width, sprite.rect.yMin / sprite.texture.height)
             };
 
-            foreach (var item in colorSet)
+            foreach (var color in colorSet)
             {
                 var shard = new Shard();
                 // -1 marks no curve when a list is empty; Update reads it as zero offset.
                 shard.xCurveIndex = m_xCurves.Count > 0 ? UnityEngine.Random.Range(0, m_xCurves.Count) : -1;
                 shard.yCurveIndex = m_yCurves.Count > 0 ? UnityEngine.Random.Range(0, m_yCurves.Count) : -1;
-                shard.colorMask = item;
+                shard.colorMask = color;
                 shard.matrix = matrix;
 
                 batch.shards.Add(shard);

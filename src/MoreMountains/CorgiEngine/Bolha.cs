@@ -9,8 +9,8 @@ public class Bolha : MonoBehaviour
     {
         [Header("Prefira deixar padrão:")]
         private float PosicaoXInicial;
-        Coroutine coroutine;
-        Coroutine coroutine2;
+        Coroutine coroutineZigueZague;
+        Coroutine coroutineFadeOut;
         WaitForSeconds Delay;
         WaitForSeconds DelayFadeUpdate;
         private float Aceleracao = 2;
@@ -43,10 +43,10 @@ void Start()
 
 protected virtual void OnEnable()
     {
-        if (coroutine == null)
+        if (coroutineZigueZague == null)
         {
-            coroutine = StartCoroutine(AlternaZigueZagueSubida());
-            coroutine2 = StartCoroutine(FadeOutEMorte());
+            coroutineZigueZague = StartCoroutine(AlternaZigueZagueSubida());
+            coroutineFadeOut = StartCoroutine(FadeOutEMorte());
         }
     }
         
@@ -77,12 +77,12 @@ protected virtual IEnumerator FadeOutEMorte()
 
 protected virtual IEnumerator Aumenta()
     {      
-        float lerp;
+        float novaEscala;
         // Lerp only approaches the target, so growth stops 0.05 short of Escala.
         while (transform.localScale.x < Escala-0.05)   
             {      
-                lerp = Mathf.Lerp(transform.localScale.x, Escala, velocidadeCrescimento*Time.deltaTime);               
-                transform.localScale = new Vector3(lerp, lerp, 1);
+                novaEscala = Mathf.Lerp(transform.localScale.x, Escala, velocidadeCrescimento*Time.deltaTime);               
+                transform.localScale = new Vector3(novaEscala, novaEscala, 1);
                 yield return new WaitForEndOfFrame();
             }
     }
