@@ -27,7 +27,7 @@ namespace MoreMountains.CorgiEngine
 		/// True only for a counter above zero; e.g. 0.1 gives true, while 0 or a negative value
 		/// gives false.
 		/// </summary>
-		public bool IsGrounded_Shadow {get { return (IsGrounded_ShadowCont > 0) ? true : false; } }
+		public bool IsGrounded_Shadow {get { return IsGrounded_ShadowCont > 0; } }
 		public float IsGrounded_ShadowCont { get; set; }
 		public bool IsFalling { get; set; }
 		public bool WasGroundedLastFrame { get; set; }
@@ -42,12 +42,11 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public virtual void Reset()
 		{
-			var flag = false;
-			this.JustGotGrounded = flag;
-			this.SlopeAngleOK = flag;
-			this.IsCollidingAbove = flag;
-			this.IsCollidingRight = flag;
-			this.IsCollidingLeft = flag;
+			this.JustGotGrounded = false;
+			this.SlopeAngleOK = false;
+			this.IsCollidingAbove = false;
+			this.IsCollidingRight = false;
+			this.IsCollidingLeft = false;
 			this.IsFalling = true;
 			this.LateralSlopeAngle = 0f;
 		}
