@@ -55,13 +55,13 @@ namespace MoreMountains.CorgiEngine
                     }
                     if (InstanciarNoUi == null)// instancia o call to action 
                     {
-                        _Clone = Instantiate(ObjetoComMensagemAInstanciar, transform.position + (Vector3)PromptRelativePosition, Quaternion.identity);
+                        _Clone = Instantiate(ObjetoComMensagemAInstanciar, transform.position + PromptRelativePosition, Quaternion.identity);
                         // First sibling draws behind the other children of the same parent.
                         _Clone.transform.SetAsFirstSibling();
                     }
                     else
                     {
-                        _Clone = Instantiate(ObjetoComMensagemAInstanciar, InstanciarNoUi.transform.position + (Vector3)PromptRelativePosition, Quaternion.identity);
+                        _Clone = Instantiate(ObjetoComMensagemAInstanciar, InstanciarNoUi.transform.position + PromptRelativePosition, Quaternion.identity);
                         _Clone.transform.SetParent(InstanciarNoUi);
                         _Clone.transform.SetAsFirstSibling();
                     }
