@@ -32,10 +32,10 @@ namespace MoreMountains.CorgiEngine{
 
                 // The pickup sound plays for anything entering the trigger, before the layer
                 // check.
-                AudioSource s = GetComponent<AudioSource>();
-                if (s!=null) {
-                    s.clip = SfxPegandoChave;
-                    s.Play();
+                AudioSource fonteDeAudio = GetComponent<AudioSource>();
+                if (fonteDeAudio!=null) {
+                    fonteDeAudio.clip = SfxPegandoChave;
+                    fonteDeAudio.Play();
                 }
 			// Only objects on layer 9 collect the key.
 			if (colisor.gameObject.layer == 9) {
@@ -49,21 +49,21 @@ namespace MoreMountains.CorgiEngine{
                     }
                     //Checando se o objeto esta ativado, se nao sim ativa ele
                     PortaEncontrada = true;
-                    PortaPorChave p = PortaAAbrir.GetComponent<PortaPorChave>();
-                    p.PersonagemQuePegouAChave = colisor.gameObject.GetComponent<CharacterBehavior>();
-                    p.Trancada = false;
+                    PortaPorChave porta = PortaAAbrir.GetComponent<PortaPorChave>();
+                    porta.PersonagemQuePegouAChave = colisor.gameObject.GetComponent<CharacterBehavior>();
+                    porta.Trancada = false;
                     ListradinhoColetou = true;
                 }
 
-                GerenciadorDeQuests GerQ = FindObjectOfType<GerenciadorDeQuests>();
-                if (GerQ == null)
+                GerenciadorDeQuests gerenciadorDeQuests = FindObjectOfType<GerenciadorDeQuests>();
+                if (gerenciadorDeQuests == null)
                 {
                     print("não encontrou gerenciador de quests na cena");
                 }
                 else {
                     // A ticked quest action also counts as collected. An error is printed only
                     // when no door was given either.
-                    if (GerQ.QuestPorAcaoAddicionarVisto(QuestAAcionar, AçãoDaQuestAAcionar))
+                    if (gerenciadorDeQuests.QuestPorAcaoAddicionarVisto(QuestAAcionar, AçãoDaQuestAAcionar))
                     {
                         ListradinhoColetou = true;
                     }
