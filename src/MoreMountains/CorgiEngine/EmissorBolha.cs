@@ -62,27 +62,27 @@ namespace MoreMountains.CorgiEngine
         {
                     while (true)
             {
-              GameObject prefab =  Instantiate(BolhaPrefab, transform.position, Quaternion.identity, this.transform);
+              GameObject novaBolha =  Instantiate(BolhaPrefab, transform.position, Quaternion.identity, this.transform);
 
-                Bolha bol = prefab.GetComponent<Bolha>();
+                Bolha bolha = novaBolha.GetComponent<Bolha>();
 
                 // Mais chance de aparecer bolhinhas pequenas...
                 if (Random.Range(0f, 1) < ChanceDeApareceremBolhasGrandes)
                 {
-                    bol.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo);
+                    bolha.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo);
                 }
                 else {
                     // Small bubbles are capped at 30% of TamanhoMaximo, e.g. 0.1 to 0.36 with the
                     // defaults.
-                    bol.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo*0.3f);
+                    bolha.Escala = Random.Range(TamanhoMinimo, TamanhoMaximo*0.3f);
                 }
-                bol.Vai = Random.Range(-1f, 1f);
+                bolha.Vai = Random.Range(-1f, 1f);
 
                 // Scales with the square of size: scale 2 gives 20 × 4 = 80 oxygen.
-                bol.Oxigenio = OxigenioDaBolha*(bol.Escala*bol.Escala);
-                bol.DuracaoDaBolha = DuracaoDaBolha;
+                bolha.Oxigenio = OxigenioDaBolha*(bolha.Escala*bolha.Escala);
+                bolha.DuracaoDaBolha = DuracaoDaBolha;
                 // Spawned nearly invisible; Escala is held as a separate value.
-                bol.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+                bolha.transform.localScale = new Vector3(0.01f, 0.01f, 1);
                 yield return Delay;
             }
             
