@@ -29,9 +29,9 @@ namespace MoreMountains.CorgiEngine
         [Header("Outras opções")]
         public bool DestruirAoAtivarGatilho;
 
-        public bool Ligado { get { return iz; } private set { iz = value; } }
+        public bool Ligado { get { return _ligado; } private set { _ligado = value; } }
 
-        bool iz;
+        bool _ligado;
 
 
         [Header("Animação")]
@@ -243,9 +243,9 @@ namespace MoreMountains.CorgiEngine
 
                 // Aciona em conjunto com o plugzone outro, digamos, altere uma variavel para o outro pode desplugar tambem.
                if(AcionarPlugsExternoEmConjunto != null)
-                foreach (GameObject obj in AcionarPlugsExternoEmConjunto) {
+                foreach (GameObject plug in AcionarPlugsExternoEmConjunto) {
 
-                        obj.SendMessage("RemoverAcionamentoExterno");
+                        plug.SendMessage("RemoverAcionamentoExterno");
 
                 }
 
@@ -352,7 +352,7 @@ namespace MoreMountains.CorgiEngine
 
 
         // na ativação pelo botao A
-        IEnumerator AguardaTentativaDesplugar(bool _acionamentoVeioDoExterno)
+        IEnumerator AguardaTentativaDesplugar(bool veioDoExterno)
         {
 
             // Two frame waits give the animators time to enter the try state before normalizedTime
@@ -370,11 +370,11 @@ namespace MoreMountains.CorgiEngine
             {
                 tentarDesplugar = false;
 
-                if(AcionarPlugsExternoEmConjunto != null && !_acionamentoVeioDoExterno)
-                foreach (GameObject obj in AcionarPlugsExternoEmConjunto)
+                if(AcionarPlugsExternoEmConjunto != null && !veioDoExterno)
+                foreach (GameObject plug in AcionarPlugsExternoEmConjunto)
                 {
 
-                    obj.SendMessage("AcionamentoExterno");
+                    plug.SendMessage("AcionamentoExterno");
 
                 }
                 
@@ -400,10 +400,10 @@ namespace MoreMountains.CorgiEngine
             }
 
             if(AcionarPlugsExternoEmConjunto != null)
-            foreach (GameObject obj in AcionarPlugsExternoEmConjunto)
+            foreach (GameObject plug in AcionarPlugsExternoEmConjunto)
             {
 
-                obj.SendMessage("AcionamentoExterno");
+                plug.SendMessage("AcionamentoExterno");
 
             }
 
@@ -562,9 +562,9 @@ namespace MoreMountains.CorgiEngine
 
                 // Turning the animator off can move the transform, so the position is saved first
                 // and put back.
-                Vector3 ligado = this.transform.position;
+                Vector3 posicao = this.transform.position;
                 _Animator.enabled = false;
-                this.transform.position = ligado;
+                this.transform.position = posicao;
 
 
             }
@@ -578,14 +578,14 @@ namespace MoreMountains.CorgiEngine
             if (_Animator != null)
             {
 
-                Vector3 ligado = this.transform.position;
+                Vector3 posicao = this.transform.position;
                 _Animator.enabled = false;
-                this.transform.position = ligado;
+                this.transform.position = posicao;
                 // Detaching from the parent can shift the world position, so it is put back again
                 // afterwards.
                 this.transform.parent = null;
 
-                this.transform.position = ligado;
+                this.transform.position = posicao;
 
             }
 
