@@ -504,8 +504,7 @@ namespace MoreMountains.CorgiEngine
 				// if we're crouching, we want to detect the ceiling
 				if (BehaviorState.Crouching)
 				{
-					bool cannotGoBackToOriginalSize = !_controller.CanGoBackToOriginalSize ();
-					if (!cannotGoBackToOriginalSize)
+					if (_controller.CanGoBackToOriginalSize ())
 					{
 						if (!BehaviorState.Running)
 						{                            
