@@ -246,23 +246,23 @@ namespace MoreMountains.CorgiEngine
         /// switches which group can move when control changes.
         /// </summary>
         IEnumerator Monitor() {
-            bool eventReset = false;
+            bool jogadorFora = false;
             while (PersonagensDentro.Count > 0)
             {
                 if (OnTransition == false) {
 
-                    // eventReset stays true only when the current player is not among the
+                    // jogadorFora stays true only when the current player is not among the
                     // characters inside.
-                    eventReset = true;
+                    jogadorFora = true;
 
                     for (int i = 0; i < PersonagensDentro.Count; i++) {
                         if (GameManager.Instance.Player == PersonagensDentro[i]) {
-                            eventReset = false;
+                            jogadorFora = false;
                         }
                     }
 
 
-                    if (eventReset) {
+                    if (jogadorFora) {
                         //Apenas premisso fora da casinha
                         if (InternoAtivadoExternoDesativado == true) {
                             InternoAtivadoExternoDesativado = false;
