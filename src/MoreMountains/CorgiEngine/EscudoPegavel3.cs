@@ -78,8 +78,7 @@ namespace MoreMountains.CorgiEngine
         }
 
         void OnTriggerEnter2D(Collider2D colisor) {
-            int layer = colisor.gameObject.layer;
-            if (layer == 9) {
+            if (colisor.gameObject.layer == 9) {
                 if (EmprestaEscudo == true) {
                     // When EmprestaEscudo is set, the shield becomes a child of the layer-9 object
                     // and sits at a fixed offset from it.
@@ -115,7 +114,6 @@ namespace MoreMountains.CorgiEngine
                 }
                 else {
                     Bounds centroTamanhoDoColisorNaoTrigger = colisores[1].bounds;
-                    Vector3 posicioPersonagemAtual = (transform.parent != null ? transform.parent : transform).position;
                     float diferencia = 0;
 
 
