@@ -271,11 +271,10 @@ namespace MoreMountains.CorgiEngine
 
 			//animacao dos textos
 			yield return new WaitForSeconds(0.5f);
-			int temp=0;
 			// CeilToInt rounds any fraction up, so 0.501 shows as 51%. The loop adds one percent
 			// per frame, so a score of 100% takes about 100 frames to count up.
-			int pontuacaoNaforma=Mathf.CeilToInt(pontuacaoFinal*100);
-			for(int ii=temp;ii<pontuacaoNaforma;)
+			int porcentagemFinal=Mathf.CeilToInt(pontuacaoFinal*100);
+			for(int ii=0;ii<porcentagemFinal;)
 			{
 				ii++;
 				PorcentagemDeConclusao.text = ""+ii+"%";
@@ -444,8 +443,7 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public void PlayerPrefsSetScore()
 		{
-			Scene cena = SceneManager.GetActiveScene();
-			string minhacena = cena.name;
+			string minhacena = SceneManager.GetActiveScene().name;
 			int jafoiCont = 0;
 			//Se eu ja fiz mais que isso, não tenho que resetar os scores.
 			if(PlayerPrefs.GetFloat("Eletrometro"+minhacena)>0.7f){jafoiCont+=1;}
@@ -475,12 +473,12 @@ namespace MoreMountains.CorgiEngine
 		IEnumerator GaussianIn()
 		{
 			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 0f);
-			float GaussianScaleMin=0;
+			float tempoDecorrido=0;
 			yield return new WaitForEndOfFrame();
-			while(GaussianScaleMin<TempoFadeInOutBlur)
+			while(tempoDecorrido<TempoFadeInOutBlur)
 			{
-				GaussianScaleMin+=Time.deltaTime;
-				ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", GaussianScaleMin/TempoFadeInOutBlur);
+				tempoDecorrido+=Time.deltaTime;
+				ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", tempoDecorrido/TempoFadeInOutBlur);
 				yield return new WaitForEndOfFrame();
 			}
 			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 1);
@@ -493,12 +491,12 @@ namespace MoreMountains.CorgiEngine
 		IEnumerator GaussianOut()
 		{
 			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 1f);
-			float GaussianScaleMin=0;
+			float tempoDecorrido=0;
 			yield return new WaitForEndOfFrame();
-			while(GaussianScaleMin<TempoFadeInOutBlur)
+			while(tempoDecorrido<TempoFadeInOutBlur)
 			{
-				GaussianScaleMin+=Time.deltaTime;
-				ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 1-(GaussianScaleMin/TempoFadeInOutBlur));
+				tempoDecorrido+=Time.deltaTime;
+				ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 1-(tempoDecorrido/TempoFadeInOutBlur));
 				yield return new WaitForEndOfFrame();
 			}
 			ScreenGaussianBlur.ScreenMat.SetFloat ("_BlurFactor", 0);
