@@ -321,7 +321,6 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
                 }
 				//ligar o outro objeto que tá desligado/off
 				
-				    AudioSource s = GetComponent<AudioSource>();
                 if (AudioLigando != null)
                 {
                     SoundManager.Instance.PlaySound(AudioLigando, this.transform.position);
@@ -470,20 +469,20 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
         }
         // LevelManager is only checked for presence. The quest manager is then searched for
         // separately.
-        LevelManager l = FindObjectOfType<LevelManager>();
-        if (l != null)
+        LevelManager levelManager = FindObjectOfType<LevelManager>();
+        if (levelManager != null)
         {
 
             //Procura gerenciador de quests
-            GerenciadorDeQuests gm = (GerenciadorDeQuests) FindObjectOfType(typeof(GerenciadorDeQuests));
+            GerenciadorDeQuests gerenciador = (GerenciadorDeQuests) FindObjectOfType(typeof(GerenciadorDeQuests));
             //se o gerenciador de quests for nulo retornar que n tem
-            if (gm == null)
+            if (gerenciador == null)
             {
                 print("Não foi encontrado o gerenciador de quests...");
             }
             else
             {
-                gm.QuestPorAcaoAddicionarVisto(Quest, Ação);
+                gerenciador.QuestPorAcaoAddicionarVisto(Quest, Ação);
 
             }
         }
@@ -528,11 +527,11 @@ namespace MoreMountains.CorgiEngine { public class GatilhosGerenciadorDeQuests :
 
     {
         //esse while é corrigir o bug de ficar animando por aí
-        float esperar = Time.deltaTime;
+        float deltaTimeInicial = Time.deltaTime;
         // Compares deltaTime with its own starting value plus 2. A frame time would have to exceed
         // two seconds for this to stop, so in practice the loop runs until the coroutine is
         // stopped.
-        while (Time.deltaTime < esperar+2)
+        while (Time.deltaTime < deltaTimeInicial+2)
         {
             if(_Animator!= null && _Animator.GetBool(AnimaçãoAlavancaDesligada) == true  && _Animator.GetBool(AnimaçãoAlavancaLigada) == true)
             {
