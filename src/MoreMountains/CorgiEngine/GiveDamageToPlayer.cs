@@ -34,16 +34,16 @@ namespace MoreMountains.CorgiEngine
 			
 			// we make sure we're colliding with a Player
 			if (collider.tag != "Player") { return; }
-			CorgiController _controller = characterBehavior.GetComponent<CorgiController>();
-			Vector2 speed1 = _controller.Speed + _velocity;
-			float speed = speed1.x;
+			CorgiController controller = characterBehavior.GetComponent<CorgiController>();
+			Vector2 combinedSpeed = controller.Speed + _velocity;
+			float speedX = combinedSpeed.x;
 			// Five times the combined horizontal speed, held between 10 and 20; e.g. 3 gives 15
 			// and 1 gives 10. Mathf.Sign(0) is 1, so zero speed still yields 10.
-			float finalSpeed = Mathf.Sign(speed) * Mathf.Clamp(Mathf.Abs(speed) * 5, 10, 20);
+			float forceX = Mathf.Sign(speedX) * Mathf.Clamp(Mathf.Abs(speedX) * 5, 10, 20);
 			// Twice the vertical speed, capped at 15; zero speed gives no vertical push.
-			float forceY = Mathf.Sign(speed1.y) * Mathf.Clamp(Mathf.Abs(speed1.y) * 2, 0, 15);
+			float forceY = Mathf.Sign(combinedSpeed.y) * Mathf.Clamp(Mathf.Abs(combinedSpeed.y) * 2, 0, 15);
 			// Negated so the push opposes the combined direction.
-			_controller.SetForce(new Vector2(-1 * finalSpeed, -1*forceY));
+			controller.SetForce(new Vector2(-1 * forceX, -1*forceY));
 
 			characterBehavior.TakeDamage(DamageToGive,this.gameObject);
         }
