@@ -8,14 +8,14 @@ namespace MoreMountains.CorgiEngine
         public float JumpPlatformBoost=40f;
         public virtual void OnTriggerStay2D(Collider2D collider)
         {
-            var _controller = collider.GetComponent<CorgiController>();
-            if (_controller==null)
+            var controller = collider.GetComponent<CorgiController>();
+            if (controller==null)
             {
                 return;
             }
             // v = sqrt(2gh) reaches JumpPlatformBoost height; gravity is negative, hence the
             // negation. E.g. 40 and -20 give 40.
-            _controller.SetVerticalForce(Mathf.Sqrt(2f*JumpPlatformBoost*-_controller.Parameters.Gravity));
+            controller.SetVerticalForce(Mathf.Sqrt(2f*JumpPlatformBoost*-controller.Parameters.Gravity));
         }
     }
 }
