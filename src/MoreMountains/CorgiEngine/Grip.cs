@@ -17,18 +17,18 @@ namespace MoreMountains.CorgiEngine
 		 { 
             // Only objects with both CharacterBehavior and CorgiController are affected by the
             // grip.
-            CharacterBehavior _characterBehavior = collider.GetComponent<CharacterBehavior>();
+            CharacterBehavior characterBehavior = collider.GetComponent<CharacterBehavior>();
 
-            if (_characterBehavior == null) { return; }
+            if (characterBehavior == null) { return; }
 
-			CorgiController _controller=collider.GetComponent<CorgiController>();
-			if (_controller==null)
+			CorgiController controller=collider.GetComponent<CorgiController>();
+			if (controller==null)
 			{
 				return;
 			}
 			// Set only on entry; OnTriggerStay2D pins the character only while this stays true, so
 			// clearing it inside the trigger releases the character.
-			_characterBehavior.BehaviorState.Gripping=true;
+			characterBehavior.BehaviorState.Gripping=true;
 		}
 
 		/// <summary>
@@ -37,20 +37,20 @@ namespace MoreMountains.CorgiEngine
 		/// <param name="collider">Collider.</param>
 		protected virtual void OnTriggerStay2D(Collider2D collider)
 		{
-            CharacterBehavior _characterBehavior = collider.GetComponent<CharacterBehavior>();
+            CharacterBehavior characterBehavior = collider.GetComponent<CharacterBehavior>();
 
-            if (_characterBehavior == null) { return; }
+            if (characterBehavior == null) { return; }
 
-			CorgiController _controller=collider.GetComponent<CorgiController>();
-			if (_controller==null)
+			CorgiController controller=collider.GetComponent<CorgiController>();
+			if (controller==null)
 			{
 				return;
 			}
-			if( _characterBehavior.BehaviorState.Gripping)
+			if( characterBehavior.BehaviorState.Gripping)
 			{
 				// Snaps the position every physics step, overriding the controller's own movement
 				// while gripping.
-				_controller.transform.position=this.transform.position;
+				controller.transform.position=this.transform.position;
 			}
 		}
 		
@@ -60,19 +60,19 @@ namespace MoreMountains.CorgiEngine
 		/// <param name="collider">Collider.</param>
 		protected virtual void OnTriggerExit2D(Collider2D collider)
 		 { 
-            CharacterBehavior _characterBehavior = collider.GetComponent<CharacterBehavior>();
+            CharacterBehavior characterBehavior = collider.GetComponent<CharacterBehavior>();
 
-            if (_characterBehavior == null) { return; }
+            if (characterBehavior == null) { return; }
 
-			CorgiController _controller=collider.GetComponent<CorgiController>();
-			if (_controller==null)
+			CorgiController controller=collider.GetComponent<CorgiController>();
+			if (controller==null)
 			{
 				return;
 			}
 
 			// One shared flag, so with two overlapping grips, leaving either releases the
 			// character from both.
-			_characterBehavior.BehaviorState.Gripping=false;
+			characterBehavior.BehaviorState.Gripping=false;
 		}
     }
 }
