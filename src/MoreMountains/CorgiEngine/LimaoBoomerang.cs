@@ -103,8 +103,8 @@ namespace MoreMountains.CorgiEngine
 					}
 				}
 			} else if (Retorna && colisor.gameObject.layer == 9) {
-				CharacterBehavior p = colisor.gameObject.GetComponent<CharacterBehavior> ();
-				if (_Player._Player.id == p.id) {
+				CharacterBehavior personagem = colisor.gameObject.GetComponent<CharacterBehavior> ();
+				if (_Player._Player.id == personagem.id) {
 					Retorna = false;
 					Espreme = false;
 					Desacelera = false;
@@ -113,12 +113,12 @@ namespace MoreMountains.CorgiEngine
 					jaAcionouUmaAlavanca = false;
 				}
 			} else if (colisor.gameObject.layer == 0) {
-				GatilhosGerenciadorDeQuests LimpaLimoes = colisor.gameObject.GetComponent<GatilhosGerenciadorDeQuests> ();
+				GatilhosGerenciadorDeQuests gatilho = colisor.gameObject.GetComponent<GatilhosGerenciadorDeQuests> ();
 				// jaAcionouUmaAlavanca limits each throw to one lever; it resets on catch.
-				if (LimpaLimoes != null && !jaAcionouUmaAlavanca && LimpaLimoes.AtivaComFatiaBoomerang) {
+				if (gatilho != null && !jaAcionouUmaAlavanca && gatilho.AtivaComFatiaBoomerang) {
 					jaAcionouUmaAlavanca = true;
-					LimpaLimoes._character = _Player._Player;
-					LimpaLimoes.Prosseguir ();
+					gatilho._character = _Player._Player;
+					gatilho.Prosseguir ();
 				}
 			}
 		}
