@@ -29,10 +29,10 @@ namespace MoreMountains.CorgiEngine
 		{
 			if (colisor.gameObject.layer == 9)
 			{
-				CharacterBehavior p = colisor.gameObject.GetComponent<CharacterBehavior> ();
-					if (p == null)
+				CharacterBehavior personagem = colisor.gameObject.GetComponent<CharacterBehavior> ();
+					if (personagem == null)
 						return;
-					p.Health = Mathf.Clamp (p.Health + Valor, 0, p.BehaviorParameters.MaxHealth);
+					personagem.Health = Mathf.Clamp (personagem.Health + Valor, 0, personagem.BehaviorParameters.MaxHealth);
 					Destroy (this.gameObject);
 			}
 		}
