@@ -202,13 +202,13 @@ namespace MoreMountains.CorgiEngine
 		/// fade the colour is 0.5 grey. A duration of zero skips the loop and sets white directly.
 		/// </summary>
 		IEnumerator FadeInEstrelinhaCo(SpriteRenderer spriteRenderer,float duracao){
-			float tempoPassado = duracao;
-			float alphaNow;
-			while(tempoPassado>0){
-				tempoPassado -= Time.deltaTime;
-				alphaNow = 1-tempoPassado/duracao;
+			float tempoRestante = duracao;
+			float brilho;
+			while(tempoRestante>0){
+				tempoRestante -= Time.deltaTime;
+				brilho = 1-tempoRestante/duracao;
 
-				spriteRenderer.color = new Color(alphaNow,alphaNow,alphaNow,1);
+				spriteRenderer.color = new Color(brilho,brilho,brilho,1);
 				yield return new WaitForEndOfFrame();
 			}
 			spriteRenderer.color = new Color(1,1,1,1);
