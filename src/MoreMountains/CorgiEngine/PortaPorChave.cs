@@ -159,7 +159,7 @@ namespace MoreMountains.CorgiEngine
                 }
 
                 GameObject newDialogueBox =
-                    Instantiate(PrefabDialogueBox) as GameObject;
+                    Instantiate(PrefabDialogueBox);
 
                 _dialogueBox =
                     newDialogueBox.GetComponent<DialogueBox>();
@@ -171,9 +171,6 @@ namespace MoreMountains.CorgiEngine
                 if (VezDoPlayerFalar != null && VezDoPlayerFalar.Length > 0 && VezDoPlayerFalar[0])
                 {
                     _PlayerCollider = LevelManager._player.GetComponent<Collider2D>();
-
-                    RectTransform dialogueBox =
-                    _dialogueBox.GetComponent<RectTransform>();
 
                     _dialogueBox.transform.position =
                     new Vector3(_PlayerCollider.bounds.center.x,
