@@ -124,15 +124,15 @@ namespace MoreMountains.CorgiEngine
 		{
 			
 			
-			LevelManager gmk = (LevelManager)FindObjectOfType (typeof(LevelManager)); 
-			if (gmk != null) {
-				Destroy (gmk.gameObject);
+			LevelManager lm = (LevelManager)FindObjectOfType (typeof(LevelManager)); 
+			if (lm != null) {
+				Destroy (lm.gameObject);
 			}
-			Destroy(gmk);
+			Destroy(lm);
 
-			GameManager gme = (GameManager)FindObjectOfType (typeof(GameManager)); 
-			if(gme!= null) {
-				Destroy(gme);
+			GameManager gm = (GameManager)FindObjectOfType (typeof(GameManager)); 
+			if(gm!= null) {
+				Destroy(gm);
 			}
 			
 			CameraController cc= (CameraController)FindObjectOfType (typeof(CameraController)); 
@@ -163,9 +163,9 @@ namespace MoreMountains.CorgiEngine
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
 					Filha = gameObjects[i];
-					Animator AnimaPun = Filha.GetComponent<Animator>();
-					if (AnimaPun != null) {
-						Destroy (AnimaPun);
+					Animator animador = Filha.GetComponent<Animator>();
+					if (animador != null) {
+						Destroy (animador);
 					}
 				}
 			}
@@ -179,9 +179,9 @@ namespace MoreMountains.CorgiEngine
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
 					Filha = gameObjects[i];
-					ZippyLights2D ZippyLigths2D = Filha.GetComponent<ZippyLights2D>();
-					if (ZippyLigths2D != null) {
-						Destroy (ZippyLigths2D);
+					ZippyLights2D zippyLights = Filha.GetComponent<ZippyLights2D>();
+					if (zippyLights != null) {
+						Destroy (zippyLights);
 					}
 				}
 			}
