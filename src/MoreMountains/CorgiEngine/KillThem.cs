@@ -156,14 +156,14 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public void RemoveAnimatorPersonagem()
 		{
-			GameObject Filha = null;
+			GameObject encontrado = null;
 			GameObject[] gameObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));  
 			for (int i = 0; i < gameObjects.Length; i++)
 			{
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
-					Filha = gameObjects[i];
-					Animator animador = Filha.GetComponent<Animator>();
+					encontrado = gameObjects[i];
+					Animator animador = encontrado.GetComponent<Animator>();
 					if (animador != null) {
 						Destroy (animador);
 					}
@@ -172,14 +172,14 @@ namespace MoreMountains.CorgiEngine
 		}
 		public void RemoveZippyLights()
 		{
-			GameObject Filha = null;
+			GameObject encontrado = null;
 			GameObject[] gameObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));  
 			for (int i = 0; i < gameObjects.Length; i++)
 			{
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
-					Filha = gameObjects[i];
-					ZippyLights2D zippyLights = Filha.GetComponent<ZippyLights2D>();
+					encontrado = gameObjects[i];
+					ZippyLights2D zippyLights = encontrado.GetComponent<ZippyLights2D>();
 					if (zippyLights != null) {
 						Destroy (zippyLights);
 					}
@@ -195,14 +195,14 @@ namespace MoreMountains.CorgiEngine
 		}
 		public void RemoveFoliages2D()
 		{
-			GameObject Filha = null;
+			GameObject encontrado = null;
 			GameObject[] gameObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));  
 			for (int i = 0; i < gameObjects.Length; i++)
 			{
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
-					Filha = gameObjects[i];
-					Foliage.Foliage2D_Animation Foliagem2d = Filha.GetComponent<Foliage.Foliage2D_Animation>();
+					encontrado = gameObjects[i];
+					Foliage.Foliage2D_Animation Foliagem2d = encontrado.GetComponent<Foliage.Foliage2D_Animation>();
 					if (Foliagem2d != null) {
 						Destroy (Foliagem2d);
 					}
@@ -211,14 +211,14 @@ namespace MoreMountains.CorgiEngine
 		}
 		public void Remove_2dFX()
 		{
-			GameObject Filha = null;
+			GameObject encontrado = null;
 			GameObject[] gameObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));  
 			for (int i = 0; i < gameObjects.Length; i++)
 			{
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
-					Filha = gameObjects[i];
-					_2dxFX_Shiny_Reflect _2dFX= Filha.GetComponent<_2dxFX_Shiny_Reflect>();
+					encontrado = gameObjects[i];
+					_2dxFX_Shiny_Reflect _2dFX= encontrado.GetComponent<_2dxFX_Shiny_Reflect>();
 					if (_2dFX != null) {
 						Destroy (_2dFX);
 					}
@@ -228,18 +228,18 @@ namespace MoreMountains.CorgiEngine
 		public void RemoveWater2D()
 		{
 			
-					GameObject Filha = null;
+					GameObject encontrado = null;
 					GameObject[] gameObjects = (GameObject[])FindObjectsOfType (typeof(GameObject));  
 					for (int i = 0; i<gameObjects.Length; i++) {
 						if (gameObjects [i].name.Contains (Entrada.text)) {
-							Filha = gameObjects [i];
-							Water Agua = Filha.GetComponent<Water> ();
+							encontrado = gameObjects [i];
+							Water Agua = encontrado.GetComponent<Water> ();
 							if (Agua != null) {
 								// Destroys the object Water2DSimulation refers to, not the Water
 								// component.
 								Destroy (Agua.Water2DSimulation);
 							}
-							Water2DTool.Water2D_Tool Agua2d=Filha.GetComponent<Water2DTool.Water2D_Tool>();
+							Water2DTool.Water2D_Tool Agua2d=encontrado.GetComponent<Water2DTool.Water2D_Tool>();
 							if(Agua2d!= null) {
 
 								Destroy (Agua2d);
@@ -252,34 +252,34 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public void RemoveScriptsPersonagem()
 		{
-			GameObject Filha = null;
+			GameObject encontrado = null;
 			GameObject[] gameObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));  
 			for (int i = 0; i < gameObjects.Length; i++)
 			{
 				if (gameObjects[i].name.Contains(Entrada.text))
 				{
-					Filha = gameObjects[i];
-					CharacterBehavior CB = Filha.GetComponent<CharacterBehavior>();
+					encontrado = gameObjects[i];
+					CharacterBehavior CB = encontrado.GetComponent<CharacterBehavior>();
 					if (CB != null) {
 						Destroy (CB);
 					}
-					CorgiController CC = Filha.GetComponent<CorgiController>();
+					CorgiController CC = encontrado.GetComponent<CorgiController>();
 					if (CC != null) {
 						Destroy (CC);
 					}
-					CharacterJetpack RojeteCorgi = Filha.GetComponent<CharacterJetpack>();
+					CharacterJetpack RojeteCorgi = encontrado.GetComponent<CharacterJetpack>();
 					if (RojeteCorgi != null) {
 						Destroy (RojeteCorgi );
 					}
-					PlayerBounds Limites = Filha.GetComponent<PlayerBounds>();
+					PlayerBounds Limites = encontrado.GetComponent<PlayerBounds>();
 					if (Limites != null) {
 						Destroy (Limites);
 					}
-					CharacterShoot Atirar = Filha.GetComponent<CharacterShoot>();
+					CharacterShoot Atirar = encontrado.GetComponent<CharacterShoot>();
 					if (Atirar != null) {
 						Destroy (Atirar);
 					}
-					CharacterMelee Ataques = Filha.GetComponent<CharacterMelee>();
+					CharacterMelee Ataques = encontrado.GetComponent<CharacterMelee>();
 					if (Ataques != null) {
 						Destroy (Ataques);
 					}
