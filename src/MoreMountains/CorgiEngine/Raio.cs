@@ -157,15 +157,15 @@ namespace MoreMountains.CorgiEngine
         public virtual IEnumerator DesligandoRaioCo()
         {
             // Both the switch-on and switch-off fades use this same duration.
-            var TotalTempoDeTransicao = TempoDeTransicaoDesligandoRaio;
+            var tempoRestante = TempoDeTransicaoDesligandoRaio;
 
             // Set before the fade so that Acionar switches direction next time, and so the cycle
             // loop and OnTriggerStay2D stop starting work.
             Deligado = true;
 
-            while (TotalTempoDeTransicao > 0)
+            while (tempoRestante > 0)
             {
-                TotalTempoDeTransicao -= Time.deltaTime;
+                tempoRestante -= Time.deltaTime;
 
                 // A rate of 3/T per second leaves roughly 5% of the width after T seconds, which
                 // is why the values are set exactly once the loop ends.
@@ -193,11 +193,11 @@ namespace MoreMountains.CorgiEngine
             Deligado = false;
             print("Ligando Raio");
 
-            var TotalTempoDeTransicao = TempoDeTransicaoDesligandoRaio;
+            var tempoRestante = TempoDeTransicaoDesligandoRaio;
 
-            while (TotalTempoDeTransicao > 0)
+            while (tempoRestante > 0)
             {
-                TotalTempoDeTransicao -= Time.deltaTime;
+                tempoRestante -= Time.deltaTime;
 
                 transform.localScale = new Vector3(Mathf.Lerp(transform.localScale.x, EscalaInicial.x, (1 / TempoDeTransicaoDesligandoRaio) * 3 * Time.deltaTime), transform.localScale.y, 1);
 
@@ -380,21 +380,21 @@ namespace MoreMountains.CorgiEngine
                 // Only the ray that set the final length (the nearer hit) can deal damage. The 0.5
                 // second gap gives at most two hits a second, and the timer only restarts when the
                 // hit object has a CharacterBehavior.
-                var DanoDoCollider = hit.collider.gameObject.GetComponent<CharacterBehavior>();
-                if (DanoDoCollider != null)
+                var personagem = hit.collider.gameObject.GetComponent<CharacterBehavior>();
+                if (personagem != null)
                 {
                     print("R");
-                    DanoDoCollider.TakeDamage(CausaDanos.DanoQueCausa, gameObject);
+                    personagem.TakeDamage(CausaDanos.DanoQueCausa, gameObject);
                     TempoultimoDano = Time.time;
                 }
             }
             else if (EmitirDanoHabilitado && colidiuPor == 2 && Time.time > TempoultimoDano + 0.5f)
             {
-                var DanoDoCollider = hitDois.collider.gameObject.GetComponent<CharacterBehavior>();
-                if (DanoDoCollider != null)
+                var personagem = hitDois.collider.gameObject.GetComponent<CharacterBehavior>();
+                if (personagem != null)
                 {
                     print("L");
-                    DanoDoCollider.TakeDamage(CausaDanos.DanoQueCausa, gameObject);
+                    personagem.TakeDamage(CausaDanos.DanoQueCausa, gameObject);
                     TempoultimoDano = Time.time;
                 }
             }
