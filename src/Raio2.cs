@@ -139,31 +139,31 @@ public class Raio2 : Raio{
 	public override void AtiraRaio(){
 
 
-	Vector2 posicao2=transform.position;
+	Vector2 posicao=transform.position;
 	int ColisorQueEstaColidindo=0;
 
 		// Rays start at the left and right edges of the initial collider width, 0.13 units along
 		// local down.
-		RaycastHit2D hit=Physics2D.Raycast(new Vector2(posicao2.x-inicialColisorBoundsSize.x/2,posicao2.y)-(Vector2) transform.up*0.13f,-transform.up,DistanciaDoRaio,LayerMask);
-		RaycastHit2D hit2=Physics2D.Raycast(new Vector2(posicao2.x+inicialColisorBoundsSize.x/2,posicao2.y)-(Vector2) transform.up*0.13f,-transform.up,DistanciaDoRaio,LayerMask);
+		RaycastHit2D hit=Physics2D.Raycast(new Vector2(posicao.x-inicialColisorBoundsSize.x/2,posicao.y)-(Vector2) transform.up*0.13f,-transform.up,DistanciaDoRaio,LayerMask);
+		RaycastHit2D hit2=Physics2D.Raycast(new Vector2(posicao.x+inicialColisorBoundsSize.x/2,posicao.y)-(Vector2) transform.up*0.13f,-transform.up,DistanciaDoRaio,LayerMask);
 	
 		_hipotenusaDeTamanho=0;
 		
 	if(hit.collider!=null){
 		
 		
-			Vector2 atual=transform.position;
-			atual=atual-hit.point;
-			atual=new Vector2(Mathf.Abs(atual.x),Mathf.Abs(atual.y));
-			_hipotenusaDeTamanho=Mathf.Sqrt(Mathf.Pow(atual.x,2)+Mathf.Pow(atual.y,2));
+			Vector2 distancia=transform.position;
+			distancia=distancia-hit.point;
+			distancia=new Vector2(Mathf.Abs(distancia.x),Mathf.Abs(distancia.y));
+			_hipotenusaDeTamanho=Mathf.Sqrt(Mathf.Pow(distancia.x,2)+Mathf.Pow(distancia.y,2));
 			ColisorQueEstaColidindo=1;
 	}
 
 		if(hit2.collider!=null){
-			Vector2 atual=transform.position;
-			atual=atual-hit2.point;
-			atual=new Vector2(Mathf.Abs(atual.x),Mathf.Abs(atual.y));
-			float HipotenusaDoB=Mathf.Sqrt(Mathf.Pow(atual.x,2)+Mathf.Pow(atual.y,2));
+			Vector2 distancia=transform.position;
+			distancia=distancia-hit2.point;
+			distancia=new Vector2(Mathf.Abs(distancia.x),Mathf.Abs(distancia.y));
+			float HipotenusaDoB=Mathf.Sqrt(Mathf.Pow(distancia.x,2)+Mathf.Pow(distancia.y,2));
 			
 		// The nearer of the two hits wins; a distance of exactly zero counts as no hit.
 		if(_hipotenusaDeTamanho==0){
@@ -171,7 +171,7 @@ public class Raio2 : Raio{
 				_hipotenusaDeTamanho=HipotenusaDoB;
 			}else if(HipotenusaDoB<_hipotenusaDeTamanho){
 				ColisorQueEstaColidindo=2;
-				_hipotenusaDeTamanho=(HipotenusaDoB);
+				_hipotenusaDeTamanho=HipotenusaDoB;
 			}
 			
 	}
@@ -206,7 +206,7 @@ public class Raio2 : Raio{
 		}else{
 			EmColisao=false;
 			transform.localScale=new Vector3(transform.localScale.x,EscalaInicial.y,1);
-			renderizador.material.SetTextureScale("_MainTex",new Vector2(1,TexturaEscalaYInicial*1));
+			renderizador.material.SetTextureScale("_MainTex",new Vector2(1,TexturaEscalaYInicial));
 			Luz.localScale=new Vector2(LuzTamanhoInicial.x,LuzTamanhoInicial.y* (1/EscalaInicial.y));
 		}
 	}
