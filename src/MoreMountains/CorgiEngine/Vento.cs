@@ -57,25 +57,23 @@ namespace MoreMountains.CorgiEngine
 
 		void OnTriggerStay2D(Collider2D colisor)
 		{
-			var colliderGameObject = colisor.gameObject;
-			var layer = colliderGameObject.layer;
-			if (layer == 9) // corgio
+			if (colisor.gameObject.layer == 9) // corgio
 			{
 				_CorgiControllerPhysicsVolume2D.ControllerParameters.Gravity = _gravity; // solução caso gravidade seja alterada em outra região, aí retornamos a padrão
 
 				//só efeitos que não afetem o 'lado' da gravidade serão aceitos... jamais altere o tipo do override e geral a menos que seja para update das configurações do campo para que o player corresponda!!!
 
-				CharacterBehavior ch = colisor.gameObject.GetComponent<CharacterBehavior>();
+				CharacterBehavior personagem = colisor.gameObject.GetComponent<CharacterBehavior>();
 
 				// This is forced false on every stay, so the controller does not count the
 				// character as standing on ground.
-				ch._controller.State.IsCollidingBelow = false; // gravidade
+				personagem._controller.State.IsCollidingBelow = false; // gravidade
 
 				// The override is only set when none exists, so one that is already present is
 				// kept.
-				if (ch._controller._overrideParameters == null)
+				if (personagem._controller._overrideParameters == null)
 				{
-					ch._controller._overrideParameters = _CorgiControllerPhysicsVolume2D.ControllerParameters; // nosso valor aqui será constante graças a proteção anterior, e certo...
+					personagem._controller._overrideParameters = _CorgiControllerPhysicsVolume2D.ControllerParameters; // nosso valor aqui será constante graças a proteção anterior, e certo...
 				}
 			}
 		}
@@ -83,8 +81,7 @@ namespace MoreMountains.CorgiEngine
 		void OnTriggerEnter2D(Collider2D colisor)
 		{
 			var colliderGameObject = colisor.gameObject;
-			var layer = colliderGameObject.layer;
-			if(layer == 9) // corgio
+			if(colliderGameObject.layer == 9) // corgio
 			{
 				PersonagensDentro.Add(colliderGameObject.GetComponent<CharacterBehavior>());	
 			}
@@ -93,13 +90,12 @@ namespace MoreMountains.CorgiEngine
 		void OnTriggerExit2D(Collider2D colisor)
 		{
 			var colliderGameObject = colisor.gameObject;
-			var layer = colliderGameObject.layer;
-			if(layer == 9) // corgio
+			if(colliderGameObject.layer == 9) // corgio
 			{
-				CharacterBehavior ch = colliderGameObject.GetComponent<CharacterBehavior>();
+				CharacterBehavior personagem = colliderGameObject.GetComponent<CharacterBehavior>();
 
 				// Leaving always clears the override, whatever set it.
-				ch._controller._overrideParameters = null;
+				personagem._controller._overrideParameters = null;
 
 				PersonagensDentro.Remove(colliderGameObject.GetComponent<CharacterBehavior>());	
 			}
