@@ -27,20 +27,18 @@ public class VentoHorizontal : MonoBehaviour {
 
 	void OnTriggerStay2D(Collider2D colisor)
 	{
-		var colliderGameObject = colisor.gameObject;
-		var layer = colliderGameObject.layer;
-		if(layer == 9) // corgio
+		if(colisor.gameObject.layer == 9) // corgio
 		{
-			MoreMountains.CorgiEngine.CorgiController _CorgiController = colisor.GetComponent<MoreMountains.CorgiEngine.CorgiController>();
+			MoreMountains.CorgiEngine.CorgiController controlador = colisor.GetComponent<MoreMountains.CorgiEngine.CorgiController>();
 			// The force is added on every stay, so the total push grows with the time spent
 			// inside.
-			_CorgiController.AddHorizontalForce (Force.x);
+			controlador.AddHorizontalForce (Force.x);
 
 			//só efeitos que não afetem o 'lado' da gravidade serão aceitos... jamais altere o tipo do override e geral a menos que seja para update das configurações do campo para que o player corresponda!!!
 
 			if (Force.y != 0f)
 			{	 					
-				_CorgiController.SetVerticalForce(Force.y); // acrescenta a força vindo por desejo
+				controlador.SetVerticalForce(Force.y); // acrescenta a força vindo por desejo
 			}
 		}
 	}
