@@ -17,8 +17,8 @@ namespace MoreMountains.CorgiEngine
 			{
 				print("LigaDebug");
 
-				GameManager _GameManager = FindObjectOfType(typeof(GameManager)) as GameManager;
-				_GameManager.LigaPainelDebugAoIniciarAFase = true;
+				GameManager gameManager = FindObjectOfType(typeof(GameManager)) as GameManager;
+				gameManager.LigaPainelDebugAoIniciarAFase = true;
 
             }
 		}
