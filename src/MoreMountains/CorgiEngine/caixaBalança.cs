@@ -6,7 +6,7 @@ namespace MoreMountains.CorgiEngine
     {
 
         public Rigidbody2D Fisica;
-        private float _tempo;
+        private float _tempoUltimoImpulso;
         public float Multiplicador = 3f;
 
         
@@ -15,11 +15,11 @@ namespace MoreMountains.CorgiEngine
         {
             print("Collider" + collider.gameObject.name);
             // Reacts only to layer 9, and at most once every two seconds.
-            if ((collider.gameObject.layer==9) &&(Time.time > (_tempo+2))) {
-                _tempo = Time.time;
-                CorgiController _player = collider.GetComponent<CorgiController>();
+            if ((collider.gameObject.layer==9) &&(Time.time > (_tempoUltimoImpulso+2))) {
+                _tempoUltimoImpulso = Time.time;
+                CorgiController controlador = collider.GetComponent<CorgiController>();
                 // A Speed.y of -5 with Multiplicador 3 gives a force of +15.
-                Fisica.AddForce(new Vector2(0f, -_player.Speed.y * Multiplicador));
+                Fisica.AddForce(new Vector2(0f, -controlador.Speed.y * Multiplicador));
                 print("Adicionar Força");
             }
         }
