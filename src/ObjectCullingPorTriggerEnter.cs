@@ -15,7 +15,7 @@ public class ObjectCullingPorTriggerEnter : MonoBehaviour {
 	public List<GameObject> ObjetosCulling;
 	public int QuantidadeDePersonagensAqui;
 
-	bool start;
+	bool capturando;
 	public bool AutoCapture = true;
 
 	void Start()
@@ -32,7 +32,7 @@ public class ObjectCullingPorTriggerEnter : MonoBehaviour {
 		}
 
 		if (AutoCapture) {
-			start = true;
+			capturando = true;
 			StartCoroutine (StartToogleOff ());
 		}
 	}
@@ -52,7 +52,7 @@ public class ObjectCullingPorTriggerEnter : MonoBehaviour {
 				}
 			}
 		}
-		else if (start && (( (1 << layerDoColisor) & MascaraObjetosParaCulling) != 0))
+		else if (capturando && (( (1 << layerDoColisor) & MascaraObjetosParaCulling) != 0))
 		{
 			ObjetosCulling.Add (colisor.gameObject);
 			colisor.gameObject.SetActive (false);
@@ -68,7 +68,7 @@ public class ObjectCullingPorTriggerEnter : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.1f);
 		{
-			start = false;
+			capturando = false;
 		}
 	}
 
