@@ -89,11 +89,11 @@ public class ObjectCulling : MonoBehaviour
 
 			for (int i = 0; i < gos.Length; i++)
 			{
-				if (( (1 << gos [i].gameObject.layer) & Layers) != 0) {
-					TodosOsGameObjetos.Add (gos [i].gameObject);
+				if (( (1 << gos [i].layer) & Layers) != 0) {
+					TodosOsGameObjetos.Add (gos [i]);
 
-					float x = gos [i].gameObject.transform.position.x;
-					float y = gos [i].gameObject.transform.position.y;
+					float x = gos [i].transform.position.x;
+					float y = gos [i].transform.position.y;
 
 					// The bounds are never reset, only widened, so they also keep the extent of
 					// earlier scans.
@@ -112,8 +112,8 @@ public class ObjectCulling : MonoBehaviour
 		{
 			for (int i = 0; i < TodosOsGameObjetos.Count; i++)
 			{
-				float x = TodosOsGameObjetos [i].gameObject.transform.position.x;
-				float y = TodosOsGameObjetos [i].gameObject.transform.position.y;
+				float x = TodosOsGameObjetos [i].transform.position.x;
+				float y = TodosOsGameObjetos [i].transform.position.y;
 
 				if (x < PontoDeInicioCluster.x)
 					PontoDeInicioCluster.x = x;
@@ -146,10 +146,10 @@ public class ObjectCulling : MonoBehaviour
 		{
 			// The start point is the minimum, so each offset is at least zero. The int cast then
 			// acts as a floor and the index stays below the cluster count.
-			int ccx = (int)((TodosOsGameObjetos[i].transform.position.x - PontoDeInicioCluster.x) / TamanhoDosClusters.x);
-			int ccy = (int)((TodosOsGameObjetos[i].transform.position.y - PontoDeInicioCluster.y) / TamanhoDosClusters.y);
+			int clusterX = (int)((TodosOsGameObjetos[i].transform.position.x - PontoDeInicioCluster.x) / TamanhoDosClusters.x);
+			int clusterY = (int)((TodosOsGameObjetos[i].transform.position.y - PontoDeInicioCluster.y) / TamanhoDosClusters.y);
 		
-			GameObjectsDoCluster[ccx, ccy].Add(TodosOsGameObjetos[i]);
+			GameObjectsDoCluster[clusterX, clusterY].Add(TodosOsGameObjetos[i]);
 		}
 		
 		ClusterAtualX = (int)((transform.position.x - PontoDeInicioCluster.x) / TamanhoDosClusters.x);
@@ -255,13 +255,13 @@ public class ObjectCulling : MonoBehaviour
 						}
 
 						if (coletarLixo) {
-							int a = 0;
+							int removidos = 0;
 							// The indices are ascending, and each removal shifts the later ones
 							// down by one. Example: nulls at 2 and 5 give RemoveAt(2), then
 							// RemoveAt(4).
 							for (int i = 0; i < listaExclusoes.Count; i++) {
-								GameObjectsDoCluster [x, y].RemoveAt (listaExclusoes [i] - a);
-								a++;
+								GameObjectsDoCluster [x, y].RemoveAt (listaExclusoes [i] - removidos);
+								removidos++;
 							}							
 							coletarLixo = false;
 							listaExclusoes.Clear ();
@@ -287,10 +287,10 @@ public class ObjectCulling : MonoBehaviour
 					}
 
 					if (coletarLixo) {
-						int a = 0;
+						int removidos = 0;
 						for (int i = 0; i < listaExclusoes.Count; i++) {
-							GameObjectsDoCluster [x, y].RemoveAt (listaExclusoes [i] - a);
-							a++;
+							GameObjectsDoCluster [x, y].RemoveAt (listaExclusoes [i] - removidos);
+							removidos++;
 						}							
 						coletarLixo = false;
 						listaExclusoes.Clear ();
