@@ -25,15 +25,15 @@ public class SpritesFadeout : MonoBehaviour
                 s.enabled = false;
             }
 
-            foreach (var a in ObjetosADesativarAtivar)
+            foreach (var objeto in ObjetosADesativarAtivar)
             {
                 if (!DestruirEstesObjetos)
                 {
-                    a.SetActive(false);
+                    objeto.SetActive(false);
                 }
                 else
                 {
-                    Destroy(a);
+                    Destroy(objeto);
                 }
             }
             Out = false;
@@ -45,11 +45,11 @@ public class SpritesFadeout : MonoBehaviour
                 s.enabled = true;
             }
 
-            foreach (var a in ObjetosADesativarAtivar)
+            foreach (var objeto in ObjetosADesativarAtivar)
             {
-                if (a != null)
+                if (objeto != null)
                 {
-                    a.SetActive(true);
+                    objeto.SetActive(true);
                 }
             }
             Out = true;
