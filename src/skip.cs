@@ -35,20 +35,19 @@ public class skip : MonoBehaviour
     IEnumerator FadeOut()
     {
         fadeObject.SetActive(true);
-        Image _image = fadeObject.GetComponent<Image>();
+        Image imagem = fadeObject.GetComponent<Image>();
         // Reset alpha instantly and wait a frame so the one-second fade starts from transparent.
-        _image.CrossFadeAlpha(0, 0, true);
+        imagem.CrossFadeAlpha(0, 0, true);
         yield return new WaitForEndOfFrame();
-        _image.CrossFadeAlpha(1, 1, true);
-        AudioSource _som = GetComponent<AudioSource>();
-        float _tempo = Time.time + 2f;
+        imagem.CrossFadeAlpha(1, 1, true);
+        AudioSource som = GetComponent<AudioSource>();
+        float fimDoFade = Time.time + 2f;
         // Volume falls by one per second for two seconds, so full volume reaches zero.
-        while (Time.time < _tempo)
+        while (Time.time < fimDoFade)
         {
-            _som.volume -= Time.deltaTime;
+            som.volume -= Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
-        _som.volume = _som.volume;
         Destroy(GetComponent<Animator>());
         GetComponent<SpriteRenderer>().sprite = null;
         yield return new WaitForEndOfFrame();
