@@ -9,6 +9,6 @@ public class RotacionaEmDoisPontos : MonoBehaviour
     void Update()
     {
         // Turns the object so its local down axis points at End.
-        transform.rotation=Quaternion.FromToRotation(Vector3.down, End.transform.position-transform.position);
+        transform.rotation=Quaternion.FromToRotation(Vector3.down, End.position-transform.position);
     }
 }
