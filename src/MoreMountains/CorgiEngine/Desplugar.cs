@@ -6,8 +6,8 @@ using MoreMountains.Tools;
 namespace MoreMountains.CorgiEngine
 {
     /// <summary>
-    /// Vers√£o aprimorada do Activar que faz a mesma coisa, por√©m, n√£o monofuncional 
-    /// tornando mais f√°cil o mantimento de 'On x off'
+    /// Versão aprimorada do Activar que faz a mesma coisa, porém, não monofuncional 
+    /// tornando mais fácil o mantimento de 'On x off'
     /// </summary>
     public class Desplugar : ButtonActivated {
 
