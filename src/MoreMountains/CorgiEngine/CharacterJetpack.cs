@@ -152,9 +152,7 @@ namespace MoreMountains.CorgiEngine
 			}
 
 			_characterBehavior.BehaviorState.CanJump = true;
-			// One refuel at a time: the burn starts one when it ends, and an empty tank calls this
-			// every frame.
-			if (!JetpackUnlimited && !refuelCoroutineLigada)
+			if (!JetpackUnlimited)
 			{
 			    StartCoroutine(JetpackRefuel());
 			}
@@ -211,7 +209,6 @@ namespace MoreMountains.CorgiEngine
 
 
 		//Ativa o refuel
-		if (!refuelCoroutineLigada)
 		StartCoroutine (JetpackRefuel());
 
 	}
@@ -222,6 +219,9 @@ namespace MoreMountains.CorgiEngine
 	/// <returns>The refuel.</returns>
 	protected virtual IEnumerator JetpackRefuel()
 	{
+		// One refuel at a time: the burn starts one when it ends, and an empty tank calls
+		// JetpackStop every frame.
+		if (refuelCoroutineLigada) yield break;
 		refuelCoroutineLigada = true;
 
 		yield return new WaitForSeconds(JetpackRefuelCooldown);
